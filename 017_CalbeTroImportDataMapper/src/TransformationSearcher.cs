@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using System.Xml;
+
+namespace CalbeTro.ImportDataMapper
+{
+    internal class TransformationSearcher
+    {
+        /// <summary>
+        /// Returns the path of the first transformation file whose root Source attribute matches
+        /// the template name, or an empty string when none does.
+        /// </summary>
+        public string Search(string templatename)
+        {
+            string systemCommonFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonProgramFiles)
+                                 + "\\Sage Shared\\Import Transformations\\";
+            string transformationFileName = string.Empty;
+
+            // Throws if the shared transformations folder does not exist.
+            string[] ImportTransformationFiles = Directory.GetFiles(systemCommonFolder);
+
+            foreach (string importTransformationFile in ImportTransformationFiles)
+            {
+                try
+                {
+                    string importTransformationFileName = Path.GetFileName(importTransformationFile);
+                    XmlDataDocument document = new XmlDataDocument();
+                    document.XmlResolver = null;
+
+                    document.Load(systemCommonFolder + importTransformationFileName);
+                    XmlElement names = document.DocumentElement;
+                    if (names != null &&
+                        names.Attributes["Source"].Value == templatename)
+                    {
+                        transformationFileName = systemCommonFolder + importTransformationFileName;
+                        break;
+                    }
+                }
+                catch (Exception)
+                {
+                    continue;
+                }
+            }
+
+            return transformationFileName;
+        }
+    }
+}

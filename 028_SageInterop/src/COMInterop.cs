@@ -1,0 +1,118 @@
+using System;
+using System.Reflection;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+
+namespace Sage.Interop
+{
+	public static class COMInterop
+	{
+		/// <summary>
+		/// Create a Progid through the CRM COMInterop utility
+		/// </summary>
+		/// <param name="ProgId">prog id to create</param>
+		/// <returns>the object instance of new progid</returns>
+		public static object CreateCOMObject(string ProgId)
+		{
+         // Any failure, including an unknown ProgId, is traced and then rethrown unchanged, so
+         // callers still see the original exception and stack.
+         try
+         {
+            // GetTypeFromProgID returns null for an unregistered ProgId by default, so
+            // CreateInstance then throws and lands in the catch below.
+            object result = Activator.CreateInstance(System.Type.GetTypeFromProgID(ProgId));
+            if (result == null)
+            {
+               throw new Exception("Failed to create " + ProgId);
+            }
+            else
+            {
+               return result;
+            }
+         }
+         catch (Exception e)
+         {
+            Trace.Write("Error in COMInterop CreateCOMObject '" + ProgId + "': " + e.Message);
+            // Flush after each write so the message reaches the trace listeners before the rethrow
+            // can end the process.
+            Trace.Flush();
+            throw;
+         }
+		}
+
+      /// <summary>
+      /// Property set
+      /// </summary>
+      /// <param name="Item">Object to set property on</param>
+      /// <param name="Name">Scripting friendly name of property</param>
+      /// <param name="Args">Args to set</param>
+      public static void SetProperty(object Item, string Name, object[] Args)
+      {
+         // SetField lets the same call assign a public field when the member is not a property.
+         // Unlike the other helpers, failures here are not traced.
+         const BindingFlags setPropFlags = BindingFlags.SetProperty | BindingFlags.SetField | BindingFlags.Public;
+         Item.GetType().InvokeMember(Name, setPropFlags, null, Item, Args);
+      }
+
+      /// <summary>
+      /// Property get
+      /// </summary>
+      /// <param name="Item">Object to item on</param>
+      /// <param name="Name">Scripting friendly name of property</param>
+      /// <param name="Args">Args used to obtain value</param>
+      /// <returns>obtained value</returns>
+      public static object GetProperty(object Item, string Name, object[] Args)
+      {
+         Type Obj = Item.GetType();
+         object result;
+         try
+         {
+            // Args carries index values for indexed properties; pass null or an empty array for a
+            // plain property.
+            result = Obj.InvokeMember(Name
+               , BindingFlags.GetField | BindingFlags.GetProperty | BindingFlags.Public
+               , null
+               , Item
+               , Args);
+         }
+         catch (System.Runtime.InteropServices.COMException e)
+         {
+            Trace.Write("Error in COMInterop GetProperty '" + Name + "': " + e.Message);
+            Trace.Flush();
+            throw;
+         }
+         return result;
+      }
+
+      /// <summary>
+      /// Call a method on object
+      /// </summary>
+      /// <param name="Item">Object to call</param>
+      /// <param name="Name">Scripting friendly name of method, with args in String</param>
+      /// <param name="Args">Arguments to method</param>
+      /// <returns>Object result of method</returns>
+      /// <example>InvokeMethod(Folder, "CreateMessage","IPM.Note");</example>
+      public static object InvokeMethod(object Item, string Name, object[] Args)
+      {
+         Type Obj = Item.GetType();
+         object result;
+         try
+         {
+            // Args go to the method in order; a method with no parameters takes null or an empty
+            // array.
+            result = Obj.InvokeMember(Name, BindingFlags.InvokeMethod | BindingFlags.Public, null, Item, Args);
+         }
+         catch (System.Runtime.InteropServices.COMException e)
+         {
+            Trace.Write("Error in COMInterop InvokeMethod '" + Name + "': " + e.Message);
+            Trace.Flush();
+            throw;
+         }
+         return result;
+      }
+
+
+	}
+
+
+}
