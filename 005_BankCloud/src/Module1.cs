@@ -190,7 +190,7 @@ partial class Module1
         organisation.organisationId = Module1.ToManagedString((std.ac*)native);
         // The token is read as a wide string, unlike the other fields, which are narrow.
         organisation.token = Module1.ToManagedWideString((std.ag*)((nint)native + 24));
-        organisation.companies = Module1.ConvertBankAccounts((std.ap*)((nint)native + 48));
+        organisation.companies = Module1.ConvertCompanies((std.ap*)((nint)native + 48));
         organisation.users = Module1.ConvertUsers((std.ao*)((nint)native + 60));
         organisation.bankAccounts = Module1.ConvertBankAccounts((std.ap*)((nint)native + 72));
         // The embedded User is five 24-byte strings, 120 bytes in total, so the Company starts at

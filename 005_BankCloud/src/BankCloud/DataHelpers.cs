@@ -35,19 +35,19 @@ namespace BankCloud
 	/// </summary>
 	class DataTransformer : IDataTransformer
 	{
-        public virtual object TransformBankAccount(BankAccount bankAccount) {
+        public virtual object TransformBankAccount(Sage.BankingCloud.Client.Models.BankAccount bankAccount) {
             return bankAccount;
         }
 
-        public virtual object TransformCompany(Company company) {
+        public virtual object TransformCompany(Sage.BankingCloud.Client.Models.Company company) {
             return company;
         }
 
-        public virtual object TransformOrganisation(Organisation organisation) {
+        public virtual object TransformOrganisation(Sage.BankingCloud.Client.Models.Organisation organisation) {
             return organisation;
         }
 
-        public virtual object TransformUser(User user) {
+        public virtual object TransformUser(Sage.BankingCloud.Client.Models.User user) {
             return user;
         }
     }

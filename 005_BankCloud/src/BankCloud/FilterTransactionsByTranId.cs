@@ -19,14 +19,14 @@ namespace BankCloud
         /// <summary>
         /// Strictly greater, so the transaction with the stored id itself is excluded.
         /// </summary>
-        public bool GreaterThanTranId(BankTransaction transaction) {
+        public bool GreaterThanTranId(Sage.BankingCloud.Client.Models.BankTransaction transaction) {
             return transaction.transactionId > this.m_transId;
         }
 
         /// <summary>
         /// Ascending by transactionId; usable as a Comparison delegate for List.Sort.
         /// </summary>
-        public static int Compare(BankTransaction transaction1, BankTransaction transaction2) {
+        public static int Compare(Sage.BankingCloud.Client.Models.BankTransaction transaction1, Sage.BankingCloud.Client.Models.BankTransaction transaction2) {
             return transaction1.transactionId.CompareTo(transaction2.transactionId);
         }
     }

@@ -1,0 +1,25 @@
+// Stand-in for the native BankCloud records of the accounts program (32-bit MSVC layouts): declared with the
+// sizes their readers imply, for the pointers the managed code is handed. Nothing here lays them out.
+using System.Runtime.InteropServices;
+
+namespace BankCloud
+{
+    [StructLayout(LayoutKind.Sequential, Size = 72)] public struct RuleCondition { }
+    [StructLayout(LayoutKind.Sequential, Size = 48)] public struct RuleAccountPosting { }
+    [StructLayout(LayoutKind.Sequential, Size = 56)] public struct RuleAction { }
+    [StructLayout(LayoutKind.Sequential, Size = 96)] public struct Rule { }
+    [StructLayout(LayoutKind.Sequential, Size = 72)] public struct UserAccess { }
+    [StructLayout(LayoutKind.Sequential, Size = 120)] public struct User { }
+    [StructLayout(LayoutKind.Sequential, Size = 168)] public struct Company { }
+    [StructLayout(LayoutKind.Sequential, Size = 396)] public struct Organisation { }
+    [StructLayout(LayoutKind.Sequential, Size = 80)] public struct BankTransactionAccountsPosting { }
+    [StructLayout(LayoutKind.Sequential, Size = 176)] public struct BankTransaction { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)] public struct BankCloudODBCConnect { }
+    [StructLayout(LayoutKind.Sequential, Size = 4)] public struct ITokenProvider { }
+
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
+    public struct BankCloudAssemblyResolver
+    {
+        [StructLayout(LayoutKind.Sequential, Size = 4)] public struct BankCloudAssemblyResolverImpl { }
+    }
+}
