@@ -12,7 +12,9 @@ namespace CalbeTro.ImportDataMapper
         /// </summary>
         public string Search(string templatename)
         {
-            string systemCommonFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonProgramFiles)
+            // Mono has no common program files folder; Windows' own CommonProgramFiles variable then names it.
+            string commonFiles = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonProgramFiles);
+            string systemCommonFolder = (commonFiles != "" ? commonFiles : System.Environment.GetEnvironmentVariable("CommonProgramFiles"))
                                  + "\\Sage Shared\\Import Transformations\\";
             string transformationFileName = string.Empty;
 
