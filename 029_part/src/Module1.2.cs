@@ -153,7 +153,7 @@ internal unsafe partial class Module1
 
     internal static void FreeHead(std.cr* self)
     {
-        bja(*(void**)self, 1u, 64u);
+        DeallocateBytes(*(void**)self, 1u, 64u);
     }
 
     internal static void TidyVector(std.bx* self)
@@ -178,7 +178,7 @@ internal unsafe partial class Module1
             std.cp* end = *(std.cp**)((nint)self + 8);
             // Capacity in elements is the byte span to the end-of-capacity pointer shifted right
             // by 3. For example, a 40-byte span frees 5 elements of 8 bytes.
-            bja(_Ptr, (uint)(((nint)end - (nint)_Ptr) >> 3), 8u);
+            DeallocateBytes(_Ptr, (uint)(((nint)end - (nint)_Ptr) >> 3), 8u);
             *(void**)self = null;
             *(void**)((nint)self + 4) = null;
             *(void**)((nint)self + 8) = null;
@@ -275,13 +275,13 @@ internal unsafe partial class Module1
 
     internal static void Deallocate(std.cm* self, std.cp* _Ptr, uint _Count)
     {
-        bja(_Ptr, _Count, 8u);
+        DeallocateBytes(_Ptr, _Count, 8u);
     }
 
     internal static std.cp* Allocate(std.cm* self, uint _Count)
     
     {
-        return (std.cp*)bin(_Count, 8u, true);
+        return (std.cp*)AllocateBytes(_Count, 8u, true);
     }
 
     internal static std.cp** GetEndRef(
@@ -340,7 +340,7 @@ internal unsafe partial class Module1
 
     internal static void FreeNode(std.cr* self, std.db* _Pnode)
     {
-        bja(_Pnode, 1u, 64u);
+        DeallocateBytes(_Pnode, 1u, 64u);
     }
 
     internal static std.dc* GetHeadIterator(std.bt* self, std.dc* result)
@@ -416,7 +416,7 @@ internal unsafe partial class Module1
 
     internal static void Deallocate(std.cq* self, std.db* _Ptr, uint _Count)
     {
-        bja(_Ptr, _Count, 64u);
+        DeallocateBytes(_Ptr, _Count, 64u);
     }
 
     internal static std.da* AssignAllocator(std.da* self, std.da* other)
@@ -459,12 +459,12 @@ internal unsafe partial class Module1
     internal static std.cp* Allocate(std.cv* self, uint _Count)
     
     {
-        return (std.cp*)bin(_Count, 8u, true);
+        return (std.cp*)AllocateBytes(_Count, 8u, true);
     }
 
     internal static void Deallocate(std.cv* self, std.cp* _Ptr, uint _Count)
     {
-        bja(_Ptr, _Count, 8u);
+        DeallocateBytes(_Ptr, _Count, 8u);
     }
 
     internal static std.cv* AssignAllocator(std.cv* self, std.cv* other)
@@ -534,7 +534,7 @@ internal unsafe partial class Module1
 
     internal static void Deallocate(std.da* self, std.db* _Ptr, uint _Count)
     {
-        bja(_Ptr, _Count, 64u);
+        DeallocateBytes(_Ptr, _Count, 64u);
     }
 
     internal static uint* GetTreeSize(
@@ -586,7 +586,7 @@ internal unsafe partial class Module1
                 // The stored value at offset 16 is destroyed before its 64-byte node is freed. The
                 // left child is read before the free, so it is not read from released memory.
                 bfh((std.dh*)((nint)_Rootnode + 16), 0u);
-                bja(_Rootnode, 1u, 64u);
+                DeallocateBytes(_Rootnode, 1u, 64u);
                 _Rootnode = next;
             }
             while (*(sbyte*)((nint)next + 13) == 0);
@@ -880,13 +880,13 @@ internal unsafe partial class Module1
     internal static std.db* Allocate(std.cq* self, uint _Count)
     
     {
-        return (std.db*)bin(_Count, 64u, true);
+        return (std.db*)AllocateBytes(_Count, 64u, true);
     }
 
     internal static std.db* Allocate(std.da* self, uint _Count)
     
     {
-        return (std.db*)bin(_Count, 64u, true);
+        return (std.db*)AllocateBytes(_Count, 64u, true);
     }
 
     internal static std.cx* ConstructTreePair(std.cx* self, std._One_then_variadic_args_t tag, std.di* _Val1, std._One_then_variadic_args_t* args, std.cq* allocator)
@@ -1063,7 +1063,7 @@ internal unsafe partial class Module1
 
     internal static void ReleaseNode(std.cr* self, std.db* _Pnode)
     {
-        bja(_Pnode, 1u, 64u);
+        DeallocateBytes(_Pnode, 1u, 64u);
     }
 
     internal static void DestroyHandle(std.cp* self)

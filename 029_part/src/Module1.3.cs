@@ -498,7 +498,7 @@ internal partial class Module1 {
     internal static unsafe int InitCriticalSection(ATL.CComCriticalSection* self) {
         uint lastError;
         int hr = 0;
-        if (ebh((_RTL_CRITICAL_SECTION*)self, 0u, 0u) == 0) {
+        if (InitializeCriticalSectionEx((_RTL_CRITICAL_SECTION*)self, 0u, 0u) == 0) {
             lastError = GetLastError();
             uint result;
             if ((int)lastError <= 0) {
@@ -694,7 +694,7 @@ internal partial class Module1 {
         return self;
     }
     internal static unsafe int SetFromSystemTime(ATL.COleDateTime* self, _SYSTEMTIME* systimeSrc) {
-        return blw(systimeSrc, (double*)self);
+        return SystemTimeToVariantTime(systimeSrc, (double*)self);
     }
     internal static unsafe double GetDateValue(ATL.COleDateTime* self) {
         return *(double*)self;
