@@ -1,3 +1,4 @@
+extern alias BankCloudDll;
 using System;
 using System.Data.Odbc;
 using System.Diagnostics;
@@ -71,7 +72,7 @@ namespace Enterprise.Tests.P16
         [Fact]
         public void AClosedConnectionGivesEmptyParts()
         {
-            var company = new BankCloud.ODBCCompany();
+            var company = new BankCloudDll::BankCloud.ODBCCompany();
             company.GetData(new OdbcConnection("Driver=SQLite3;Database=/nonexistent.db"));
             Assert.Equal("{\"accountsEntities\":[],\"financialYear\":{},\"baseCurrency\":{}}", company.ToString());
         }
@@ -100,7 +101,7 @@ namespace Enterprise.Tests.P16
         public void TheResolverFindsADllBesideTheModule()
         {
             Assert.EndsWith("stubs/AccountsHost/bin/Debug/net48/Newtonsoft.Json.dll\n", Host("bankcloudresolve \"Newtonsoft.Json, Version=99.0.0.0\""));
-            Assert.Null(Module1.ResolveAssembly(new ResolveEventArgs("NoSuchAssembly, Version=1.0.0.0")));
+            Assert.Null(BankCloudDll::Module1.ResolveAssembly(new ResolveEventArgs("NoSuchAssembly, Version=1.0.0.0")));
         }
     }
 }

@@ -1,3 +1,4 @@
+extern alias InvoiceWrapperDll;
 using System;
 using Xunit;
 
@@ -16,7 +17,7 @@ namespace Enterprise.Tests.P18
                 native[i] = (byte)'1';
             *(int*)(native + 16) = 0;
             *(int*)(native + 20) = 15;
-            Assert.Equal(DateTime.MinValue, Module1.ToDateTime((std.bv*)native));
+            Assert.Equal(DateTime.MinValue, InvoiceWrapperDll::Module1.ToDateTime((InvoiceWrapperDll::std.bv*)native));
         }
 
         // BuildApiWrapper: a null native slot skips its setter; one logger wrapper serves as logger and auditor.
@@ -30,12 +31,12 @@ namespace Enterprise.Tests.P18
             slots[0] = (long)&natives[0];   // token provider
             slots[4] = (long)&natives[1];   // key storage
             slots[6] = (long)&natives[2];   // logger; service details (slot 2) left null
-            var settings = Module1.BuildApiWrapper((std.bz*)slots, (std.ca*)(slots + 2), (std.cb*)(slots + 4), (std.cc*)(slots + 6)).Settings;
+            var settings = InvoiceWrapperDll::Module1.BuildApiWrapper((InvoiceWrapperDll::std.bz*)slots, (InvoiceWrapperDll::std.ca*)(slots + 2), (InvoiceWrapperDll::std.cb*)(slots + 4), (InvoiceWrapperDll::std.cc*)(slots + 6)).Settings;
             Assert.Null(settings.AuthBaseAddress);
             Assert.Null(settings.PaymentsInBaseAddress);
-            Assert.IsType<SageInvoiceIntegrationClientWrapper.AccessTokenProviderWrapper>(settings.AccessTokenProvider);
-            Assert.IsType<SageInvoiceIntegrationClientWrapper.KeyStorage>(settings.KeyStorage);
-            Assert.IsType<SageInvoiceIntegrationClientWrapper.LoggerWrapper>(settings.Logger);
+            Assert.IsType<InvoiceWrapperDll::SageInvoiceIntegrationClientWrapper.AccessTokenProviderWrapper>(settings.AccessTokenProvider);
+            Assert.IsType<InvoiceWrapperDll::SageInvoiceIntegrationClientWrapper.KeyStorage>(settings.KeyStorage);
+            Assert.IsType<InvoiceWrapperDll::SageInvoiceIntegrationClientWrapper.LoggerWrapper>(settings.Logger);
             Assert.Same(settings.Logger, settings.RequestAuditor);
         }
 
@@ -44,8 +45,8 @@ namespace Enterprise.Tests.P18
         {
             long* slots = stackalloc long[2];
             slots[0] = slots[1] = 0;
-            Assert.Null(Module1.ToCloudServiceDetails((std.fu*)slots, (std.cb*)slots));
-            Assert.Null(Module1.ToAccountContact((std.et*)slots));
+            Assert.Null(InvoiceWrapperDll::Module1.ToCloudServiceDetails((InvoiceWrapperDll::std.fu*)slots, (InvoiceWrapperDll::std.cb*)slots));
+            Assert.Null(InvoiceWrapperDll::Module1.ToAccountContact((InvoiceWrapperDll::std.et*)slots));
         }
     }
 }
