@@ -195,9 +195,9 @@ namespace MigrateFavourites
             }
 
             //always do the general transformation last
-            string fromKey = string.Format("{0}Instant", fromYear);
-            // With fromYear 2016 and toYear 2017, "2016Instant" becomes "2017"; this runs after
-            // the mappings.
+            // The year mapping above has already made "2016Instant" into "2017Instant", so with
+            // fromYear 2016 and toYear 2017 that is what becomes "2017".
+            string fromKey = string.Format("{0}Instant", toYear);
             migratedFav = migratedFav.Replace(fromKey, toYear.ToString());
           }
           else

@@ -1030,14 +1030,16 @@ namespace Sage.Reporting.Conversion.Line50
                     "  STOCK.LAST_PURCHASE_PRICE," +
                     "  STOCK.SALES_PRICE," +
                     "  PRICE_LIST.HAS_STATIC_PRICES," +
+                    "  PRICE_LIST.FIXED_PRICE," +
                     "  2," +
-                    " PRICE_LIST.CURRENCY == SALES_LEDGER.CURRENCY" +
+                    " PRICE_LIST.CURRENCY == SALES_LEDGER.CURRENCY, " +
+                    CreateRounder("PRICE_LIST") +
                     " ) " +
                     " : NULL");
 
                 // Expression 10820
                 ReplaceExpression(ref expression, "STOCK_CUST_PRICE.CUSTOMER_PRICE",
-                    "SPECIAL_PRICE<>NULL ? SPECIAL_PRICE : GROUP_PRICE<>NULL ? GROUP_PRICE : RoundDP (BaseToForeign (CURRENCY.RATE, STOCK.SALES_PRICE), 2))"
+                    "SPECIAL_PRICE<>NULL ? SPECIAL_PRICE : GROUP_PRICE<>NULL ? GROUP_PRICE : RoundDP (BaseToForeign (CURRENCY.RATE, STOCK.SALES_PRICE), 2)"
                     );
                 // Expression 10821
                 ReplaceExpression(ref expression, "STOCK_CUST_PRICE.PRICE_TYPE",
@@ -1129,8 +1131,8 @@ namespace Sage.Reporting.Conversion.Line50
 
                     // The name must not sit next to letters, '.' or '(' on its left, or letters or
                     // ')' on its right, so names that are part of longer identifiers are left
-                    // alone. Matching ignores case.
-                    var reg = new Regex(string.Format("([^A-Za-z.(]|^){0}([^A-Za-z)]|$)", cName), RegexOptions.IgnoreCase);
+                    // alone; the neighbours are only looked at, so they stay. Matching ignores case.
+                    var reg = new Regex(string.Format("(?<![A-Za-z.(]){0}(?![A-Za-z)])", cName), RegexOptions.IgnoreCase);
 
                     // The first Replace already rewrites every match. The loop then continues over
                     // matches found in the earlier text and repeats the replacement. This works
