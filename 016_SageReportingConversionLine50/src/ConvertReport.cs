@@ -1129,10 +1129,11 @@ namespace Sage.Reporting.Conversion.Line50
                     var cName = Regex.Escape(oElement.Name);
                     var cReplacement = string.Format("({0})", ((IExpression) oElement).Expression);
 
-                    // The name must not sit next to letters, '.' or '(' on its left, or letters or
-                    // ')' on its right, so names that are part of longer identifiers are left
-                    // alone; the neighbours are only looked at, so they stay. Matching ignores case.
-                    var reg = new Regex(string.Format("(?<![A-Za-z.(]){0}(?![A-Za-z)])", cName), RegexOptions.IgnoreCase);
+                    // The name must not sit next to identifier characters, '.' or '(' on its left,
+                    // or identifier characters or ')' on its right, so names that are part of longer
+                    // identifiers are left alone; the neighbours are only looked at, so they stay.
+                    // Matching ignores case.
+                    var reg = new Regex(string.Format("(?<![A-Za-z0-9_.(]){0}(?![A-Za-z0-9_)])", cName), RegexOptions.IgnoreCase);
 
                     // The first Replace already rewrites every match. The loop then continues over
                     // matches found in the earlier text and repeats the replacement. This works

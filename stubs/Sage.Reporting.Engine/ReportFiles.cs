@@ -179,8 +179,9 @@ namespace Sage.Reporting.Engine
                 {
                     types = Assembly.LoadFrom(file).GetTypes();
                 }
-                catch (Exception e) when (e is BadImageFormatException || e is ReflectionTypeLoadException || e is FileLoadException)
+                catch (Exception)
                 {
+                    // not an assembly, or one whose types do not load here: no converter in it
                     continue;
                 }
                 foreach (Type t in types.Where(t => typeof(IReportConverter).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface))
