@@ -47,7 +47,7 @@ namespace AccountsHost
                     }
                     catch (Exception e)
                     {
-                        Console.WriteLine(arg + " : " + e.GetType().Name + ": " + e.Message);
+                        Console.WriteLine(arg + " : " + e.GetType().Name + ": " + e.Message.Replace(Environment.NewLine, " "));
                         result = 1;
                     }
             }
