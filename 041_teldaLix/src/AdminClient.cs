@@ -1587,7 +1587,7 @@ namespace teldaLix
 
         /// <summary>
         /// Maps native result codes to ServiceCallResult. For example, 1 gives Success and 9 gives
-        /// UnknownVersion. Any value outside 1 to 10, including 0, gives Unsupported.
+        /// UnknownVersion. Any value outside 1 to 17, including 0, gives Unsupported.
         /// </summary>
         public static ServiceCallResult ToServiceCallResult(int result)
         {
@@ -1613,6 +1613,20 @@ namespace teldaLix
                     return ServiceCallResult.UnknownVersion;
                 case 10:
                     return ServiceCallResult.DriveError;
+                case 11:
+                    return ServiceCallResult.SCR_SageDriveDeleteFailure;
+                case 12:
+                    return ServiceCallResult.SCR_SageDriveConnectionError;
+                case 13:
+                    return ServiceCallResult.SCR_WCFError;
+                case 14:
+                    return ServiceCallResult.SCR_NotSupportedError;
+                case 15:
+                    return ServiceCallResult.SCR_EDtwCloseError;
+                case 16:
+                    return ServiceCallResult.SCR_SqlScriptsFailure;
+                case 17:
+                    return ServiceCallResult.SCR_SageDriveCloudClientDeleteFailure;
                 default:
                     return ServiceCallResult.Unsupported;
             }

@@ -149,7 +149,10 @@ namespace teldaLix
         UnitTests = 8,
         MelroLor = 9,
         BackgroundBO = 10,
-        Unknown = -1
+        ClientType_Admin = 11,
+        Unknown = -1,
+        // Other spellings used by consumers
+        File = BackupManager
     }
 
     /// <summary>
@@ -381,7 +384,18 @@ namespace teldaLix
         SettingsError = 7,
         ServiceError = 8,
         UnknownVersion = 9,
-        DriveError = 10
+        DriveError = 10,
+        SCR_SageDriveDeleteFailure = 11,
+        SCR_SageDriveConnectionError = 12,
+        SCR_WCFError = 13,
+        SCR_NotSupportedError = 14,
+        SCR_EDtwCloseError = 15,
+        SCR_SqlScriptsFailure = 16,
+        SCR_SageDriveCloudClientDeleteFailure = 17,
+        // Other spellings used by consumers
+        NoError = Success,
+        RESULT_SUCCESS = Success,
+        SCR_Success = Success
     };
 
     /// <summary>
@@ -406,7 +420,8 @@ namespace teldaLix
         RunWithErrors = 2,
         RunWithWarnings = 3,
         RunWithComments = 4,
-        RunNoErrorsWarningsOrcomments = 5
+        RunNoErrorsWarningsOrcomments = 5,
+        CorruptDataIntegrityCheckFailed = 6
     };
 
     /// <summary>
@@ -452,7 +467,17 @@ namespace teldaLix
 
         // Offsite Licenses
         BackupSource = 20,
-        EmailAddress = 21
+        EmailAddress = 21,
+
+        // Users, Company, Backups
+        ClientType = 22,
+        DataPriorityLevel = 23,
+        Backup_SourcePath = 24,
+
+        // Other spellings used by consumers
+        Date = DateAndTime,
+        CN_CompanyId = CompanyId,
+        BackupItem_ExtraInfo = OneDriveBackupStatus
     };
 
     public enum FilterOperator
@@ -462,7 +487,15 @@ namespace teldaLix
         GreaterThan = 2,
         LessThan = 3,
         GreaterOrEqualThan = 4,
-        LessOrEqualTo = 5
+        LessOrEqualTo = 5,
+        Contains = 6,
+        MachesAnySmallest = 7,
+
+        // Other spellings used by consumers
+        FO_Equal = Equal,
+        NotEqualTo = NotEqual,
+        Minor = LessThan,
+        GreaterEqual = GreaterOrEqualThan
     };
 
     public struct FilterCriterion
@@ -491,6 +524,9 @@ namespace teldaLix
     {
         Udp_App_DataService = 1,
         Udp_App_Accounts = 2,
+        // Other spellings used by consumers
+        UDP_CLASS_SERVER = Udp_App_DataService,
+        UDP_CLASS_SPAWNER = Udp_App_Accounts
     }
 
     public enum UdpMessage
