@@ -340,6 +340,37 @@ namespace Enterprise.Tests.P10
         }
 
         [Fact]
+        public void BackupRestoreObservers_AreToldOfRegistration()
+        {
+            using (var s = new StandIn())
+            {
+                var ac = s.Admin();
+                var told = new List<BackupRestoreNotification>();
+                AdminClient.BackupRestoreNotificationDelegate cb = (path, n) => told.Add(n);
+                uint id = 0;
+                Assert.Equal(Ok, ac.RegisterBackupRestoreNotifications(cb, ref id));
+                Assert.Equal(Ok, ac.UnregisterBackupRestoreNotifications(id));
+                Assert.Equal(ServiceCallResult.NotFound, ac.UnregisterBackupRestoreNotifications(id));
+                Assert.Equal(new[] { BackupRestoreNotification.RegisterBackupRestoreNotifications, BackupRestoreNotification.UnRegisterBackupRestoreNotifications }, told.ToArray());
+                GC.KeepAlive(cb);
+            }
+        }
+
+        [Fact]
+        public void LicenceFlags_AreKeptByTheService()
+        {
+            using (var s = new StandIn())
+            {
+                var ac = s.Admin();
+                Assert.True(ac.SupportsLicenceCaching());
+                Assert.False(ac.AllowsLicenceToBeStored());
+                Assert.True(ac.AllowLicenceToBeStored(true));
+                Assert.True(s.Admin().AllowsLicenceToBeStored());
+                Assert.False(ac.StoresALicence());
+            }
+        }
+
+        [Fact]
         public void ToServiceCallResult_MapsTheExtraCodes()
         {
             Assert.Equal(ServiceCallResult.SCR_SageDriveDeleteFailure, AdminClient.ToServiceCallResult(11));
