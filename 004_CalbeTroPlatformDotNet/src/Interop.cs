@@ -9,8 +9,30 @@ namespace CalbeTro.Platform.DotNet
 		/// <summary>
 		/// No CharSet is given, so strings are marshalled with the default ANSI conversion.
 		/// </summary>
-		[DllImport("user32.dll")]
-		public extern static int SetWindowText(IntPtr hWnd, string text);
+		[DllImport("user32.dll", EntryPoint = "SetWindowText")]
+		private extern static int SetWindowTextNative(IntPtr hWnd, string text);
+
+		/// <summary>
+		/// Where user32 has no SetWindowText (Mono off Windows), the text is set on the WinForms
+		/// control that owns the window.
+		/// </summary>
+		public static int SetWindowText(IntPtr hWnd, string text)
+		{
+			try
+			{
+				return SetWindowTextNative(hWnd, text);
+			}
+			catch (Exception e) when (e is EntryPointNotFoundException || e is DllNotFoundException)
+			{
+				System.Windows.Forms.Control control = System.Windows.Forms.Control.FromHandle(hWnd);
+				if (control == null)
+				{
+					return 0;
+				}
+				control.Text = text;
+				return 1;
+			}
+		}
 		
 		#region MS.NET Helper Interfaces
 		/// <summary>
@@ -63,8 +85,29 @@ namespace CalbeTro.Platform.DotNet
 		/// Used by ImageWrapper.Render to draw each pixel into the caller's device context; the
 		/// color is a COLORREF integer.
 		/// </summary>
-		[DllImport("gdi32.dll")]
-		public extern static int SetPixel(IntPtr hDC, int x, int y, int color);
+		[DllImport("gdi32.dll", EntryPoint = "SetPixel")]
+		private extern static int SetPixelNative(IntPtr hDC, int x, int y, int color);
+
+		/// <summary>
+		/// Where gdi32 has no SetPixel (Mono off Windows), the pixel is drawn through a Graphics
+		/// made from the device context.
+		/// </summary>
+		public static int SetPixel(IntPtr hDC, int x, int y, int color)
+		{
+			try
+			{
+				return SetPixelNative(hDC, x, y, color);
+			}
+			catch (Exception e) when (e is EntryPointNotFoundException || e is DllNotFoundException)
+			{
+				using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromHdc(hDC))
+				using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(color)))
+				{
+					graphics.FillRectangle(brush, x, y, 1, 1);
+				}
+				return color;
+			}
+		}
 		#endregion
 
 		/// <summary>

@@ -35,6 +35,15 @@ namespace CalbeTro.Platform.DotNet
 			_oServices = services;
 		}
 
+		/// <summary>
+		/// Finds a service of the collection this site belongs to; null when it holds none.
+		/// </summary>
+		public ISBDService GetService(System.Guid Identifier)
+		{
+			object lIdentifier = Identifier;
+			return _oServices == null ? null : _oServices.get_Item(ref lIdentifier);
+		}
+
 		public ISBDService Service
 		{
 			get

@@ -79,19 +79,14 @@ namespace CalbeTro.Platform.Common
         }
 
         /// <summary>
-        /// The value is read as a string; a value of another type becomes null and so falls back to
-        /// the default name.
+        /// The value has GetHelpFile's shape (location, ID); the location is the file name.
         /// </summary>
         public static string GetHelpFilePath(ISBDAttributes attributes)
         {
             string helpFileName = DefaultHelpFileName;
             if (attributes != null)
             {
-                object value = attributes[ATTRIB_HELP_FILE_NAME];
-                if (value != null)
-                {
-                    helpFileName = value as string;
-                }
+                helpFileName = GetHelpFile(attributes).HelpFileLocation;
             }
             return GetHelpFilePath(helpFileName);
         }

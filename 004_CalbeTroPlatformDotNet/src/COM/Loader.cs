@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 
 namespace CalbeTro.Platform.DotNet.COM
 {
@@ -47,14 +48,59 @@ namespace CalbeTro.Platform.DotNet.COM
 				throw new ArgumentException("progid cannot be null or empty");
 			}
 
-			// GetTypeFromProgID returns null rather than throwing when the ProgID is unknown.
-			Type type = Type.GetTypeFromProgID(progid);
+			// GetTypeFromProgID returns null rather than throwing when the ProgID is unknown; without
+			// COM activation (Mono) the loaded class registered under that ProgID is used.
+			Type type = null;
+			try
+			{
+				type = Type.GetTypeFromProgID(progid);
+			}
+			catch (NotImplementedException)
+			{
+			}
+			if (type == null || type.IsCOMObject)
+			{
+				type = FindLoadedType(progid) ?? type;
+			}
 			if (type == null)
 			{
 				throw new TypeLookupException(progid);
 			}
 
 			return type;
+		}
+
+		/// <summary>
+		/// The class of a loaded assembly whose ProgId is the given one, under either prefix
+		/// (SBD.14. or DALRONO.14.); null when there is none.
+		/// </summary>
+		private static Type FindLoadedType(string progid)
+		{
+			string name = progid.StartsWith("SBD.14.", StringComparison.OrdinalIgnoreCase) ? progid.Substring(7)
+				: progid.StartsWith("DALRONO.14.", StringComparison.OrdinalIgnoreCase) ? progid.Substring(11) : progid;
+			foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type[] types;
+				try
+				{
+					types = assembly.GetTypes();
+				}
+				catch (System.Reflection.ReflectionTypeLoadException exception)
+				{
+					types = exception.Types;
+				}
+				foreach (Type candidate in types)
+				{
+					ProgIdAttribute attribute = candidate == null || candidate.IsAbstract ? null : (ProgIdAttribute)Attribute.GetCustomAttribute(candidate, typeof(ProgIdAttribute), false);
+					if (attribute != null && (string.Equals(attribute.Value, progid, StringComparison.OrdinalIgnoreCase)
+						|| string.Equals(attribute.Value, "SBD.14." + name, StringComparison.OrdinalIgnoreCase)
+						|| string.Equals(attribute.Value, "DALRONO.14." + name, StringComparison.OrdinalIgnoreCase)))
+					{
+						return candidate;
+					}
+				}
+			}
+			return null;
 		}
 	}
 }
