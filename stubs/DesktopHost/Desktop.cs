@@ -83,11 +83,18 @@ namespace DesktopHost
         {
             foreach (Type type in Classes<ISBDService>().Where(t => !typeof(ISBDApplication).IsAssignableFrom(t)))
             {
-                ISBDService service = (ISBDService)Activator.CreateInstance(type);
-                service.Site = this;
-                _services[service.Identifier] = service;
-                service.Startup();
-                Console.WriteLine("service started {0} {{{1}}}", service.Name, service.Identifier);
+                try
+                {
+                    ISBDService service = (ISBDService)Activator.CreateInstance(type);
+                    service.Site = this;
+                    _services[service.Identifier] = service;
+                    service.Startup();
+                    Console.WriteLine("service started {0} {{{1}}}", service.Name, service.Identifier);
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("service {0} failed: {1}", type.FullName, (e.InnerException ?? e).Message);
+                }
             }
 
             _applications.Add(new NativeApplication());
@@ -249,6 +256,7 @@ namespace DesktopHost
                 service.Shutdown();
                 service.Site = null;
             }
+            new CalbeTro.Platform.DotNet.DotNetHelper().GCCollect();
             Console.WriteLine("desktop closed");
         }
 
@@ -258,6 +266,7 @@ namespace DesktopHost
             _main.Shown += (s, e) => _main.BeginInvoke(new MethodInvoker(RunScript));
             _main.FormClosed += (s, e) => Exit();
             System.Windows.Forms.Application.AddMessageFilter(this);
+            System.Windows.Forms.Application.Idle += (s, e) => { if (ApplicationUI(UI.ActiveApplication) != null) ApplicationUI(UI.ActiveApplication).OnIdle(); };
             System.Windows.Forms.Application.Run(_main);
         }
 
