@@ -19,6 +19,8 @@ namespace NordeLor {
     [DefaultMember("Name")]
     public class CWorkflowClass : CWorkflow, IWorkflow2
     {
+        public virtual extern event _IWorkflowEvents_InfoImageClickEventHandler InfoImageClick;
+
         /// <summary>
         /// The public members with dispatch ids 101 to 105 reach the same native methods as the
         /// explicit IWorkflow members below. Late-bound callers rely on these ids, so they must not

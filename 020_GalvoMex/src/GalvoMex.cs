@@ -25,6 +25,10 @@ namespace GalvoMex
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         [return: MarshalAs(UnmanagedType.Interface)]
         public virtual extern IError SpecialiseError([MarshalAs(UnmanagedType.Interface), In] IError error);
+        [DispId(1), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern void add_Progress(IDataSourceEvents_ProgressEventHandler handler);
+        [DispId(1), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern void remove_Progress(IDataSourceEvents_ProgressEventHandler handler);
     }
 
     [ComImport, TypeLibType((short) 2), ClassInterface((short) 0), Guid("BDA2E8B8-976A-4479-B703-1769F47A432D")]
@@ -96,6 +100,10 @@ namespace GalvoMex
         public virtual extern void let_SourceSchema([MarshalAs(UnmanagedType.Interface), In] MSXML2.IXMLDOMDocument2 pVal);
         [DispId(4), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern void Import([MarshalAs(UnmanagedType.BStr), In] string Source, [MarshalAs(UnmanagedType.Interface)] out CErrors pErrors);
+        [DispId(4), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern void add_ProgressEvent(_IImportEngineEvents_ProgressEventEventHandler handler);
+        [DispId(4), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        public virtual extern void remove_ProgressEvent(_IImportEngineEvents_ProgressEventEventHandler handler);
     }
 
     [ComImport, TypeLibType((short) 2), Guid("70ECF1EC-DA10-4F82-8F3E-979BF9DE05E5"), ClassInterface((short) 0)]
@@ -129,7 +137,7 @@ namespace GalvoMex
         extern CField ITransformation.TransformErrorField([MarshalAs(UnmanagedType.Interface), In] CField sinkField);
     }
 
-    internal sealed class _IImportEngineEvents_EventProvider : _IImportEngineEvents_Event, IDisposable
+    internal sealed partial class _IImportEngineEvents_EventProvider : _IImportEngineEvents_Event, IDisposable
     {
         // Fields
         private ArrayList m_aEventSinkHelpers;
@@ -214,7 +222,7 @@ namespace GalvoMex
         }
     }
 
-    [Guid("A1F587F7-E6E6-4488-AFA7-3FA68CBCF717"), TypeLibType((short) 16)]
+    [Guid("A1F587F7-E6E6-4488-AFA7-3FA68CBCF717"), TypeLibType((short) 16), ComEventInterface(typeof(_IImportEngineEvents), typeof(_IImportEngineEvents_EventProvider))]
     public interface _IImportEngineEvents_Event
     {
         // Methods
@@ -223,8 +231,6 @@ namespace GalvoMex
         [DispId(4)]
         void remove_ProgressEvent(_IImportEngineEvents_ProgressEventEventHandler handler);
     }
-
-    public delegate void _IImportEngineEvents_ProgressEventEventHandler([In] double progress);
 
     [ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FHidden)]
     public sealed class _IImportEngineEvents_SinkHelper : _IImportEngineEvents
@@ -302,7 +308,7 @@ namespace GalvoMex
         CRecords Read([MarshalAs(UnmanagedType.Interface), In] CErrors Errors);
     }
 
-    [Guid("96DF9990-3DE0-4C05-BF48-3DB56A51DED2"), TypeLibType((short) 16)]
+    [Guid("96DF9990-3DE0-4C05-BF48-3DB56A51DED2"), TypeLibType((short) 16), ComEventInterface(typeof(IDataSourceEvents), typeof(IDataSourceEvents_EventProvider))]
     public interface IDataSourceEvents_Event
     {
         // Methods
@@ -311,8 +317,6 @@ namespace GalvoMex
         [DispId(1)]
         void remove_Progress(IDataSourceEvents_ProgressEventHandler handler);
     }
-
-    public delegate void IDataSourceEvents_ProgressEventHandler([In] double prctComplete);
 
     [ComImport, Guid("EFE14565-D735-449B-8FD7-BB85B96BD6B5"), TypeLibType((short) 0x1040)]
     public interface IDataSourceError
@@ -323,7 +327,7 @@ namespace GalvoMex
         IError SpecialiseError([In, MarshalAs(UnmanagedType.Interface)] IError error);
     }
 
-    internal sealed class IDataSourceEvents_EventProvider : IDataSourceEvents_Event, IDisposable
+    internal sealed partial class IDataSourceEvents_EventProvider : IDataSourceEvents_Event, IDisposable
     {
         // Fields
         private ArrayList m_aEventSinkHelpers;
@@ -429,100 +433,5 @@ namespace GalvoMex
                 this.m_ProgressDelegate(prctComplete);
             }
         }
-    }
-
-    [TypeLibType((short) 0xfa0), Guid("009FBB9E-51D3-4129-98B7-3C22BDC0D5AA"), CompilerGenerated]
-    public interface IErrors
-    {
-        // Methods
-        [DispId(4), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void AddError([MarshalAs(UnmanagedType.Interface), In] IError error);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(3)]
-        void Add([MarshalAs(UnmanagedType.IDispatch), In] object Source, [MarshalAs(UnmanagedType.BStr), In] string Description, [In] int ErrorCode, [In] int HelpContext);
-    }
-
-    [CompilerGenerated, Guid("E8F7975F-4C1F-4592-A0E8-9D9C5CAC1B85"), TypeLibType((short) 0xfa0)]
-    public interface IField
-    {
-        // Properties
-        [DispId(4)]
-        object Value { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(4)] [return: MarshalAs(UnmanagedType.Struct)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(4)] [param: In, MarshalAs(UnmanagedType.Struct)] set; }
-        [DispId(5)]
-        object DefaultValue { [DispId(5), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] [param: In, MarshalAs(UnmanagedType.Struct)] set; [DispId(5), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.Struct)] get; }
-
-        // Methods
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(11)]
-        [return: MarshalAs(UnmanagedType.Struct)]
-        object GetSetting([MarshalAs(UnmanagedType.BStr), In] string setting);
-        [DispId(12), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void SetSetting([MarshalAs(UnmanagedType.BStr), In] string setting, [In, MarshalAs(UnmanagedType.Struct)] object newVal);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(13)]
-        [return: MarshalAs(UnmanagedType.Interface)]
-        CField Clone([In] bool recurse);
-        [DispId(14), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void CopySettingsTo([MarshalAs(UnmanagedType.Interface), In] CField destField);
-    }
-
-    [CompilerGenerated, TypeLibType((short) 0xfa0), Guid("C193CAB2-F378-4AC9-B2F7-5DC3B6182508")]
-    public interface IFieldErrors
-    {
-        // Methods
-        [DispId(3), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void Add([In, MarshalAs(UnmanagedType.Interface)] CField Source, [MarshalAs(UnmanagedType.BStr), In] string Description, [In] int ErrorCode, [In] int HelpContext);
-    }
-
-    [TypeLibType((short) 0xfa0), Guid("3505E468-2CAD-4963-91DB-ACCF74BF2D4A"), CompilerGenerated]
-    public interface IFields
-    {
-        // Methods
-        [DispId(3), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void Add([In, MarshalAs(UnmanagedType.Interface)] CField Field);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(4)]
-        [return: MarshalAs(UnmanagedType.Interface)]
-        CField Find([MarshalAs(UnmanagedType.BStr), In] string ID);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(5)]
-        void CleanUp();
-    }
-
-    [TypeLibType((short) 0xfa0), Guid("A27F8269-B1B6-4708-ACA2-C3423D250378"), CompilerGenerated]
-    public interface IImportEngine
-    {
-        // Properties
-        [DispId(1)]
-        CCSVDataSource DataSource { [param: In, MarshalAs(UnmanagedType.Interface)] set; }
-        [DispId(2)]
-        IDataSink DataSink { [param: MarshalAs(UnmanagedType.Interface), In] set; }
-        [DispId(3)]
-        IXMLDOMDocument2 SourceSchema { [param: In, MarshalAs(UnmanagedType.Interface)] set; }
-
-        // Methods
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(4)]
-        void Import([MarshalAs(UnmanagedType.BStr), In] string Source, [MarshalAs(UnmanagedType.Interface)] out CErrors pErrors);
-    }
-
-    [TypeLibType((short) 0xfa0), Guid("B521F80E-4AE9-4AEF-B977-F5FDAF48048F"), CompilerGenerated]
-    public interface IRecords
-    {
-        // Methods
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(3)]
-        void Add([MarshalAs(UnmanagedType.Interface), In] CRecord Record);
-    }
-
-    [TypeLibType((short) 0xfa0), Guid("10C2CBF1-9669-4B18-B7BC-A620F0FB08EB"), CompilerGenerated]
-    public interface ITransformation
-    {
-        // Properties
-        [DispId(2)]
-        CFields SinkFields { [DispId(2), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.Interface)] get; [DispId(2), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] [param: MarshalAs(UnmanagedType.Interface), In] set; }
-
-        // Methods
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(1)]
-        void Load([MarshalAs(UnmanagedType.Interface), In] IXMLDOMDocument2 Schema);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(3)]
-        [return: MarshalAs(UnmanagedType.Interface)]
-        CRecords Transform([MarshalAs(UnmanagedType.Interface), In] CRecords Source, [In, MarshalAs(UnmanagedType.Interface)] CErrors Errors);
-        [DispId(4), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        [return: MarshalAs(UnmanagedType.Interface)]
-        CField TransformErrorField([In, MarshalAs(UnmanagedType.Interface)] CField sinkField);
     }
 }
