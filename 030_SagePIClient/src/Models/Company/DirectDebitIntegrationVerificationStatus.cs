@@ -1,0 +1,9 @@
+namespace Sage.PI.Client.Models.Company
+{
+    public enum DirectDebitIntegrationVerificationStatus
+    {
+        actionRequired,
+        inReview,
+        successful
+    }
+}

@@ -1,0 +1,8 @@
+namespace Sage.PI.Client.Models.Settlement
+{
+    public enum SettlementStatus
+    {
+        pending,
+        paid
+    }
+}
