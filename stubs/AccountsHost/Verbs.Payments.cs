@@ -81,7 +81,14 @@ namespace AccountsHost
 
         static string Get(Dictionary<string, string> named, string key) => named.TryGetValue(key, out var value) ? value : null;
 
-        static int IntAt(string[] args, int index, int fallback) => args.Length > index ? int.Parse(args[index], CultureInfo.InvariantCulture) : fallback;
+        // A number in the verb's arguments; a name=value argument in its place leaves the default.
+        static int IntAt(string[] args, int index, int fallback) =>
+            args.Length > index && int.TryParse(args[index], NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out var value) ? value : fallback;
+
+        static CustomerAddress AddressOrNull(Dictionary<string, string> n) =>
+            new[] { "address1", "address2", "city", "postalCode", "country", "state" }.Any(n.ContainsKey)
+                ? new CustomerAddress(Get(n, "address1"), Get(n, "address2"), Get(n, "city"), Get(n, "postalCode"), Get(n, "country"), Get(n, "state"))
+                : null;
 
         static DateTime UtcDate(string text) => DateTime.Parse(text, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);
 
@@ -162,8 +169,7 @@ namespace AccountsHost
         public static int PiCreateMandate(string[] args) => Pi((api, store) =>
         {
             var n = Named(args.Skip(1));
-            var address = new CustomerAddress(Get(n, "address1"), Get(n, "address2"), Get(n, "city"), Get(n, "postalCode"), Get(n, "country"), Get(n, "state"));
-            var customer = new CustomerRequest(Get(n, "customerReference"), Get(n, "firstName"), Get(n, "lastName"), Get(n, "email"), Get(n, "companyName"), address);
+            var customer = new CustomerRequest(Get(n, "customerReference"), Get(n, "firstName"), Get(n, "lastName"), Get(n, "email"), Get(n, "companyName"), AddressOrNull(n));
             var instructions = Get(n, "sendEmail") == "yes" ? new[] { new InstructionRequest(InstructionType.sendEmail) } : null;
             return Boxed(api.PostMandate(new MandateRequest(args[0], Get(n, "reference"), Get(n, "description"), EnumOrNull<MandateScheme>(Get(n, "scheme")),
                 Get(n, "language"), customer, instructions)));
@@ -251,12 +257,8 @@ namespace AccountsHost
         public static int PiPatchCustomer(string[] args) => Pi((api, store) =>
         {
             var n = Named(args.Skip(1));
-            var addressFields = new[] { "address1", "address2", "city", "postalCode", "country", "state" };
-            var address = addressFields.Any(n.ContainsKey)
-                ? new CustomerAddress(Get(n, "address1"), Get(n, "address2"), Get(n, "city"), Get(n, "postalCode"), Get(n, "country"), Get(n, "state"))
-                : null;
             return Boxed(api.PatchCustomer(args[0], new CustomerRequest(Get(n, "customerReference"), Get(n, "firstName"), Get(n, "lastName"),
-                Get(n, "email"), Get(n, "companyName"), address)));
+                Get(n, "email"), Get(n, "companyName"), AddressOrNull(n))));
         });
 
         /// <summary>piGetSettlement settlementId</summary>
