@@ -135,9 +135,13 @@ namespace AccountsHost
             return company;
         });
 
-        /// <summary>piGetCompany companyId | sage sageCompanyId</summary>
-        public static int PiGetCompany(string[] args) =>
-            Pi((api, store) => Boxed(args[0] == "sage" ? api.GetCompanyBySageCompanyId(args[1]) : api.GetCompany(args[0])));
+        /// <summary>piGetCompany companyId | sage sageCompanyId: keeps the company id</summary>
+        public static int PiGetCompany(string[] args) => Pi(async (api, store) =>
+        {
+            var company = await (args[0] == "sage" ? api.GetCompanyBySageCompanyId(args[1]) : api.GetCompany(args[0]));
+            store["companyId"] = company.companyId;
+            return company;
+        });
 
         /// <summary>piIntegrationSetup signup|login [email]</summary>
         public static int PiIntegrationSetup(string[] args) => Pi((api, store) =>

@@ -10,8 +10,9 @@ namespace Enterprise.Tests.P15
 {
     // One payments-service stand-in per test on a free 127.0.0.1 port, a temp folder as the
     // accounts program's folder, and AccountsHost.exe run in it with PI_BASE_ENDPOINT pointed at
-    // the stand-in. The seed holds an account (key SeedKey), its company, a customer, mandates,
-    // payments and settlements the service's provider side would have made.
+    // the stand-in. The seed is the stand-in's example state: account AC1 (key SeedKey, serial SN1,
+    // account number AN1), company CO1, customers CU1/CU2, mandates MD1-3, payments PM1-3 (PM2
+    // failed) and settlements ST1/ST2.
     public sealed class PaymentsFixture : IDisposable
     {
         public const string SeedKey = "c2VlZC1zaWduaW5nLWtleS0wMDE=";
@@ -25,7 +26,7 @@ namespace Enterprise.Tests.P15
             var state = Path.Combine(Folder, "service-state.json");
             if (seeded)
             {
-                File.WriteAllText(state, Seed().ToString());
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "example-state.json"), state);
                 UseAccount(SeedKey);
             }
             var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -68,51 +69,6 @@ namespace Enterprise.Tests.P15
             var (code, output, err) = Run(args);
             if (code != 0) throw new Exception(string.Join(" ", args) + " failed: " + err);
             return JObject.Parse(output);
-        }
-
-        static JObject Seed()
-        {
-            JObject Mandate(string id, string customer, string status, string requested, string origin) => new JObject
-            {
-                ["mandateId"] = id, ["mandateProvider"] = "gocardless", ["scheme"] = "bacs", ["status"] = status, ["origin"] = origin,
-                ["requestedDate"] = requested, ["updatedDate"] = requested, ["paymentsRequireApproval"] = false,
-                ["instructions"] = new JArray(), ["_company"] = "CO1", ["_customer"] = customer
-            };
-            JObject Payment(string id, string mandate, string status, string created, string settlement, string invoice) => new JObject
-            {
-                ["paymentId"] = id, ["mandateId"] = mandate, ["amount"] = new JObject { ["requestAmount"] = 1000, ["currency"] = "GBP", ["refundAmount"] = 0 },
-                ["status"] = status, ["createdDate"] = created, ["updatedDate"] = created, ["retriesCount"] = 0, ["settlementId"] = settlement,
-                ["invoiceReference"] = invoice, ["origin"] = "api", ["_company"] = "CO1"
-            };
-            JObject Settlement(string id, string created, string origin) => new JObject
-            {
-                ["settlementId"] = id, ["amount"] = 2000, ["fees"] = 40, ["currency"] = "GBP", ["reference"] = "GC-" + id, ["status"] = "paid",
-                ["settlementDate"] = created, ["createdDate"] = created, ["origin"] = origin, ["_company"] = "CO1"
-            };
-            JObject Customer(string id, string reference, string first) => new JObject
-            {
-                ["id"] = id, ["customerReference"] = reference, ["firstName"] = first, ["lastName"] = "Smith", ["email"] = first.ToLower() + "@example.test",
-                ["address"] = new JObject { ["address1"] = "1 High St", ["city"] = "York", ["postalCode"] = "YO1 1AA" }, ["_company"] = "CO1"
-            };
-            return new JObject
-            {
-                ["accounts"] = new JArray(new JObject
-                {
-                    ["accountId"] = "AC1", ["sageSerialNumber"] = "SN1", ["sageAccountNumber"] = "AN1", ["adminEmail"] = "admin@example.test",
-                    ["signingKey"] = SeedKey, ["accountCreationDate"] = "2024-01-01T00:00:00Z"
-                }),
-                ["companies"] = new JArray(new JObject { ["companyId"] = "CO1", ["sageCompanyName"] = "Seeded Ltd", ["sageCompanyId"] = "S1", ["integrations"] = new JArray(), ["_account"] = "AC1" }),
-                ["customers"] = new JArray(Customer("CU1", "REF1", "Ann"), Customer("CU2", "REF2", "Bob")),
-                ["mandates"] = new JArray(
-                    Mandate("MD1", "CU1", "active", "2024-01-10T09:00:00Z", "api"),
-                    Mandate("MD2", "CU2", "active", "2024-03-05T09:00:00Z", "provider"),
-                    Mandate("MD3", "CU2", "cancelled", "2024-06-01T09:00:00Z", "api")),
-                ["payments"] = new JArray(
-                    Payment("PM1", "MD1", "paidOut", "2024-02-01T10:00:00Z", "ST1", "INV-1"),
-                    Payment("PM2", "MD1", "failed", "2024-04-01T10:00:00Z", null, "INV-2"),
-                    Payment("PM3", "MD2", "paidOut", "2024-05-01T10:00:00Z", "ST1", "INV-3")),
-                ["settlements"] = new JArray(Settlement("ST1", "2024-05-10T12:00:00Z", "api"), Settlement("ST2", "2024-07-10T12:00:00Z", "provider")),
-            };
         }
 
         public void Dispose()

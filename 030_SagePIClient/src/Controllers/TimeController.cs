@@ -21,8 +21,8 @@ namespace Sage.PI.Client.Controllers
         {
             Uri requestUri = this.ResolveUri(NOW_FORMAT);
 
-            // Unlike every other call in these controllers, the fifth argument here is false. Keep
-            // it that way when changing this call.
+            // The fifth argument is false, as in the company calls: the time is not read within a
+            // company, so no company header is sent. Keep it that way when changing this call.
             ServerTime timestampResponse = await _requestWrapper.SendSignedRequest<ServerTime>(HttpMethod.Get, requestUri, null, null, false, true);
 
             return timestampResponse;
