@@ -5,23 +5,28 @@ using Xunit;
 
 namespace Enterprise.Tests.P15
 {
-    // 030 Sage.PI.Client through the AccountsHost verbs against the payments-service stand-in.
-    public class PaymentsTests : IDisposable
+    // 030 Sage.PI.Client through the AccountsHost verbs against the payments-service stand-in
+    // (three classes, so that xunit runs them side by side).
+    public abstract class PaymentsTestBase : IDisposable
     {
-        readonly PaymentsFixture pi = new PaymentsFixture();
+        protected readonly PaymentsFixture pi = new PaymentsFixture();
 
         public void Dispose() => pi.Dispose();
 
         // The path and query of the last GET the service received.
-        string LastGet() => pi.ServerLog.ToString().Split('\n').Last(l => l.StartsWith("GET ")).Split(' ')[1];
+        protected string LastGet() => pi.ServerLog.ToString().Split('\n').Last(l => l.StartsWith("GET ")).Split(' ')[1];
 
-        void AssertRefused(string code, params string[] args)
+        protected void AssertRefused(string code, params string[] args)
         {
             var (exit, _, err) = pi.Run(args);
             Assert.Equal(1, exit);
             Assert.Contains(code, err);
         }
 
+    }
+
+    public class PaymentsAccountTests : PaymentsTestBase
+    {
         [Fact]
         public void AccountIsCreatedAndReadBackWithItsSigningKey()
         {
@@ -89,6 +94,33 @@ namespace Enterprise.Tests.P15
         }
 
         [Fact]
+        public void ServerTimeIsRead()
+        {
+            var time = (DateTime)pi.Json("piServerTime")["serverTime"];
+            Assert.InRange(time.ToUniversalTime(), DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow.AddMinutes(1));
+        }
+
+        [Fact]
+        public void RequestWithAWrongSignatureIsRefusedAndItsErrorShown()
+        {
+            pi.UseAccount("d3Jvbmcta2V5");
+            AssertRefused("PI error 401: invalidSignature (The request signature is missing or does not match)", "piGetMandate", "MD1");
+        }
+
+        [Fact]
+        public void MissingBaseEndpointIsRefused()
+        {
+            pi.Endpoint = "";
+            var (exit, _, err) = pi.Run("piServerTime");
+            Assert.Equal(1, exit);
+            Assert.Contains("ArgumentNullException", err);
+            Assert.Contains("baseEndpoint", err);
+        }
+    }
+
+    public class PaymentsMandateTests : PaymentsTestBase
+    {
+        [Fact]
         public void MandateIsCreatedReadMailedAndCancelled()
         {
             var created = pi.Json("piCreateMandate", "gocardless", "reference=M-100", "customerReference=NEW1", "firstName=Cat", "email=cat@example.test", "sendEmail=yes");
@@ -128,6 +160,10 @@ namespace Enterprise.Tests.P15
             AssertRefused("PI error 400: invalidQueryParameter", "piQueryMandates", "raw", "pageSize=3");
         }
 
+    }
+
+    public class PaymentsPaymentTests : PaymentsTestBase
+    {
         [Fact]
         public void PaymentIsCreatedReadQueriedCancelledAndRetried()
         {
@@ -189,30 +225,6 @@ namespace Enterprise.Tests.P15
             Assert.Equal("/api/direct-debit/settlements?origin=api&size=1", LastGet());
             Assert.Equal("ST1", (string)page["settlements"].Single()["settlementId"]);
             AssertRefused("PI error 404: notFound", "piGetSettlement", "ST404");
-        }
-
-        [Fact]
-        public void ServerTimeIsRead()
-        {
-            var time = (DateTime)pi.Json("piServerTime")["serverTime"];
-            Assert.InRange(time.ToUniversalTime(), DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow.AddMinutes(1));
-        }
-
-        [Fact]
-        public void RequestWithAWrongSignatureIsRefusedAndItsErrorShown()
-        {
-            pi.UseAccount("d3Jvbmcta2V5");
-            AssertRefused("PI error 401: invalidSignature (The request signature is missing or does not match)", "piGetMandate", "MD1");
-        }
-
-        [Fact]
-        public void MissingBaseEndpointIsRefused()
-        {
-            pi.Endpoint = "";
-            var (exit, _, err) = pi.Run("piServerTime");
-            Assert.Equal(1, exit);
-            Assert.Contains("ArgumentNullException", err);
-            Assert.Contains("baseEndpoint", err);
         }
     }
 }
