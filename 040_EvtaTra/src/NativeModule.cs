@@ -1206,7 +1206,7 @@ internal partial class NativeModule
     {
         // The dialog is modal and blocks until the user closes it. The native approval is passed
         // across as its first word.
-        new Sage.BankingCloud.Rules.Forms.ApproveTransactionsForm(new Sage.Accounts.BankCloudTransactionApproval(*(int*)transactionApproval)).ShowDialog();
+        new Sage.BankingCloud.Rules.Forms.ApproveTransactionsForm(new Sage.Accounts.BankCloudTransactionApproval((Sage.Accounts.BankCloudTransactionApprovalWrapper.TransactionApproval*)*(int*)transactionApproval)).ShowDialog();
     }
 
     internal unsafe static void BankCloudDestroy(Sage.Accounts.BankCloudWrapper* a)
@@ -1753,7 +1753,7 @@ internal partial class NativeModule
     {
         // The form is kept alive by a GCHandle whose address is stored in the native object. It
         // must later be released with CaptchaFormFree, or the form is never collected.
-        IntPtr intPtr = (IntPtr)GCHandle.Alloc(new Sage.Token.Service.Client.WindowsUI.CaptchaForm(Sage.Accounts.Integration.Utils.nativeStringToManagedString(successUriPath)));
+        IntPtr intPtr = (IntPtr)GCHandle.Alloc(new Sage.Token.Service.Client.WindowsUI.CaptchaForm(Sage.EvtaTra.Utils.nativeStringToManagedString(successUriPath)));
         *(int*)a = (int)intPtr.ToPointer();
         return a;
     }
@@ -1839,7 +1839,7 @@ internal partial class NativeModule
 
     internal unsafe static void CaptchaSetTitle(Sage.TokenService.UI.CaptchaFormWrapper* a, CSGString* title)
     {
-        CaptchaFormGet(*((fi**)a + 1)).Title = Sage.Accounts.Integration.Utils.nativeStringToManagedString(title);
+        CaptchaFormGet(*((fi**)a + 1)).Title = Sage.EvtaTra.Utils.nativeStringToManagedString(title);
     }
 
     /// <summary>
@@ -1847,7 +1847,7 @@ internal partial class NativeModule
     /// </summary>
     internal unsafe static void CaptchaShow(Sage.TokenService.UI.CaptchaFormWrapper* a, CSGString* uri)
     {
-        CaptchaFormGet(*((fi**)a + 1)).NavigateTo(new Uri(Sage.Accounts.Integration.Utils.nativeStringToManagedString(uri)));
+        CaptchaFormGet(*((fi**)a + 1)).NavigateTo(new Uri(Sage.EvtaTra.Utils.nativeStringToManagedString(uri)));
         CaptchaFormGet(*((fi**)a + 1)).ShowDialog();
     }
 
@@ -2079,7 +2079,7 @@ internal partial class NativeModule
 
     internal static void RegisterModuleUninitializer(EventHandler handler)
     {
-        d.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+        ModuleSupport.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
     }
 
     [SecuritySafeCritical]

@@ -16,6 +16,14 @@ namespace BankCloud
     [StructLayout(LayoutKind.Sequential, Size = 176)] public struct BankTransaction { }
     [StructLayout(LayoutKind.Sequential, Size = 24)] public struct BankCloudODBCConnect { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] public struct ITokenProvider { }
+    // Strings id 0, type 24, display name 48, display member 72; vector of Column 96; flags 108-110;
+    // vector of related EntityInfo 112; flags 124-125.
+    [StructLayout(LayoutKind.Sequential, Size = 128)] public struct EntityInfo { }
+    [StructLayout(LayoutKind.Sequential, Size = 52)] public struct Column { }
+    [StructLayout(LayoutKind.Sequential, Size = 72)] public struct EntityObject { }
+    // Not read by the managed code: only handed on.
+    [StructLayout(LayoutKind.Sequential, Size = 48)] public struct BankEntity { }
+    public enum AccountsPostingType { Customer, Supplier }
 
     [StructLayout(LayoutKind.Sequential, Size = 4)]
     public struct BankCloudAssemblyResolver

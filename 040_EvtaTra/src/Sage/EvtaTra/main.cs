@@ -56,10 +56,10 @@ namespace Sage.EvtaTra
       // Fields are read at fixed byte offsets into the native struct, so these offsets must match
       // its native layout exactly. Note that DisplayName sits at 48 and DisplayMember at 72, which
       // is not the order of the assignments.
-      managedEntityInfo.EntityID = stdStringToManagedString((std.basic_string*)entityInfo);
-      managedEntityInfo.TypeName = stdStringToManagedString((std.basic_string*)((byte*)entityInfo + 24));
-      managedEntityInfo.DisplayMember = stdStringToManagedString((std.basic_string*)((byte*)entityInfo + 72));
-      managedEntityInfo.DisplayName = stdStringToManagedString((std.basic_string*)((byte*)entityInfo + 48));
+      managedEntityInfo.EntityID = stdStringToManagedString((std.ak*)entityInfo);
+      managedEntityInfo.TypeName = stdStringToManagedString((std.ak*)((byte*)entityInfo + 24));
+      managedEntityInfo.DisplayMember = stdStringToManagedString((std.ak*)((byte*)entityInfo + 72));
+      managedEntityInfo.DisplayName = stdStringToManagedString((std.ak*)((byte*)entityInfo + 48));
       managedEntityInfo.IsExclusive = *((byte*)entityInfo + 108) != 0;
       managedEntityInfo.IsMandatory = *((byte*)entityInfo + 109) != 0;
       managedEntityInfo.IsDropDown = *((byte*)entityInfo + 110) != 0;
@@ -68,12 +68,12 @@ namespace Sage.EvtaTra
 
       // A native vector is treated as empty when its first two pointer-sized words are equal. In
       // that case DisplayColumns keeps whatever the EntityInfo constructor gave it.
-      std.ColumnVector* displayFields = (std.ColumnVector*)((byte*)entityInfo + 96);
+      std.am* displayFields = (std.am*)((byte*)entityInfo + 96);
       if (*(int*)displayFields != *((int*)displayFields + 1))
       {
         managedEntityInfo.DisplayColumns = NativeColumnsToManaged(displayFields);
       }
-      std.EntityInfoVector* relatedEntities = (std.EntityInfoVector*)((byte*)entityInfo + 112);
+      std.al* relatedEntities = (std.al*)((byte*)entityInfo + 112);
       // Same emptiness test as above. RelatedEntities is only converted when the vector at offset
       // 112 holds at least one element.
       if (*(int*)relatedEntities != *((int*)relatedEntities + 1))
@@ -114,7 +114,7 @@ namespace Sage.Accounts
     private unsafe BankCloudRulesWrapper.EntitiesProvider* m_entityProvider;
     private unsafe BankCloudRulesWrapper.BankCloudRuleManager* m_ruleManager;
 
-    public unsafe BankingCloudRulesController(Sage.BankingCloud.Rules.Interfaces.BankEntity bankId, Sage.BankingCloud.Client.Models.BankTransaction transaction, std.EntitiesProviderSharedPtr* entityProvider, std.RuleManagerSharedPtr* ruleManager)
+    public unsafe BankingCloudRulesController(Sage.BankingCloud.Rules.Interfaces.BankEntity bankId, Sage.BankingCloud.Client.Models.BankTransaction transaction, std.bc* entityProvider, std.bd* ruleManager)
     {
       // Only the raw pointer is copied out of the shared pointer and no reference is taken, so the
       // native owner must keep these objects alive for the lifetime of this controller.
@@ -124,7 +124,7 @@ namespace Sage.Accounts
       _BankID = bankId;
     }
 
-    public unsafe BankingCloudRulesController(Sage.BankingCloud.Rules.Interfaces.BankEntity bankId, std.EntitiesProviderSharedPtr* entityProvider, std.RuleManagerSharedPtr* ruleManager)
+    public unsafe BankingCloudRulesController(Sage.BankingCloud.Rules.Interfaces.BankEntity bankId, std.bc* entityProvider, std.bd* ruleManager)
     {
       m_entityProvider = *((BankCloudRulesWrapper.EntitiesProvider**)entityProvider);
       m_ruleManager = *((BankCloudRulesWrapper.BankCloudRuleManager**)ruleManager);
@@ -132,7 +132,7 @@ namespace Sage.Accounts
       _BankID = bankId;
     }
 
-    public unsafe BankingCloudRulesController(std.EntitiesProviderSharedPtr* entityProvider)
+    public unsafe BankingCloudRulesController(std.bc* entityProvider)
     {
       m_entityProvider = *((BankCloudRulesWrapper.EntitiesProvider**)entityProvider);
       // This constructor has no rule manager, so m_ruleManager stays null and any member that uses
