@@ -130,16 +130,12 @@ public partial class HelpCentreHandler
     IntPtr command = Marshal.StringToHGlobalAnsi(commandName);
     try
     {
-      IntPtr execute = **(IntPtr**)m_commandInterface;
-      return Marshal.GetDelegateForFunctionPointer<NativeExecuteCommand>(execute)((IntPtr)m_commandInterface, command);
+      delegate* unmanaged[Thiscall]<Sage.Accounts.HelpCentre.HelpCentreCommandInterface*, sbyte*, byte> execute = (delegate* unmanaged[Thiscall]<Sage.Accounts.HelpCentre.HelpCentreCommandInterface*, sbyte*, byte>)**(void***)m_commandInterface;
+      return execute(m_commandInterface, (sbyte*)command) != 0;
     }
     finally
     {
       Marshal.FreeHGlobal(command);
     }
   }
-
-  [UnmanagedFunctionPointer(CallingConvention.ThisCall)]
-  [return: MarshalAs(UnmanagedType.U1)]
-  private delegate bool NativeExecuteCommand(IntPtr commandInterface, IntPtr commandName);
 }
