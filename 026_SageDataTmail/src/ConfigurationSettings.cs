@@ -190,7 +190,7 @@ namespace Sage.Data.Tmail
         /// </summary>
         public string ApplicationDataPath
         {
-            get { return _SageDataPath + @"\" + APPLICATION_FOLDER_NAME + @"\"; }
+            get { return _SageDataPath + Path.DirectorySeparatorChar + APPLICATION_FOLDER_NAME + Path.DirectorySeparatorChar; }
         }
 
         public string SageDataPath
