@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
@@ -20,7 +22,7 @@ namespace Sage.Interop
          {
             // GetTypeFromProgID returns null for an unregistered ProgId by default, so
             // CreateInstance then throws and lands in the catch below.
-            object result = Activator.CreateInstance(System.Type.GetTypeFromProgID(ProgId));
+            object result = Activator.CreateInstance(GetTypeFromProgID(ProgId));
             if (result == null)
             {
                throw new Exception("Failed to create " + ProgId);
@@ -41,6 +43,51 @@ namespace Sage.Interop
 		}
 
       /// <summary>
+      /// The class registered under the ProgID, or null. Where COM activation does not exist
+      /// (Mono throws), a class marked with that [ProgId] among the loaded assemblies and those
+      /// beside the program stands for the registered server.
+      /// </summary>
+      public static Type GetTypeFromProgID(string ProgId)
+      {
+         try
+         {
+            Type registered = System.Type.GetTypeFromProgID(ProgId);
+            if (registered != null)
+               return registered;
+         }
+         catch (NotImplementedException)
+         {
+         }
+         Type standIn = FindProgIdClass(AppDomain.CurrentDomain.GetAssemblies(), ProgId);
+         if (standIn != null)
+            return standIn;
+         List<Assembly> beside = new List<Assembly>();
+         foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
+         {
+            try { beside.Add(Assembly.LoadFrom(file)); }
+            catch (Exception) { }
+         }
+         return FindProgIdClass(beside, ProgId);
+      }
+
+      private static Type FindProgIdClass(IEnumerable<Assembly> assemblies, string ProgId)
+      {
+         foreach (Assembly assembly in assemblies)
+         {
+            Type[] types;
+            try { types = assembly.GetTypes(); }
+            catch (Exception) { continue; }
+            foreach (Type type in types)
+            {
+               ProgIdAttribute progId = (ProgIdAttribute)Attribute.GetCustomAttribute(type, typeof(ProgIdAttribute));
+               if (progId != null && progId.Value == ProgId)
+                  return type;
+            }
+         }
+         return null;
+      }
+
+      /// <summary>
       /// Property set
       /// </summary>
       /// <param name="Item">Object to set property on</param>
@@ -50,7 +97,7 @@ namespace Sage.Interop
       {
          // SetField lets the same call assign a public field when the member is not a property.
          // Unlike the other helpers, failures here are not traced.
-         const BindingFlags setPropFlags = BindingFlags.SetProperty | BindingFlags.SetField | BindingFlags.Public;
+         const BindingFlags setPropFlags = BindingFlags.SetProperty | BindingFlags.SetField | BindingFlags.Public | BindingFlags.Instance;
          Item.GetType().InvokeMember(Name, setPropFlags, null, Item, Args);
       }
 
@@ -70,7 +117,7 @@ namespace Sage.Interop
             // Args carries index values for indexed properties; pass null or an empty array for a
             // plain property.
             result = Obj.InvokeMember(Name
-               , BindingFlags.GetField | BindingFlags.GetProperty | BindingFlags.Public
+               , BindingFlags.GetField | BindingFlags.GetProperty | BindingFlags.Public | BindingFlags.Instance
                , null
                , Item
                , Args);
@@ -100,7 +147,7 @@ namespace Sage.Interop
          {
             // Args go to the method in order; a method with no parameters takes null or an empty
             // array.
-            result = Obj.InvokeMember(Name, BindingFlags.InvokeMethod | BindingFlags.Public, null, Item, Args);
+            result = Obj.InvokeMember(Name, BindingFlags.InvokeMethod | BindingFlags.Public | BindingFlags.Instance, null, Item, Args);
          }
          catch (System.Runtime.InteropServices.COMException e)
          {

@@ -48,7 +48,7 @@ namespace Sage.Interop
 
             try
             {
-                Type type = Type.GetTypeFromProgID("Outlook.Application");
+                Type type = COMInterop.GetTypeFromProgID("Outlook.Application");
                 if (type == null)
                     throw new Exception(Properties.Resources.OutlookNotInstalled);
 
@@ -72,7 +72,7 @@ namespace Sage.Interop
                 // a different one through the same process is refused below.
                 if (existingExplorer != null)
                 {
-                    object mapiUtils = Activator.CreateInstance(Type.GetTypeFromProgID("SGHMMAIL.MAPIUtils"));
+                    object mapiUtils = Activator.CreateInstance(COMInterop.GetTypeFromProgID("SGHMMAIL.MAPIUtils"));
 
                     // The comparison is case sensitive and exact; a profile name differing only in
                     // case is treated as a different profile and throws.

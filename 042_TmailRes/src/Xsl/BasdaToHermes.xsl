@@ -4,8 +4,8 @@
   <xsl:output method="xml" indent="yes" encoding="utf-8"/>
   <xsl:template match="/Invoice | /Order">
     <Hermes>
-      <Message Type="{local-name()}" Date="{InvoiceDate | OrderDate}"
-               Reference="{InvoiceReferences/SuppliersInvoiceNumber | OrderReferences/BuyersOrderNumber}"
+      <Message Type="{local-name()}" Reference="{InvoiceReferences/SuppliersInvoiceNumber | OrderReferences/BuyersOrderNumber}"
+               Date="{InvoiceDate | OrderDate}"
                OrderNumber="{InvoiceReferences/BuyersOrderNumber | OrderReferences/BuyersOrderNumber}">
         <From Name="{Supplier/Party}" Email="{Supplier/Contact/EMail}"/>
         <To Account="{Buyer/BuyerReferences/SuppliersCodeForBuyer}" Name="{Buyer/Party}" Email="{Buyer/Contact/EMail}"/>
