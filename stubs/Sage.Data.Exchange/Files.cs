@@ -1,0 +1,117 @@
+// Stand-in for the data-exchange framework's file-sync model (Sage.Data.Exchange.Model): the local queue of
+// files waiting for upload, its query and results, and the artefact description of a file. Written from
+// what 024 calls.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Sage.Data.Exchange.Model
+{
+    public class ArtefactResourceSpecification
+    {
+        public string Type { get; set; }
+        public string LinkType { get; set; }
+        public string LinkId { get; set; }
+    }
+
+    public interface IFileUploadItem
+    {
+        string Id { get; }
+        string FilePath { get; }
+        object ResourceSpecification { get; }
+    }
+
+    public class FileUploadItem : IFileUploadItem
+    {
+        public string Id { get; set; }
+        public string FilePath { get; set; }
+        public object ResourceSpecification { get; set; }
+    }
+
+    /// <summary>Builds the address an uploaded artefact can be found at (served by the engine).</summary>
+    public interface IFileResourceService
+    {
+        string BuildArtefactUrl(IDataset dataset, ArtefactResourceSpecification specification);
+    }
+
+    public interface IFileStorage
+    {
+        string Id { get; }
+        void Add(FileUploadItem item);
+    }
+
+    public interface IFileQueryResult
+    {
+        IFileUploadItem FileUploadItem { get; }
+        void OnUploadComplete();
+    }
+
+    public interface IFileQuery
+    {
+        IEnumerable<IFileQueryResult> Run(DataContext context);
+    }
+
+    public interface ILocalFileQueue : IFileStorage
+    {
+        IList<FileUploadItem> Items { get; }
+        IFileStorage GetFileStorage();
+        IFileQuery GetFileQuery();
+    }
+
+    /// <summary>The files an adapter has queued for upload, in the order they came.</summary>
+    public class LocalFileQueue : ILocalFileQueue
+    {
+        public LocalFileQueue(string appAdapterId)
+        {
+            Id = appAdapterId;
+        }
+
+        public string Id { get; private set; }
+        public IList<FileUploadItem> Items { get; } = new List<FileUploadItem>();
+        public void Add(FileUploadItem item) => Items.Add(item);
+        public IFileStorage GetFileStorage() => this;
+        public IFileQuery GetFileQuery() => OnGetFileQuery();
+        protected virtual IFileQuery OnGetFileQuery() => new LocalFileQueueQuery(this);
+    }
+
+    public class LocalFileQueueQuery : IFileQuery
+    {
+        public LocalFileQueueQuery(ILocalFileQueue localFileQueue)
+        {
+            LocalFileQueue = localFileQueue;
+        }
+
+        public ILocalFileQueue LocalFileQueue { get; private set; }
+        public IEnumerable<IFileQueryResult> Run(DataContext context) => OnRun(context);
+
+        protected virtual IEnumerable<IFileQueryResult> OnRun(DataContext context)
+            => LocalFileQueue.Items.ToList().Select(i => (IFileQueryResult)new LocalFileQueueQueryResult(LocalFileQueue, context, i)).ToList();
+    }
+
+    /// <summary>One queued file; once uploaded it leaves the queue.</summary>
+    public class LocalFileQueueQueryResult : IFileQueryResult
+    {
+        public LocalFileQueueQueryResult(ILocalFileQueue localFileQueue, DataContext context, FileUploadItem fileUploadItem)
+        {
+            LocalFileQueue = localFileQueue;
+            Context = context;
+            FileUploadItem = fileUploadItem;
+        }
+
+        public ILocalFileQueue LocalFileQueue { get; private set; }
+        public DataContext Context { get; private set; }
+        public IFileUploadItem FileUploadItem { get; private set; }
+
+        public virtual void OnUploadComplete() => LocalFileQueue.Items.Remove((FileUploadItem)FileUploadItem);
+    }
+
+    public interface IFileAppService : IAppService
+    {
+        IEnumerable<IFileStorage> GetFileStorage();
+    }
+
+    public abstract class FileAppService : AppService, IFileAppService
+    {
+        public IEnumerable<IFileStorage> GetFileStorage() => OnGetFileStorage();
+        protected abstract IEnumerable<IFileStorage> OnGetFileStorage();
+    }
+}
