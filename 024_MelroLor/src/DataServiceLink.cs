@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using teldaLix;
+using Backup = teldaLix.Backup;
 
 namespace MelroLor
 {

@@ -75,7 +75,7 @@ namespace MelroLor
             /// </returns>
             public bool IsIdKey(PropertySchema propertySchema)
             {
-                return propertySchema.Name == _idPropertyName;
+                return propertySchema.Name == ToCamelCase(_idPropertyName);
             }
 
             /// <summary>
@@ -94,8 +94,8 @@ namespace MelroLor
                 // GetValues relies on the same order.
                 foreach (PropertyInfo propertyInfo in _rowType.GetProperties(BindingFlags.Instance | BindingFlags.Public))
                 {
-                    // The key check compares the camel-cased name, so the id property name must
-                    // already be camel case; for example "Id" becomes "id" and does not match.
+                    // The key check compares camel-cased names, so an id property named "Id"
+                    // matches the "id" column.
                     PropertySchema propertySchema = new PropertySchema(ToCamelCase(propertyInfo.Name), propertyInfo.PropertyType, NameNormalization.CamelCase);
                     properties.Add(propertySchema);
                     if (IsIdKey(propertySchema))

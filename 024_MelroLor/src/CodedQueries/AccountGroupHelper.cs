@@ -28,7 +28,7 @@ namespace MelroLor.CodedQueries
             var sanitizer = new IdSanitizer();
             var sanitizedId = sanitizer.SanitizeProperty(fullId);
             
-            return sanitizedId;
+            return (string)sanitizedId;
         }
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace MelroLor.CodedQueries
             var sanitizer = new IdSanitizer();
             var sanitizedId = sanitizer.SanitizeProperty(id);
             
-            return sanitizedId;
+            return (string)sanitizedId;
         }
     }
 }

@@ -314,7 +314,7 @@ namespace MelroLor.CodedQueries
       {
         var sanitizer = new IdSanitizer();
         string idWithNoSanitaze = $"({financialYear},{periodIndex})";
-        return sanitizer.SanitizeProperty(idWithNoSanitaze);
+        return (string)sanitizer.SanitizeProperty(idWithNoSanitaze);
       }
     }
 

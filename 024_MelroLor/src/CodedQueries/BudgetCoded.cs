@@ -146,7 +146,7 @@ namespace MelroLor.CodedQueries
                     periodValues.Add(child);
                 }
 
-                return periodValues.ToString(Formatting.None);
+                return periodValues.ToString(Newtonsoft.Json.Formatting.None);
             }
 
             private static string[] GetFieldNames(string baseFieldName)
@@ -173,7 +173,7 @@ namespace MelroLor.CodedQueries
                 var sanitizer = new IdSanitizer();
                 var sanitizedId = sanitizer.SanitizeProperty(id);
 
-                return sanitizedId;
+                return (string)sanitizedId;
             }
         }
 

@@ -137,7 +137,7 @@ namespace MelroLor.CodedQueries
                     jsonVATArray.Add("IrishCash");
                     jsonObject.Add("x-VATScheme", jsonVATArray[Convert.ToInt32(inputValues[_vatSchemeOffset])]);
 
-                    return jsonObject.ToString(Formatting.None);
+                    return jsonObject.ToString(Newtonsoft.Json.Formatting.None);
                 }
 
                 /// <summary>
