@@ -49,15 +49,17 @@ namespace Sage.Data.Exchange.Odbc
     }
 
     /// <summary>
-    /// A query given as JSON: { "name", "query" (SQL), "key" (the key column), "isSubQueryOnly", "hidden",
-    /// "description", "formatting" }. It runs the SQL over the dataset's ODBC connection; the columns are
-    /// named by the SQL's aliases and typed by the driver, DBNull becomes null.
+    /// A query given as JSON: { "name", "query" (SQL), "key" (the key column), "columns" (the column names in
+    /// order, where the driver does not give the SQL's aliases as they are, e.g. "status.active"),
+    /// "isSubQueryOnly", "hidden", "description", "formatting" }. It runs the SQL over the dataset's ODBC
+    /// connection; the columns are named by "columns" or the driver and typed by the driver; DBNull becomes null.
     /// </summary>
     public class JSonOdbcDataQuery : DataQuery
     {
         [JsonProperty("name")] private string _name;
         [JsonProperty("query")] public string Query { get; set; }
         [JsonProperty("key")] public string Key { get; set; }
+        [JsonProperty("columns")] public List<string> Columns { get; set; }
         [JsonProperty("isSubQueryOnly")] private bool _isSubQueryOnly;
         [JsonProperty("hidden")] private bool _hidden;
         [JsonProperty("description")] private string _description;
@@ -92,7 +94,7 @@ namespace Sage.Data.Exchange.Odbc
                 {
                     var properties = new PropertySchema[reader.FieldCount];
                     for (int i = 0; i < reader.FieldCount; i++)
-                        properties[i] = new PropertySchema(reader.GetName(i), reader.GetFieldType(i));
+                        properties[i] = new PropertySchema(Columns != null && i < Columns.Count ? Columns[i] : reader.GetName(i), reader.GetFieldType(i));
                     schema.Properties = properties;
                     schema.Key = Key == null ? null : Array.Find(properties, p => p.Name == Key);
                     while (reader.Read())
