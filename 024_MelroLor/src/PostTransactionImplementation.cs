@@ -123,10 +123,8 @@ namespace MelroLor
             var secondLinkIdDetails = VerbSchema.First(x => x.PropertyName == "linkId");
             var secondLinkedId = GetValue(context, secondPayload, secondLinkIdDetails);
 
-            // GetValue returns object, so this compares references, not values; two equal boxed or
-            // string values read separately may still count as different unless GetValue hands
-            // back the same instance.
-            if (firstLinkId != secondLinkedId)
+            // GetValue returns object, so the two ids are compared by value.
+            if (!object.Equals(firstLinkId, secondLinkedId))
                 throw new VerbExecutionException(
                     new NotificationMessage($"linkIds do not match first linkId[{firstLinkId}], second linkId [{secondLinkedId}]"), 
                     false, 

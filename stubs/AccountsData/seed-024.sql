@@ -80,4 +80,4 @@ INSERT INTO AUDIT_SPLIT VALUES
   (7, 7, 'JD', '8000', 0, 0, 0, '2024-06-30', NULL, 'Depreciation', 75, 0, '9', 0, 0, 'Y', 0);
 INSERT INTO AUDIT_USAGE VALUES (1, 1, 2, 500, date('now', '-35 days')), (2, 2, 1, -500, date('now', '-35 days'));
 INSERT INTO CONTACT_HISTORY VALUES (1, 'C', 'BRO001', date('now', '-5 days'), 'Payment chase', 'Called about INV001', 'Beth Rowe'),
-  (2, 'S', 'SUP001', date('now', '-3 days'), 'Delivery', 'Timber delivered late', 'Sam Supply');
+  (2, 'S', 'SUP001', date('now', '-3 days'), 'Delivery', 'Timber delivered ' || char(7) || 'late', 'Sam Supply');

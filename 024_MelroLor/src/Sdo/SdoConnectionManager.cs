@@ -70,6 +70,8 @@ namespace MelroLor.Sdo
         {
             Connections = new Dictionary<int, InternalConnection>();
             cleanupThread = new Thread(CleanupThreadFunc);
+            // A background thread, so it does not keep the process alive when nothing calls StopThread.
+            cleanupThread.IsBackground = true;
             cleanupThread.Start();
         }
 
