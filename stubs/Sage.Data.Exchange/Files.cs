@@ -104,14 +104,30 @@ namespace Sage.Data.Exchange.Model
         public virtual void OnUploadComplete() => LocalFileQueue.Items.Remove((FileUploadItem)FileUploadItem);
     }
 
-    public interface IFileAppService : IAppService
+    public interface IFileAppService
     {
+        string Id { get; }
+        string Name { get; }
+        string Description { get; }
+        IEnumerable<IDataset> GetDatasets();
         IEnumerable<IFileStorage> GetFileStorage();
     }
 
-    public abstract class FileAppService : AppService, IFileAppService
+    /// <summary>The base of an adapter's file service: the storage of files to upload, per dataset.</summary>
+    public abstract class FileAppService : IFileAppService
     {
+        public string Id => OnGetId();
+        public string Name => OnGetName();
+        public string Description => OnGetDescription();
+        public void Initialise(AppAdapter appAdapter) { }
+        public void Uninitialise() { }
+        public IEnumerable<IDataset> GetDatasets() => OnGetDatasets();
         public IEnumerable<IFileStorage> GetFileStorage() => OnGetFileStorage();
+
+        protected abstract string OnGetId();
+        protected abstract string OnGetName();
+        protected virtual string OnGetDescription() => string.Empty;
+        protected virtual IEnumerable<IDataset> OnGetDatasets() => Enumerable.Empty<IDataset>();
         protected abstract IEnumerable<IFileStorage> OnGetFileStorage();
     }
 }
