@@ -1,4 +1,4 @@
-// Stand-in for the data-exchange framework's file-sync model (Sage.Data.Exchange.Model): the local queue of
+// Stand-in for the data-exchange framework's file-sync model (Sage.Data.Exchange.Model, .Engine): the local queue of
 // files waiting for upload, its query and results, and the artefact description of a file. Written from
 // what 024 calls.
 using System.Collections.Generic;
@@ -49,6 +49,38 @@ namespace Sage.Data.Exchange.Model
     {
         IEnumerable<IFileQueryResult> Run(DataContext context);
     }
+
+    public interface IFileAppService
+    {
+        string Id { get; }
+        string Name { get; }
+        string Description { get; }
+        IEnumerable<IDataset> GetDatasets();
+        IEnumerable<IFileStorage> GetFileStorage();
+    }
+
+    /// <summary>The base of an adapter's file service: the storage of files to upload, per dataset.</summary>
+    public abstract class FileAppService : IFileAppService
+    {
+        public string Id => OnGetId();
+        public string Name => OnGetName();
+        public string Description => OnGetDescription();
+        public void Initialise(AppAdapter appAdapter) { }
+        public void Uninitialise() { }
+        public IEnumerable<IDataset> GetDatasets() => OnGetDatasets();
+        public IEnumerable<IFileStorage> GetFileStorage() => OnGetFileStorage();
+
+        protected abstract string OnGetId();
+        protected abstract string OnGetName();
+        protected virtual string OnGetDescription() => string.Empty;
+        protected virtual IEnumerable<IDataset> OnGetDatasets() => Enumerable.Empty<IDataset>();
+        protected abstract IEnumerable<IFileStorage> OnGetFileStorage();
+    }
+}
+
+namespace Sage.Data.Exchange.Engine
+{
+    using Sage.Data.Exchange.Model;
 
     public interface ILocalFileQueue : IFileStorage
     {
@@ -102,32 +134,5 @@ namespace Sage.Data.Exchange.Model
         public IFileUploadItem FileUploadItem { get; private set; }
 
         public virtual void OnUploadComplete() => LocalFileQueue.Items.Remove((FileUploadItem)FileUploadItem);
-    }
-
-    public interface IFileAppService
-    {
-        string Id { get; }
-        string Name { get; }
-        string Description { get; }
-        IEnumerable<IDataset> GetDatasets();
-        IEnumerable<IFileStorage> GetFileStorage();
-    }
-
-    /// <summary>The base of an adapter's file service: the storage of files to upload, per dataset.</summary>
-    public abstract class FileAppService : IFileAppService
-    {
-        public string Id => OnGetId();
-        public string Name => OnGetName();
-        public string Description => OnGetDescription();
-        public void Initialise(AppAdapter appAdapter) { }
-        public void Uninitialise() { }
-        public IEnumerable<IDataset> GetDatasets() => OnGetDatasets();
-        public IEnumerable<IFileStorage> GetFileStorage() => OnGetFileStorage();
-
-        protected abstract string OnGetId();
-        protected abstract string OnGetName();
-        protected virtual string OnGetDescription() => string.Empty;
-        protected virtual IEnumerable<IDataset> OnGetDatasets() => Enumerable.Empty<IDataset>();
-        protected abstract IEnumerable<IFileStorage> OnGetFileStorage();
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the data-exchange framework's write model (Sage.Data.Exchange.Model): verb types, their
+// Stand-in for the data-exchange framework's write model (Sage.Data.Exchange.Model, .Data): verb types, their
 // implementations, the context a verb is applied in and the error it reports. Written from what 024 calls.
 using System;
 using System.Collections.Generic;
@@ -61,6 +61,11 @@ namespace Sage.Data.Exchange.Model
         public void ApplyVerb(VerbDataContext context, string jsonObject) => OnApplyVerb(context, jsonObject);
         protected abstract void OnApplyVerb(VerbDataContext context, string jsonObject);
     }
+}
+
+namespace Sage.Data.Exchange.Data
+{
+    using Sage.Data.Exchange.Model;
 
     public abstract class VerbImplementation
     {
