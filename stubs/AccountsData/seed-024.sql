@@ -1,7 +1,7 @@
 -- 024 (data-sync adapter): the stand-in company's further data. Dates of the open invoices are relative
 -- to the day the database is made, so the overdue dashboards always have something in each band.
 UPDATE COMPANY SET TELEPHONE = '0191 000 0000', E_MAIL = 'office@standin.example', SALES_ANALYSIS_LABEL1 = 'Region',
-  SALES_ANALYSIS_LABEL2 = 'Sector', SALES_ANALYSIS_LABEL3 = 'Rep', PURCHASE_ANALYSIS_LABEL1 = 'Region',
+  SALES_ANALYSIS_LABEL2 = 'Sector', SALES_ANALYSIS_LABEL3 = 'R' || char(1) || 'ep', PURCHASE_ANALYSIS_LABEL1 = 'Region',
   PURCHASE_ANALYSIS_LABEL2 = 'Category', PURCHASE_ANALYSIS_LABEL3 = '', VAT_SCHEME = 2, BUDGETING_METHOD = 0,
   CHART_OF_ACCOUNTS = 1;
 

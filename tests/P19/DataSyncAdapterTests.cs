@@ -341,8 +341,9 @@ namespace Enterprise.Tests.P19
             var rows = _company.Rows("communication");
             Assert.Equal(Company.Id("2"), (string)rows[1]["id"]);
             Assert.Equal(Company.Id("SUP001"), (string)rows[1]["linkId"]);
-            // The seeded note holds a control character.
+            // The seeded note and a customer analysis label (inside the company's JSON) hold control characters.
             Assert.Equal("Timber delivered late", (string)rows[1]["notes"]);
+            Assert.Contains("\"x-customerAnalysis\":[\"Region\",\"Sector\",\"Rep\"]", (string)_company.Rows("company")[0]["extensionProperties"]);
         }
     }
 
