@@ -107,7 +107,7 @@ namespace belriVik
 
                     AdminClient ac = new AdminClient();
                     uint valueCount = 0;
-                    ServiceCallResult res = ac.GetCount<User>(new List<FilterCriterion> { fc }, out valueCount);
+                    ServiceCallResult res = ac.GetCount<User>(new List<FilterCriterion> { fc }, ref valueCount);
                     if (res == ServiceCallResult.SCR_Success)
                     {                        
                         if (valueCount == 0)
@@ -174,7 +174,7 @@ namespace belriVik
             List<CompanyEx> companies = new List<CompanyEx>();
 
             AdminClient ac = new AdminClient();
-            ac.GetCompanyExList(out companies);
+            ac.GetCompanyExList(ref companies);
             foreach (CompanyEx company in companies)
             {
                 string datasetId = ac.GetCloudDatasetId(company.m_Path, false);                

@@ -31,8 +31,8 @@ namespace belriVik
             AdminClient ac = new AdminClient();
             lvCompanies.Items.Clear();
             _companies.Clear();
-            // The out parameter replaces _companies with a new list.
-            ac.GetCompanyExList( out _companies );
+            // The ref parameter replaces _companies with the client's list.
+            ac.GetCompanyExList( ref _companies );
 
             foreach ( var comp in _companies )
             {

@@ -138,7 +138,7 @@ namespace belriVik
 			// 
 			// il
 			// 
-			this.il.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("il.ImageStream")));
+			this.il.Images.AddRange(new System.Drawing.Image[] { new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16) });
 			this.il.TransparentColor = System.Drawing.Color.Transparent;
 			this.il.Images.SetKeyName(0, "pic1.png");
 			this.il.Images.SetKeyName(1, "pic2.png");

@@ -261,7 +261,7 @@ namespace belriVik
 			// The file is hashed before and after editing, so it is uploaded only when its content
 			// changed. Closing notepad without changes sends nothing and shows no message.
 			byte[] hash_1 = Helpers.HashFile(file_local);
-			Process proc = Process.Start("notepad", file_local);
+			Process proc = Process.Start("notepad", "\"" + file_local + "\"");
 			// This blocks the UI thread until notepad is closed.
 			proc.WaitForExit();
 			byte[] hash_2 = Helpers.HashFile(file_local);

@@ -664,10 +664,17 @@ static void session(const char *file, int writable)
 {
     Row *s = add("session"); setn(s, 1, S[dslot()].id); setf(s, 2, "127.0.0.1"); setf(s, 3, file); setn(s, 4, writable);
 }
+/* A local Windows path as Mono's MONO_IOMAP=all sees it: backslashes are directory separators. */
+static const char *localpath(const char *p)
+{
+    static char o[1024]; snprintf(o, sizeof o, "%s", p);
+    for (char *c = o; *c; c++) if (*c == '\\') *c = '/';
+    return o;
+}
 int DownloadServerFile(const char *serverPath, const char *localPath)
 {
     int r = begin(Q_DOWN);
-    if (r == 1 && (r = copyfile(map(serverPath), localPath)) == 1) session(serverPath, 0);
+    if (r == 1 && (r = copyfile(map(serverPath), localpath(localPath))) == 1) session(serverPath, 0);
     return end(r, 1);
 }
 int UploadServerFile(const char *localPath, const char *serverPath)
@@ -676,7 +683,7 @@ int UploadServerFile(const char *localPath, const char *serverPath)
     if (r == 1) {
         char d[1024]; snprintf(d, sizeof d, "%s", map(serverPath));
         char *s = strrchr(d, '/'); if (s) { *s = 0; mkdirs(d); }
-        if ((r = copyfile(localPath, map(serverPath))) == 1) session(serverPath, 1);
+        if ((r = copyfile(localpath(localPath), map(serverPath))) == 1) session(serverPath, 1);
     }
     return end(r, 1);
 }
