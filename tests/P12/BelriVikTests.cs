@@ -40,6 +40,12 @@ namespace Enterprise.Tests.P12
                     var timer = new System.Windows.Forms.Timer { Interval = 50 };
                     timer.Tick += (s, e) => Sweep();
                     timer.Start();
+                    // Mono's WinForms synchronisation context posts (a BackgroundWorker's completion, say) to one
+                    // control made on the first UI thread the process had; this test process has had others.
+                    new WindowsFormsSynchronizationContext();
+                    var invoker = new Control();
+                    invoker.CreateControl();
+                    typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, invoker);
                     _main.Shown += (s, e) => shown.Set();
                     Application.Run(_main);
                 });
@@ -100,9 +106,10 @@ namespace Enterprise.Tests.P12
                     parts.AddRange(All(f).OfType<Label>().Select(l => l.Text));
                     parts.AddRange(All(f).OfType<ListView>().SelectMany(Rows));
                     Seen.Add(string.Join("\n", parts));
+                    // An answer that opens another dialog must post it (BeginInvoke): the sweep is not re-entered.
                     if (Answer != null && Answer(f))
                         continue;
-                    Button yes = All(f).OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.Yes || b.DialogResult == DialogResult.OK);
+                    Button yes = All(f).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes" || b.Text == "OK");
                     if (text != null && yes != null) yes.PerformClick();
                     else if (!(f is belriVik.ClearDownDriveProgressBar)) f.Close();
                 }
@@ -146,6 +153,231 @@ namespace Enterprise.Tests.P12
                 rows = app.Nodes(r => r.Count == 1);
                 Assert.Equal("Sage Accounts", rows.Single().Split('|')[2]);
             }
+        }
+
+        [Fact]
+        public void TestsTheConnectionAndSaysWhenItCannotConnect()
+        {
+            using (var app = new App())
+            {
+                app.Menu("Data Service", "menu_TestDsConnection");
+                Assert.StartsWith("Connect\nSuccessfully connected to service on ", app.Saw("Connect"));
+                app.Service.Control.ShutdownDataService(StandIn.Host);
+                app.Do(() => app.List.Items.Cast<ListViewItem>().First(i => i.SubItems[2].Text == "Data Service").Focused = true);
+                app.Seen.Clear();
+                app.Do(() => ((ToolStripMenuItem)typeof(belriVik.Main).GetField("menu_QueryThreads", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(app.List.FindForm())).PerformClick());
+                Assert.StartsWith("Connect\nUnable to connect to Data Service on 127.0.0.1", app.Saw("Connect"));
+                Assert.DoesNotContain(app.Seen, s => s.StartsWith("Threads"));
+                app.Service.Control.StartDataService(StandIn.Host);
+            }
+        }
+
+        [Fact]
+        public void ClearsDownTheCloudDriveOnlyForACompanyWithNoUsersAndChangesTheSite()
+        {
+            using (var app = new App())
+            {
+                string button = null, company = "1";
+                Form dialog = null;
+                app.Answer = f =>
+                {
+                    if (!(f is belriVik.ClearDownSageDrive) || button == null) return false;
+                    dialog = f;
+                    var lv = (ListView)f.Controls.Find("lvCompanies", true)[0];
+                    lv.Items.Cast<ListViewItem>().First(i => i.Text == company).Selected = true;
+                    f.BeginInvoke(new Action(() => { ((Button)f.Controls.Find(button, true)[0]).PerformClick(); f.Close(); }));
+                    return true;
+                };
+                button = "btnContinue";
+                app.Menu("Data Service", "menu_ClearDownSageDrive");
+                // Bridge Street Bakery (cloud enabled, main site) has a user logged in: refused.
+                Assert.Contains("1|Bridge Street Bakery|C:\\ProgramData\\Accounts\\COMPANY.000\\ACCDATA|2026-12-01 09:15:00|Main", app.Saw("Clear"));
+                Assert.Contains("not closed your Sage 50 Accounts software", app.Saw("Error"));
+                Assert.True(Directory.Exists(app.Service.ServerFile("c/ProgramData/Accounts/COMPANY.000/ACCDATA/COLLABORATE")));
+
+                EditState(app.Service, l => !l.StartsWith("user\t1\t"));
+                Directory.CreateDirectory(Path.Combine(app.Service.Dir, "sagedrive/c0ffee01-0001"));
+                app.Menu("Data Service", "menu_ClearDownSageDrive");
+                Assert.StartsWith("Success\n", app.Saw("Success"));
+                var progress = typeof(belriVik.ClearDownSageDrive).GetField("progressBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                Assert.Equal("C:\\ProgramData\\Accounts\\COMPANY.000\\ACCDATA", ((Control)progress).Controls.Find("lblDataPath", false)[0].Text);
+                Assert.StartsWith("Removing folder: ", ((Control)progress).Controls.Find("lblDescription", false)[0].Text);
+                Assert.False(Directory.Exists(Path.Combine(app.Service.Dir, "sagedrive/c0ffee01-0001")));
+                Assert.False(Directory.Exists(app.Service.ServerFile("c/ProgramData/Accounts/COMPANY.000/ACCDATA/COLLABORATE")));
+
+                button = "btnBecomeMainSite";
+                company = "2";
+                app.Menu("Data Service", "menu_ClearDownSageDrive");
+                var companies = new List<CompanyEx>();
+                app.Service.Admin().GetCompanyExList(ref companies);
+                Assert.Equal(0, companies.First(c => c.m_Id == 2).m_PriorityLevel);
+            }
+        }
+
+        [Fact]
+        public void ClearsTheBankCloudAndPaymentsTokens()
+        {
+            using (var app = new App())
+            {
+                Assert.Contains("bank-token-1", File.ReadAllText(Path.Combine(app.Service.Dir, "state.txt")));
+                app.Menu("Data Service", "menu_ClearBankCloudToken");
+                app.Menu("Data Service", "menu_ClearSagePISigningKey");
+                string state = File.ReadAllText(Path.Combine(app.Service.Dir, "state.txt"));
+                Assert.DoesNotContain("bank-token-1", state);
+                Assert.DoesNotContain("signing-key-1", state);
+            }
+        }
+
+        [Fact]
+        public void ShowsTheCompaniesAndACompanysInfo()
+        {
+            using (var app = new App())
+            {
+                app.Answer = f =>
+                {
+                    if (!(f is belriVik.Companies)) return false;
+                    var lv = (ListView)f.Controls.Find("lvCompanies", true)[0];
+                    lv.Items[1].Focused = true;
+                    f.BeginInvoke(new Action(() =>
+                    {
+                        typeof(belriVik.Companies).GetMethod("lvCompanies_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { f, EventArgs.Empty });
+                        f.Close();
+                    }));
+                    return true;
+                };
+                app.Menu("Data Service", "menu_QueryCompanies");
+                Assert.Contains("2|C:\\ProgramData\\Accounts\\COMPANY.001\\ACCDATA", app.Saw("Companies"));
+                string info = app.Saw("Company Info - Harbour Lights Ltd");
+                Assert.Contains("Id|2\n", info);
+                Assert.Contains("CloudClientId|c0ffee02-0002\n", info);
+                Assert.Contains("LastClashOwner|mary", info);
+            }
+        }
+
+        [Fact]
+        public void ShowsTheServicesDiagnostics()
+        {
+            using (var app = new App())
+            {
+                app.Menu("Data Service", "menu_QueryConnections");
+                Assert.Contains("|127.0.0.1|", app.Saw("Connections"));
+                app.Menu("Data Service", "menu_QueryOpenFiles");
+                Assert.StartsWith("Open Files", app.Saw("Open Files"));
+                app.Menu("Data Service", "menu_QueryThreads");
+                Assert.Contains("Main: announcements and shutdown check", app.Saw("Threads"));
+                app.Menu("Data Service", "menu_QueryCrashDumps");
+                Assert.Contains("sg50svc_20261130.dmp", app.Saw("Crash Dumps"));
+                app.Menu("Data Service", "menu_QueryDataServiceInfo");
+                Assert.Contains("Data Service 24.0.1", app.Saw("Data Service Info"));
+                app.Menu("Data Service", "menu_ServiceMemoryUsage");
+                Assert.Matches("Service Memory Usage(.|\n)*\n[0-9]+\\|[0-9]+", app.Saw("Service Memory Usage"));
+                app.Menu("Data Service", "menu_ServiceCallStats");
+                Assert.Matches("\n1\\|Connect\\|[0-9]+", app.Saw("Service Call Stats"));
+            }
+        }
+
+        [Fact]
+        public void ChangesTheRegistrySettingsOfTheService()
+        {
+            using (var app = new App())
+            {
+                var before = new DataServiceRegSettings();
+                app.Service.Admin().GetDataServiceRegSettings(ref before);
+                app.Answer = f =>
+                {
+                    if (!(f is belriVik.RegSettings)) return false;
+                    ((CheckBox)f.Controls.Find("cb_timeout", true)[0]).Checked = !before.m_RequestTimeoutEnabled;
+                    f.Controls.Find("txtTimeout", true)[0].Text = "45000";
+                    ((Button)f.Controls.Find("btnApply", true)[0]).PerformClick();
+                    return true;
+                };
+                app.Menu("Data Service", "menu_ChangeDsRegistry");
+                var after = new DataServiceRegSettings();
+                app.Service.Admin().GetDataServiceRegSettings(ref after);
+                Assert.Equal(!before.m_RequestTimeoutEnabled, after.m_RequestTimeoutEnabled);
+                Assert.Equal(45000, after.m_RequestTimeoutMs);
+                Assert.Equal(before.m_LogErrors, after.m_LogErrors);
+            }
+        }
+
+        [Fact]
+        public void FlushesDnsGetsTheLogFileAndExportsTheInformation()
+        {
+            using (var app = new App())
+            {
+                app.Menu("Data Service", "menu_FlushDns");
+                Assert.StartsWith("Flush DNS\nSuccessfully flushed DNS cache on ", app.Saw("Flush DNS"));
+
+                app.Menu("Data Service", "menu_GetLogFile");
+                string log = Directory.GetFiles(app.Desktop, "RFSDK Log_v24 (*127.0.0.1).txt").Single();
+                Assert.Equal(File.ReadAllText(app.Service.ServerFile("c/RFSDK Log_v24.txt")), File.ReadAllText(log));
+
+                app.Menu("Data Service", "menu_export");
+                string export = File.ReadAllText(Path.Combine(app.Desktop, "sg50 network diagnostics export.txt"));
+                Assert.StartsWith("Begin - Node\n" + Dns.GetHostName() + "\n127.0.0.1\nData Service\n", export);
+                foreach (string block in new[] { "CompanyEx\n1\nC:\\ProgramData\\Accounts\\COMPANY.000\\ACCDATA", "DataServiceConnection", "ServerThread", "DataServiceRegSettings", "MemUsage", "ServiceCallStat" })
+                    Assert.Contains("Begin - " + block, export);
+                Assert.Contains("Data Service 24.0.1", export);
+            }
+        }
+
+        [Fact]
+        public void RestartsTheDataService()
+        {
+            using (var app = new App())
+            {
+                string pid = File.ReadAllText(Path.Combine(app.Service.Dir, "service.pid"));
+                app.Menu("Data Service", "menu_RestartDs");
+                Assert.StartsWith("Stop Data Service\nData service stopped successfully on 127.0.0.1", app.Saw("Stop"));
+                Assert.StartsWith("Start Data Service\nData service started successfully on 127.0.0.1", app.Saw("Start"));
+                Assert.NotEqual(pid, File.ReadAllText(Path.Combine(app.Service.Dir, "service.pid")));
+            }
+        }
+
+        [Fact]
+        public void EditsTheCompanyFileAndUploadsItOnlyWhenChanged()
+        {
+            string work = Path.Combine(Path.GetTempPath(), "p12-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(work, "c:"));
+            string editor = Path.Combine(work, "edit.sh");
+            string root = FindRoot(), cwd = Environment.CurrentDirectory, path = Environment.GetEnvironmentVariable("PATH");
+            try
+            {
+                Environment.CurrentDirectory = work;
+                Environment.SetEnvironmentVariable("PATH", Path.Combine(root, "stubs/notepad") + ":" + path);
+                Environment.SetEnvironmentVariable("EDITOR", editor);
+                using (var app = new App())
+                {
+                    string remote = app.Service.ServerFile("c/programdata/Sage/Accounts/2016/company");
+                    Directory.CreateDirectory(Path.GetDirectoryName(remote));
+                    File.WriteAllText(remote, "[Company]\nName=Bridge Street Bakery\n");
+                    app.Service.Admin(ClientType.Accounts);
+                    File.WriteAllText(editor, "#!/bin/sh\ntrue\n");
+                    Process.Start("chmod", "+x " + editor).WaitForExit();
+                    app.Menu("Sage Accounts", "menu_editcompanyfile");
+                    Assert.Empty(app.Seen);
+                    File.WriteAllText(editor, "#!/bin/sh\necho 'Telephone=01234' >> \"$1\"\n");
+                    app.Service.Admin(ClientType.Accounts);
+                    app.Menu("Sage Accounts", "menu_editcompanyfile");
+                    Assert.StartsWith("Edit Company File\nCompany file successfully saved and uploaded", app.Saw("Edit"));
+                    Assert.Equal("[Company]\nName=Bridge Street Bakery\nTelephone=01234\n", File.ReadAllText(remote));
+                }
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+                Environment.SetEnvironmentVariable("PATH", path);
+                Environment.SetEnvironmentVariable("EDITOR", null);
+                Directory.Delete(work, true);
+            }
+        }
+
+        static string FindRoot()
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "Enterprise.sln")))
+                dir = dir.Parent;
+            return dir.FullName;
         }
     }
 }
