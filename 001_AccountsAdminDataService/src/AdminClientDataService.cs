@@ -97,11 +97,11 @@ namespace AccountsAdminDataService
 
                 if (isRawConnect)
                 {
-                    result = _ac.Connect_Raw(host, majorVersion, appName, clientType);
+                    result = (ServiceResultMessageEnum)_ac.Connect_Raw(host, majorVersion, appName, clientType);
                 }
                 else
                 {
-                    result = _ac.Connect(host, appName, clientType);
+                    result = (ServiceResultMessageEnum)_ac.Connect(host, appName, clientType);
                 }
 
                 if (result == ServiceResultMessageEnum.ResultSuccess)
@@ -112,7 +112,7 @@ namespace AccountsAdminDataService
                     if (!isRawConnect)
                     {
                         var data = new teldaLix.Settings();
-                        result = _ac.GetSettings(ref data);
+                        result = (ServiceResultMessageEnum)_ac.GetSettings(ref data);
 
                         if (result != ServiceResultMessageEnum.ResultSuccess)
                         {
@@ -152,8 +152,14 @@ namespace AccountsAdminDataService
         private void SendDataServiceMessage(ServiceResultMessageEnum message, string notification)
         {
             // Posts the message on the UI thread, because these callers can run on task threads.
-            GalaSoft.MvvmLight.Threading.DispatcherHelper.CheckBeginInvokeOnUI(() =>
-                GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new GalaSoft.MvvmLight.Messaging.NotificationMessage<ServiceResultMessageEnum>(message, notification)));
+            Action send = () =>
+                GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new GalaSoft.MvvmLight.Messaging.NotificationMessage<ServiceResultMessageEnum>(message, notification));
+            // Off the UI thread, CheckBeginInvokeOnUI calls Dispatcher.BeginInvoke(Delegate, object[]), which Mono lacks.
+            var ui = GalaSoft.MvvmLight.Threading.DispatcherHelper.UIDispatcher;
+            if (ui != null && !ui.CheckAccess())
+                ui.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, send);
+            else
+                GalaSoft.MvvmLight.Threading.DispatcherHelper.CheckBeginInvokeOnUI(send);
         }
 
 
@@ -311,7 +317,7 @@ namespace AccountsAdminDataService
             {
                 // get general settings
                 teldaLix.Settings data = new teldaLix.Settings();
-                result = _ac.GetSettings(ref data);
+                result = (ServiceResultMessageEnum)_ac.GetSettings(ref data);
 
                 if (CheckDataServiceResult(result))
                 {
@@ -393,7 +399,7 @@ namespace AccountsAdminDataService
             if (IsConnected)
             {
                 teldaLix.ProxySettings settings = new teldaLix.ProxySettings();
-                result = _ac.GetProxySettings(ref settings);
+                result = (ServiceResultMessageEnum)_ac.GetProxySettings(ref settings);
 
                 if (CheckDataServiceResult(result))
                 {
@@ -426,7 +432,7 @@ namespace AccountsAdminDataService
                     Domain = settings.Domain ?? string.Empty
                 };
 
-                result = _ac.SetProxySettings(advSettings);
+                result = (ServiceResultMessageEnum)_ac.SetProxySettings(advSettings);
             }
         }
 
@@ -452,7 +458,7 @@ namespace AccountsAdminDataService
                     IsEmailNotificationEnabled = settings.IsEmailNotificationsEnabled
                 };
 
-                ServiceResultMessageEnum resultGeneralSettings = _ac.SetSettings(dataSettings);
+                ServiceResultMessageEnum resultGeneralSettings = (ServiceResultMessageEnum)_ac.SetSettings(dataSettings);
                 // Stays at OperationTimeout when the general save fails and the file-type save
                 // never runs. The else-if below then reports the general result instead.
                 ServiceResultMessageEnum resultFileTypeSetting = ServiceResultMessageEnum.OperationTimeout;
@@ -525,7 +531,7 @@ namespace AccountsAdminDataService
                 }
             }
 
-            result = _ac.QueryData(startIndex, pageCount, ref data, ref count, sortCriteria, filterCriteria);
+            result = (ServiceResultMessageEnum)_ac.QueryData(startIndex, pageCount, ref data, ref count, sortCriteria, filterCriteria);
 
             if (CheckDataServiceResult(result))
             {
@@ -598,7 +604,7 @@ namespace AccountsAdminDataService
             {
                 List<EmailNotification> data = new List<EmailNotification>();
 
-                result = _ac.GetToNotificationEmailAddress(startIndex, pageCount, ref data, ref count, sortCriteria, filterCriteria);
+                result = (ServiceResultMessageEnum)_ac.GetToNotificationEmailAddress(startIndex, pageCount, ref data, ref count, sortCriteria, filterCriteria);
 
                 if (result == ServiceResultMessageEnum.ResultSuccess)
                 {
@@ -659,8 +665,8 @@ namespace AccountsAdminDataService
             {
                 // For example, 1 gives the singular format, 3 gives the plural format, and 0 gives
                 // the no-users text.
-                userOverviewItem.Title = userCount == 1 ? string.Format(Properties.Resources.DataService_UsersOverviewFormatSingular, userCount) :
-                                        userCount != 0 ? string.Format(Properties.Resources.DataService_UsersOverviewFormatPlural, userCount) : Properties.Resources.DataService_NoUsersOverviewStatus;
+                userOverviewItem.Title = userCount == 1 ? string.Format(Properties.Resources.DataService_UsersOverviewFormatSingular, userCount, userCount) :
+                                        userCount != 0 ? string.Format(Properties.Resources.DataService_UsersOverviewFormatPlural, userCount, userCount) : Properties.Resources.DataService_NoUsersOverviewStatus;
                 userOverviewItem.Status = userCount == 0 ? StatusEnum.Information : StatusEnum.CheckOk;
                 items.Add(userOverviewItem);
 
@@ -815,7 +821,7 @@ namespace AccountsAdminDataService
 
             // Takes one row with the newest date first for this company, so the first row is the
             // latest check.
-            result = _ac.QueryData(0, 1, ref data, ref count, sortCriteria, filterCriteria);
+            result = (ServiceResultMessageEnum)_ac.QueryData(0, 1, ref data, ref count, sortCriteria, filterCriteria);
             
             if (data.Count() > 0)
             {
@@ -847,7 +853,7 @@ namespace AccountsAdminDataService
                 Value = company.Id.ToString()
             });
 
-            result = _ac.QueryData(0, 1, ref data, ref count, sortCriteria, filterCriteria);
+            result = (ServiceResultMessageEnum)_ac.QueryData(0, 1, ref data, ref count, sortCriteria, filterCriteria);
             
             if (data.Count() > 0)
             {
@@ -870,7 +876,7 @@ namespace AccountsAdminDataService
 
             uint count = 0;
 
-            result = _ac.GetCount<User>(filterCriteria, ref count);
+            result = (ServiceResultMessageEnum)_ac.GetCount<User>(filterCriteria, ref count);
 
             return count;
         }
@@ -906,7 +912,7 @@ namespace AccountsAdminDataService
                 Value = 0.ToString()
             });
 
-            result = _ac.QueryData(startIndex, pageCount, ref data, ref count, sortCriteria, filterCriteria);
+            result = (ServiceResultMessageEnum)_ac.QueryData(startIndex, pageCount, ref data, ref count, sortCriteria, filterCriteria);
             
             if (result == ServiceResultMessageEnum.ResultSuccess)
             {
@@ -927,7 +933,7 @@ namespace AccountsAdminDataService
 
             List<CheckDataResult> data = new List<CheckDataResult>();
 
-            result = _ac.QueryData(startIndex, pageCount, ref data, ref count, sortCriteria, filterCriteria);
+            result = (ServiceResultMessageEnum)_ac.QueryData(startIndex, pageCount, ref data, ref count, sortCriteria, filterCriteria);
 
             if (result == ServiceResultMessageEnum.ResultSuccess)
             {
@@ -1039,7 +1045,7 @@ namespace AccountsAdminDataService
             List<BackupItem> items = new List<BackupItem>();
             List<Backup> data = new List<Backup>();
 
-            result = _ac.QueryData(startIndex, pageCount, ref data, ref count, sortCriteria, filterCriteria);
+            result = (ServiceResultMessageEnum)_ac.QueryData(startIndex, pageCount, ref data, ref count, sortCriteria, filterCriteria);
 
             if (result == ServiceResultMessageEnum.ResultSuccess)
             {
@@ -1094,7 +1100,7 @@ namespace AccountsAdminDataService
             var data = new List<CheckDataResult>();
             // Returns the first check dated before dateTime, with no sort applied, so which row
             // comes back depends on the server's order.
-            result = _ac.QueryData(0, 1, ref data, ref count, null, filters);
+            result = (ServiceResultMessageEnum)_ac.QueryData(0, 1, ref data, ref count, null, filters);
             
             if (data.Count() > 0)
             {
@@ -1134,6 +1140,8 @@ namespace AccountsAdminDataService
                     {
                         case "CompanyOverviewItem":
                         case "CompanyItem":
+                            // Counted under the same data priority filter LoadCompanyItems pages with.
+                            filterCriteria.Add(new FilterCriterion { Column = ColumnName.DataPriorityLevel, Operator = FilterOperator.Equal, Value = 0.ToString() });
                             result = _ac.GetCount<Company>(filterCriteria, ref itemCount);
                             break;
                         case "BackupItem":
@@ -1404,7 +1412,7 @@ namespace AccountsAdminDataService
             result = ServiceResultMessageEnum.ResultSuccess;
             if (typeof(T).Name == typeof(EmailNotificationItem).Name)
             {
-                result = _ac.SetEmailNotifications(ConvertEmailNotificationItems(_cachedEmailNotificationitems.ToList()), false);
+                result = (ServiceResultMessageEnum)_ac.SetEmailNotifications(ConvertEmailNotificationItems(_cachedEmailNotificationitems.ToList()), false);
                 if (result == ServiceResultMessageEnum.ResultSuccess)
                 {
                     resultCount = Convert.ToUInt32(_cachedEmailNotificationitems.Count);
@@ -1427,7 +1435,7 @@ namespace AccountsAdminDataService
             var notifications = empty ? new List<EmailNotificationItem>() :
                 GetRange<EmailNotificationItem>(0, countNotifications, out totalCount);
 
-            return _ac.SetEmailNotifications(ConvertEmailNotificationItems(notifications.ToList()), true);
+            return (ServiceResultMessageEnum)_ac.SetEmailNotifications(ConvertEmailNotificationItems(notifications.ToList()), true);
         }
         #endregion Back up server
 
