@@ -62,6 +62,11 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Common
         /// <summary>
         /// Updating cached feed
         /// </summary>
-        PingInfo
+        PingInfo,
+        // The names the update service and its window use for the same checks.
+        SoftwareUpdates = CheckUpdates,
+        CheckForUpdatesType_Download = CheckUpdates,
+        SoftwareAndProductInfoUpdates = PingVersion,
+        ProductFeeds = PingInfo
     };
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using CalbeTro.Platform.Common;
+using CalbeTroPlatformInterfaces;
 
 namespace CalbeTro.Platform.Installation.SoftwareUpdates.Common
 {

@@ -47,6 +47,23 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Common
         /// Installation or Validation or Download or Bad Signature or Bad checksum or Bad MD5
         /// </summary>
         Failed,
+        /// <summary>
+        /// Download failed with no transfer error code to explain it.
+        /// </summary>
+        TransferFailed,
+        /// <summary>
+        /// Installation failed.
+        /// </summary>
+        InstallFailed,
+        // The names the update window uses for the states above.
+        Transfer = AwaitingDownload,
+        ReadyToInstall = Downloaded,
+        SoftwareUpdateTicketState_ReadyToInstall = Downloaded,
+        Installation = Validated,
+        ValidateFailed = Invalid,
+        SoftwareUpdateTicketState_ValidateFailed = Invalid,
+        Error = Failed,
+        SoftwareUpdateTicketState_InstallFailed = InstallFailed,
     }
     #endregion
 
