@@ -103,8 +103,8 @@ namespace Enterprise.Tests.P07
         [Fact]
         public void SuspendResumeAndCancelFollowTheCanRules()
         {
-            byte[] data = Serve("slow.bin", 400000);
-            _server.DelayPerChunkMs = 15;
+            byte[] data = Serve("slow.bin", 600000);
+            _server.DelayPerChunkMs = 25;
             ManualResetEventSlim completed = new ManualResetEventSlim();
             _controller.TransferCompleted += (s, e) => completed.Set();
 
@@ -117,7 +117,7 @@ namespace Enterprise.Tests.P07
             _controller.SuspendTransfer(id);
             ITransferStatistics suspended = _controller.GetTransferStatistics(id);
             Assert.Equal(TransferState.Suspended, suspended.TransferState);
-            Assert.True(suspended.BytesTransferred < 400000m);
+            Assert.True(suspended.BytesTransferred < 600000m);
             Assert.False(_controller.CanSuspendTransfer(id));
             Assert.True(_controller.CanResumeTransfer(id));
             Assert.True(_controller.CanCancelTransfer(id));
@@ -130,7 +130,7 @@ namespace Enterprise.Tests.P07
             Assert.Equal(data, File.ReadAllBytes(Path.Combine(_controller.CompletedRepository, "slow.bin")));
 
             // A cancelled transfer is gone, with what it had downloaded.
-            _server.DelayPerChunkMs = 15;
+            _server.DelayPerChunkMs = 25;
             Guid other = Create(_server.BaseUrl + "slow.bin", "other.bin");
             WaitFor(() => _controller.HasResumedTransfer(other));
             _controller.CancelTransfer(other);
