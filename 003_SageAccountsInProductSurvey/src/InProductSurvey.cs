@@ -211,7 +211,9 @@ namespace Sage.Accounts.InProductSurvey
             switch (surveyPrompt.PromptResult)
             {
                 case SurveyPromptResult.ShowNow:
-                    Process.Start(surveyToShow.URL);
+                    // Mono's shell execute never runs its xdg-open fallback for a URL: on Unix the URL goes to xdg-open by name.
+                    bool unix = Environment.OSVersion.Platform == PlatformID.Unix;
+                    Process.Start(unix ? "xdg-open" : surveyToShow.URL, unix ? "\"" + surveyToShow.URL + "\"" : null);
                     // The survey is marked Completed once the browser is launched. Whether the
                     // survey was actually filled in is not tracked.
                     surveyToShow.State = SurveyState.Completed;
