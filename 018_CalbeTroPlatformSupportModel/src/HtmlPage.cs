@@ -1,6 +1,6 @@
 namespace CalbeTro.Platform.Support.Model
 {
-    using Common.Controls;
+    using Sage.Common.Controls;
     using System;
     using System.Collections.Generic;
     using System.Drawing;
