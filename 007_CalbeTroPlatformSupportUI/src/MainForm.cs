@@ -49,11 +49,20 @@ namespace CalbeTro.Platform.Support.UI
             _model.CleanUp();
         }
 
+        /// <summary>The page last handed to the browser.</summary>
+        public string ShownPage { get; private set; }
+
+        private void ShowPage(string html)
+        {
+            ShownPage = html;
+            _webBrowser.DocumentText = html;
+        }
+
         #region IMainFormView Members
 
         public void SetHTMLPage(HtmlPage htmlPage)
         {
-            _webBrowser.DocumentText = htmlPage.Html;
+            ShowPage(htmlPage.Html);
         }
 
         public void Print()
@@ -154,17 +163,17 @@ namespace CalbeTro.Platform.Support.UI
 
         public void SetProgressPage(string progressPage)
         {
-            _webBrowser.DocumentText = progressPage;
+            ShowPage(progressPage);
         }
 
         public void SetSendingEmailProgressPage(string sendingEmailProgressPage)
         {
-            _webBrowser.DocumentText = sendingEmailProgressPage;
+            ShowPage(sendingEmailProgressPage);
         }
 
         public void SetErrorPage(string errorPage)
         {
-            _webBrowser.DocumentText = errorPage;
+            ShowPage(errorPage);
         }
 
         public void EnableControls(bool enable)

@@ -114,6 +114,7 @@ namespace DesktopHost
             object before = null;
             UI.Commands.Add(loaded, ref before);
             loaded.InvokeCommand(null);
+            SupportMenu.Register(this, _applications[0]);
             BuildMenu(true);
         }
 
