@@ -67,7 +67,8 @@ namespace Enterprise.Tests.P05
         [Fact]
         public void EmailHandsBothMaskedFilesToTheMailClientAndRemovesThem()
         {
-            var before = Directory.Exists(Outbox) ? Directory.GetFiles(Outbox) : new string[0];
+            bool existed = Directory.Exists(Outbox);
+            var before = existed ? Directory.GetFiles(Outbox) : new string[0];
             var result = Model().SendEmail();
             Assert.True(result.Success);
             string message = Directory.GetFiles(Outbox).Except(before).Single();
@@ -91,6 +92,7 @@ namespace Enterprise.Tests.P05
             finally
             {
                 File.Delete(message);
+                if (!existed) Directory.Delete(Outbox);
             }
         }
 
