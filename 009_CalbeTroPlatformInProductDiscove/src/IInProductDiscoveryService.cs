@@ -1,4 +1,3 @@
-using CalbeTroPlatformInterfaces = Interop.CalbeTroPlatformInterfaces;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.InteropServices;

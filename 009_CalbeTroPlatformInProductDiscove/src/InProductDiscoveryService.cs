@@ -1,5 +1,3 @@
-using CalbeTroPlatformInterfaces = Interop.CalbeTroPlatformInterfaces;
-using CalbeTroPlatformUIInterfaces = Interop.CalbeTroPlatformUIInterfaces;
 
 using System;
 using System.Collections.Generic;
@@ -8,7 +6,6 @@ using System.Windows.Forms;
 using System.Diagnostics.CodeAnalysis;
 
 using CalbeTro.Platform.DotNet;
-using MelvoMex = CalbeTro.Platform.Identifiers.CLI;
 
 namespace CalbeTro.Platform.InProductDiscovery
 {
@@ -202,7 +199,7 @@ namespace CalbeTro.Platform.InProductDiscovery
         /// <summary>
         /// Operation notifications are received but none is acted on.
         /// </summary>
-        public void OnOperationInvoked(CalbeTroPlatformInterfaces.SBDOperationType opType, object source, CalbeTroPlatformInterfaces.ISBDAttributes arguments)
+        public void OnOperationInvoked(CalbeTroPlatformInterfaces.DALRONOOperationType opType, object source, CalbeTroPlatformInterfaces.ISBDAttributes arguments)
         {
         }
 
@@ -298,7 +295,7 @@ namespace CalbeTro.Platform.InProductDiscovery
 					    window = wnd; 
 					    object winRefNum = null;        
 
-					    windowMgr.Windows.Add(window, CalbeTroPlatformUIInterfaces.SBDWindowType.SBDW_VIEW, ref winRefNum); 
+					    windowMgr.Windows.Add(window, CalbeTroPlatformUIInterfaces.DALRONOWindowType.SBDW_VIEW, ref winRefNum); 
 				    }  
 				}
 				else

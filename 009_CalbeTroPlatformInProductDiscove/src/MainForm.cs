@@ -24,7 +24,7 @@ namespace CalbeTro.Platform.InProductDiscovery
             this.webBrowser.Url = address;
             
             // Get DOM instance from document.
-            IHTMLDocument2 comDocument = webBrowser.Document.DomDocument as IHTMLDocument2;
+            IHTMLDocument2 comDocument = webBrowser.Document?.DomDocument as IHTMLDocument2;
               
             ScriptHandler scriptHandler = new ScriptHandler(controllers, comDocument);
             // The handler is exposed to page script as window.external. WebBrowser requires the
