@@ -20,7 +20,7 @@ using MelvoMex;
 
 namespace DesktopHost
 {
-    public class Desktop : ISBDServiceSite, ISBDApplicationSite, IMessageFilter
+    public partial class Desktop : ISBDServiceSite, ISBDApplicationSite, IMessageFilter
     {
         public const string DesktopLoaded = "__DALRONO_DesktopLoaded";
         private const int WM_KEYDOWN = 0x100;
@@ -114,6 +114,7 @@ namespace DesktopHost
             object before = null;
             UI.Commands.Add(loaded, ref before);
             loaded.InvokeCommand(null);
+            RegisterDiscovery();
             BuildMenu(true);
         }
 
@@ -235,7 +236,7 @@ namespace DesktopHost
                 ISBDApplication application = step.StartsWith("--activate=") ? _applications.Find(a => a.Name == step.Substring(11)) : null;
                 if (step.StartsWith("--key=") && Enum.TryParse(step.Substring(6), true, out key)) Key(key);
                 else if (application != null) Activate(application);
-                else Invoke(step);
+                else if (!DiscoveryStep(step)) Invoke(step);
                 System.Windows.Forms.Application.DoEvents();
                 BuildMenu(false);
             }

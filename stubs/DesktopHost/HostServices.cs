@@ -63,8 +63,8 @@ namespace DesktopHost
             return _services.TryGetValue(Identifier, out service) ? service : base.GetService(Identifier);
         }
 
-        public void Add(ISBDOperationNotify Notify) { _listeners.Add(Notify); }
-        public void Remove(ISBDOperationNotify Notify) { _listeners.Remove(Notify); }
+        public void Add(ISBDOperationNotify Notify) { _listeners.Add(Notify); Console.WriteLine("listener added {0}", Notify.GetType().Name); }
+        public void Remove(ISBDOperationNotify Notify) { if (_listeners.Remove(Notify)) Console.WriteLine("listener removed {0}", Notify.GetType().Name); }
 
         /// <summary>Tells every listener of an operation (Source: the command, application or window).</summary>
         public void OnOperationInvoked(DALRONOOperationType Type, object Source, ISBDAttributes Arguments)

@@ -1,0 +1,101 @@
+using System.Collections.Generic;
+using System.Linq;
+using Enterprise.Tests.P02;
+using Xunit;
+
+namespace Enterprise.Tests.P03
+{
+    // 009 as the desktop loads it: SBDDesktop.exe (stubs/DesktopHost) starts the service, and the native
+    // application's Help command "In-Product Discovery" registers its attributes and shows the page.
+    public class DiscoveryTests
+    {
+        private const string Shop = "https://shop.uk.example/inproduct/accounts.aspx?versionid=27";
+
+        private static void InOrder(List<string> lines, params string[] expected)
+        {
+            int at = -1;
+            foreach (string line in expected)
+            {
+                int next = lines.IndexOf(line, at + 1);
+                Assert.True(next > at, "missing \"" + line + "\" after line " + at + " in:\n" + string.Join("\n", lines));
+                at = next;
+            }
+        }
+
+        [Fact]
+        public void StartsWithTheDesktopAndShowsThePageBuiltFromTheApplicationsAttributes()
+        {
+            var lines = DesktopHostTests.Run("--attribute=ProductName=accounts", "--attribute=VersionId=27", "InProductDiscovery", "--close");
+            InOrder(lines,
+                "listener added InProductDiscoveryService",
+                "service started In-Product Discovery Service {59c2362b-c80a-4bf6-8d67-6e5356221806}",
+                "menu Help > In-Product Discovery",
+                "browser page " + Shop,
+                "window added In Product Discovery (hosted)",
+                "in-product discovery: page " + Shop + ", active window In Product Discovery",
+                "listener removed InProductDiscoveryService",
+                "desktop closed");
+        }
+
+        [Fact]
+        public void TheIrishLocaleUsesTheIrishShopAndNoVersionLeavesNoQuery()
+        {
+            var lines = DesktopHostTests.Run("--attribute=productname=payroll", "--attribute=LOCALE=en-ie", "InProductDiscovery", "--close");
+            Assert.Contains("browser page https://shop.ie.example/inproduct/payroll.aspx", lines);
+        }
+
+        [Fact]
+        public void ACustomAddressIsUsedAsGivenAndABadOneShowsNothing()
+        {
+            var custom = DesktopHostTests.Run("--attribute=ipduri=http://127.0.0.1/ipd?a=1", "--attribute=VersionId=27", "InProductDiscovery", "--close");
+            Assert.Contains("browser page http://127.0.0.1/ipd?a=1", custom);
+
+            var bad = DesktopHostTests.Run("--attribute=ipduri=http://[bad", "InProductDiscovery", "--close");
+            Assert.Contains("in-product discovery: no page, active window -", bad);
+            Assert.DoesNotContain(bad, l => l.StartsWith("window added In Product Discovery"));
+        }
+
+        [Fact]
+        public void ASecondShowActivatesTheSameWindowAndReloadsOnlyWhenAsked()
+        {
+            var lines = DesktopHostTests.Run("--attribute=ProductName=accounts", "--attribute=VersionId=27",
+                "InProductDiscovery", "ExampleWindow", "InProductDiscovery", "InProductDiscoveryRefresh", "--close");
+            InOrder(lines,
+                "window added Example window (hosted)",
+                "notify InvokeCommand command InProductDiscovery",
+                "in-product discovery: page " + Shop + ", active window In Product Discovery",
+                "notify InvokeCommand command InProductDiscoveryRefresh",
+                "browser reload " + Shop,
+                "in-product discovery: page " + Shop + ", active window In Product Discovery");
+            Assert.Single(lines, l => l.StartsWith("window added In Product Discovery"));
+            Assert.Single(lines, l => l.StartsWith("browser reload"));
+        }
+
+        [Fact]
+        public void PageScriptReachesTheRegisteredControllerAndUnknownNamesAreIgnored()
+        {
+            var lines = DesktopHostTests.Run("InProductDiscovery", "--script=Wishlist,add", "--script=Basket,add", "--close");
+            InOrder(lines,
+                "page script window.external.Process(Wishlist, add)",
+                "page script window.external.Process(Basket, add)",
+                "controller Basket: add");
+            Assert.Single(lines, l => l.StartsWith("controller "));
+            Assert.DoesNotContain(lines, l => l.StartsWith("script failed"));
+        }
+
+        [Fact]
+        public void ExternalLinksAreNotLoadedButHandedToTheSystemBrowser()
+        {
+            var lines = DesktopHostTests.Run("InProductDiscovery", "--navigate=ssbsexternal://shop.uk.example/buy?item=1",
+                "--navigate=https://shop.uk.example/other", "--close");
+            // no system browser can be started on this machine: Mono's error tells of the hand-off
+            InOrder(lines,
+                "page link ssbsexternal://shop.uk.example/buy?item=1",
+                "navigate failed: Cannot find the specified file",
+                "page link https://shop.uk.example/other",
+                "browser page https://shop.uk.example/other",
+                "page shown https://shop.uk.example/other");
+            Assert.DoesNotContain(lines, l => l.StartsWith("browser page ssbsexternal"));
+        }
+    }
+}
