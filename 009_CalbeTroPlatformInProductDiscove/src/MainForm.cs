@@ -63,7 +63,9 @@ namespace CalbeTro.Platform.InProductDiscovery
                         builder = new UriBuilder(e.Url);
                         builder.Scheme = Uri.UriSchemeHttp;
                     }
-                    System.Diagnostics.Process.Start(builder.Uri.AbsoluteUri);
+                    // Mono's shell execute never runs its xdg-open fallback for a URL: on Unix the URL goes to xdg-open by name.
+                    bool unix = Environment.OSVersion.Platform == PlatformID.Unix;
+                    System.Diagnostics.Process.Start(unix ? "xdg-open" : builder.Uri.AbsoluteUri, unix ? "\"" + builder.Uri.AbsoluteUri + "\"" : null);
                     break;
             }
         }

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using Enterprise.Tests.P02;
 using Xunit;
@@ -84,18 +87,34 @@ namespace Enterprise.Tests.P03
         }
 
         [Fact]
-        public void ExternalLinksAreNotLoadedButHandedToTheSystemBrowser()
+        public void ExternalLinksAreNotLoadedButHandedToTheSystemBrowserAsHttpOrHttps()
         {
-            var lines = DesktopHostTests.Run("InProductDiscovery", "--navigate=ssbsexternal://shop.uk.example/buy?item=1",
-                "--navigate=https://shop.uk.example/other", "--close");
-            // no system browser can be started on this machine: Mono's error tells of the hand-off
-            InOrder(lines,
-                "page link ssbsexternal://shop.uk.example/buy?item=1",
-                "navigate failed: Cannot find the specified file",
-                "page link https://shop.uk.example/other",
-                "browser page https://shop.uk.example/other",
-                "page shown https://shop.uk.example/other");
-            Assert.DoesNotContain(lines, l => l.StartsWith("browser page ssbsexternal"));
+            // the system's URL opener, xdg-open, replaced by one that prints what it is handed
+            string bin = Path.Combine(Path.GetTempPath(), "p03-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(bin);
+            try
+            {
+                File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"system browser $1\"\n");
+                Process.Start("chmod", "+x '" + Path.Combine(bin, "xdg-open") + "'").WaitForExit();
+                var path = new Dictionary<string, string> { { "PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH") } };
+                var lines = DesktopHostTests.Run(path, "InProductDiscovery", "--navigate=ssbsexternal://shop.uk.example/buy?item=1",
+                    "--navigate=ssbexternal://shop.uk.example/help", "--navigate=https://shop.uk.example/other", "--close");
+                InOrder(lines,
+                    "page link ssbsexternal://shop.uk.example/buy?item=1",
+                    "page shown https://shop.uk.example/inproduct/.aspx",
+                    "page link ssbexternal://shop.uk.example/help",
+                    "page shown https://shop.uk.example/inproduct/.aspx",
+                    "page link https://shop.uk.example/other",
+                    "browser page https://shop.uk.example/other",
+                    "page shown https://shop.uk.example/other");
+                Assert.Contains("system browser https://shop.uk.example/buy?item=1", lines);
+                Assert.Contains("system browser http://shop.uk.example/help", lines);
+                Assert.Equal(2, lines.Count(l => l.StartsWith("system browser")));
+            }
+            finally
+            {
+                Directory.Delete(bin, true);
+            }
         }
     }
 }
