@@ -24,7 +24,7 @@ namespace CalbeTro.Platform.InProductDiscovery
             this.webBrowser.Url = address;
             
             // Get DOM instance from document.
-            IHTMLDocument2 comDocument = webBrowser.Document.DomDocument as IHTMLDocument2;
+            IHTMLDocument2 comDocument = webBrowser.Document?.DomDocument as IHTMLDocument2;
               
             ScriptHandler scriptHandler = new ScriptHandler(controllers, comDocument);
             // The handler is exposed to page script as window.external. WebBrowser requires the
@@ -63,7 +63,9 @@ namespace CalbeTro.Platform.InProductDiscovery
                         builder = new UriBuilder(e.Url);
                         builder.Scheme = Uri.UriSchemeHttp;
                     }
-                    System.Diagnostics.Process.Start(builder.Uri.AbsoluteUri);
+                    // Mono's shell execute never runs its xdg-open fallback for a URL: on Unix the URL goes to xdg-open by name.
+                    bool unix = Environment.OSVersion.Platform == PlatformID.Unix;
+                    System.Diagnostics.Process.Start(unix ? "xdg-open" : builder.Uri.AbsoluteUri, unix ? "\"" + builder.Uri.AbsoluteUri + "\"" : null);
                     break;
             }
         }
