@@ -121,7 +121,7 @@ namespace DataExchangeEngine
             _store = new JsonFileObjectStore(storeFolder);
         }
 
-        public string AdaptersFolder => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AppAdapters");
+        public string AdaptersFolder { get; set; } = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AppAdapters");
 
         public T GetService<T>() where T : class => _store as T;
 
