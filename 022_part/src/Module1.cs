@@ -542,7 +542,7 @@ internal partial class Module1
 
         for (int i = 0; i < assemblyPaths.Length; ++i)
         {
-            var assemblyPath = Path.Combine(programFilesX86, assemblyPaths[i]);
+            var assemblyPath = Path.Combine(programFilesX86, assemblyPaths[i].Replace('\\', Path.DirectorySeparatorChar));
             // Only the simple name is used, so version, culture and public key token are ignored
             // when the file is matched.
             var assemblyName = new AssemblyName(args.Name);
