@@ -105,6 +105,14 @@ namespace AccountsHost
             return 0;
         }
 
+        // launcherlink DATASET: links the dataset in the cloud (kept by the connectivity adapter).
+        public static int LauncherLink(string[] args)
+        {
+            StartLauncher().LinkDataset(args[0]);
+            Console.WriteLine("linked");
+            return 0;
+        }
+
         // launcherbackup DATASET: runs the dataset's cloud backup.
         public static int LauncherBackup(string[] args)
         {

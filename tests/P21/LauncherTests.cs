@@ -173,6 +173,19 @@ namespace Enterprise.Tests.P21
         }
 
         [Fact]
+        public void ALinkedDatasetIsKeptByTheConnectivityAdapter()
+        {
+            using (var accounts = new Accounts())
+            {
+                accounts.Configure();
+                accounts.Host("launcherlink C1");
+                var link = JObject.Parse(File.ReadAllText(accounts.Store("Sage.Data.Exchange.GraphExcelAPI/Link.C1.json")));
+                Assert.Equal("Stand-in Trading Ltd", (string)link["Name"]);
+                Assert.Equal(1, accounts.TryHost("launcherlink C9").code);
+            }
+        }
+
+        [Fact]
         public void AFailedSyncIsTheLastStateKept()
         {
             using (var accounts = new Accounts())
