@@ -10,6 +10,7 @@ using System.IO;
 using System.Linq;
 using DataExchangeEngine;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Sage.Data.Exchange.Model;
 
 namespace Sage.Data.Exchange.Engine
@@ -143,18 +144,20 @@ namespace Sage.Data.Exchange.Engine
         }
 
         /// <summary>Queues the files for upload in the adapter's file storage (the first one unless named);
-        /// the queue is kept in the store as FileQueue.&lt;dataset&gt; of the adapter.</summary>
+        /// the queue is kept in the store as the adapter's FileQueue.&lt;dataset&gt; (id, filePath, type, linkType,
+        /// linkId each), the list the engine program's upload command takes.</summary>
         public static void SetFileItems(string appAdapter, string datasetId, IEnumerable<FileUploadItem> fileUploadItems, string fileStorageId)
         {
             var storages = Service<IFileAppService>(appAdapter).GetFileStorage();
             var storage = (fileStorageId == null ? storages.FirstOrDefault() : storages.FirstOrDefault(s => s.Id == fileStorageId))
                 ?? throw new InvalidOperationException("No file storage " + fileStorageId);
-            _store.TryGetValue(appAdapter, "FileQueue." + datasetId, out List<FileUploadItem> queue);
-            queue = queue ?? new List<FileUploadItem>();
+            _store.TryGetValue(appAdapter, "FileQueue." + datasetId, out JArray queue);
+            queue = queue ?? new JArray();
             foreach (var item in fileUploadItems)
             {
                 storage.Add(item);
-                queue.Add(item);
+                var specification = item.ResourceSpecification as ArtefactResourceSpecification;
+                queue.Add(new JObject { ["id"] = item.Id, ["filePath"] = item.FilePath, ["type"] = specification?.Type, ["linkType"] = specification?.LinkType, ["linkId"] = specification?.LinkId });
                 Console.WriteLine($"queued: {item.Id} {item.FilePath}");
             }
             _store.SetValue(appAdapter, "FileQueue." + datasetId, queue);

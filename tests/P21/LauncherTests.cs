@@ -228,11 +228,11 @@ namespace Enterprise.Tests.P21
                 string output = accounts.Host("launcherqueue C1 '" + invoice + "' SalesInvoice Customer BRO001 '" + letter + "' Letter Supplier SUP001");
                 Assert.Equal(2, output.Split('\n').Count(l => l.StartsWith("queued: ")));
                 var queue = JArray.Parse(File.ReadAllText(accounts.Store("MelroLor.AppAdapter.V24/FileQueue.C1.json")));
-                Assert.Equal(new[] { invoice, letter }, queue.Select(i => (string)i["FilePath"]));
-                Assert.Equal("SalesInvoice", (string)queue[0]["ResourceSpecification"]["Type"]);
-                Assert.Equal("Supplier", (string)queue[1]["ResourceSpecification"]["LinkType"]);
-                Assert.Equal("SUP001", (string)queue[1]["ResourceSpecification"]["LinkId"]);
-                Assert.Contains("queued: " + (string)queue[0]["Id"] + " " + invoice, output);
+                Assert.Equal(new[] { invoice, letter }, queue.Select(i => (string)i["filePath"]));
+                Assert.Equal("SalesInvoice", (string)queue[0]["type"]);
+                Assert.Equal("Supplier", (string)queue[1]["linkType"]);
+                Assert.Equal("SUP001", (string)queue[1]["linkId"]);
+                Assert.Contains("queued: " + (string)queue[0]["id"] + " " + invoice, output);
             }
         }
 
