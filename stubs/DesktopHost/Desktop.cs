@@ -114,11 +114,8 @@ namespace DesktopHost
             object before = null;
             UI.Commands.Add(loaded, ref before);
             loaded.InvokeCommand(null);
-<<<<<<< HEAD
             SupportMenu.Register(this, _applications[0]);
-=======
             RegisterDiscovery();
->>>>>>> p03
             BuildMenu(true);
         }
 
