@@ -213,10 +213,9 @@ namespace MelroLor
             var originatorTypeDetails = VerbSchema.First(x => x.PropertyName == _originatorType);
             var originatorIdDetails = VerbSchema.First(x => x.PropertyName == _originatorId);
 
-            var originatorType = GetValue(context, json, originatorTypeDetails).ToString();
-            // ToString is called on GetValue's result, so this throws if either property resolves
-            // to null rather than returning false.
-            var originatorId = GetValue(context, json, originatorIdDetails).ToString();
+            var originatorType = GetValue(context, json, originatorTypeDetails)?.ToString();
+            // An absent originatorType or originatorId (null) makes the payload a plain transaction.
+            var originatorId = GetValue(context, json, originatorIdDetails)?.ToString();
 
             return !string.IsNullOrEmpty(originatorType) && !string.IsNullOrEmpty(originatorId);
         }

@@ -104,14 +104,15 @@ namespace DataExchangeEngine
                     engine.Sync(sync, dataset, args[2], args.Skip(3).ToArray());
                     return 0;
                 default:
-                    Console.Error.WriteLine(Usage);
+                    if (Writing.Run(engine, adapter, args, out int code)) return code;
+                    Console.Error.WriteLine(Usage + Writing.Usage);
                     return 2;
             }
         }
     }
 
     /// <summary>The engine's part: its services, the adapters it loads, and the sync it runs.</summary>
-    public class Engine : IServiceLocator
+    public partial class Engine : IServiceLocator
     {
         private readonly IObjectStore _store;
         private readonly List<Assembly> _assemblies = new List<Assembly>();
@@ -123,7 +124,7 @@ namespace DataExchangeEngine
 
         public string AdaptersFolder => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AppAdapters");
 
-        public T GetService<T>() where T : class => _store as T;
+        public T GetService<T>() where T : class => _store as T ?? this as T;
 
         /// <summary>Every [AppAdapter] class in the dlls of AppAdapters/*/, made and initialised.</summary>
         public List<AppAdapter> LoadAdapters()

@@ -92,13 +92,21 @@ namespace Sage.Data.Exchange.Engine
     /// <summary>The files an adapter has queued for upload, in the order they came.</summary>
     public class LocalFileQueue : ILocalFileQueue
     {
+        // One queue per adapter id, whichever instance holds it: the file service queues, the sync uploads.
+        private static readonly Dictionary<string, IList<FileUploadItem>> _queues = new Dictionary<string, IList<FileUploadItem>>();
+
         public LocalFileQueue(string appAdapterId)
         {
             Id = appAdapterId;
+            lock (_queues)
+            {
+                if (!_queues.TryGetValue(appAdapterId, out var items)) _queues[appAdapterId] = items = new List<FileUploadItem>();
+                Items = items;
+            }
         }
 
         public string Id { get; private set; }
-        public IList<FileUploadItem> Items { get; } = new List<FileUploadItem>();
+        public IList<FileUploadItem> Items { get; }
         public void Add(FileUploadItem item) => Items.Add(item);
         public IFileStorage GetFileStorage() => this;
         public IFileQuery GetFileQuery() => OnGetFileQuery();
