@@ -93,7 +93,7 @@ namespace MelroLor
             }
             else if (((ArtefactResourceSpecification)fileUploadItem.ResourceSpecification).LinkType == "Supplier")
             {
-                ISalesRecord salesRecord = SdoWorkspace.CreateObject("PurchaseRecord") as ISalesRecord;
+                IPurchaseRecord salesRecord = SdoWorkspace.CreateObject("PurchaseRecord") as IPurchaseRecord;
 
                 object linkVar = "ACCOUNT_REF";
 

@@ -72,10 +72,10 @@ namespace Sage.Accounts.SdoInterfaces
             Engine.Error.Clear();
             switch (name.ToUpperInvariant())
             {
-                case "SALESRECORD": return new TableRecord(this, "SALES_LEDGER", "ACCOUNT_REF");
-                case "PURCHASERECORD": return new TableRecord(this, "PURCHASE_LEDGER", "ACCOUNT_REF");
-                case "INVOICERECORD": return new TableRecord(this, "INVOICE", "INVOICE_NUMBER");
-                case "POPRECORD": return new TableRecord(this, "POP_ORDER", "ORDER_NUMBER");
+                case "SALESRECORD": return new SalesRecord(this);
+                case "PURCHASERECORD": return new PurchaseRecord(this);
+                case "INVOICERECORD": return new InvoiceRecord(this);
+                case "POPRECORD": return new PopRecord(this);
                 case "HEADERDATA": return new HeaderData(this);
                 case "SPLITDATA": return new SplitData(this);
                 case "TRANSACTIONPOST": return new TransactionPost(this);
@@ -218,8 +218,28 @@ namespace Sage.Accounts.SdoInterfaces
                 ? (c.GetTypeCode() == TypeCode.Empty ? null : Convert.ChangeType(value, c.GetTypeCode())) : value;
     }
 
+    public class SalesRecord : TableRecord, ISalesRecord
+    {
+        internal SalesRecord(SdoWorkspace ws) : base(ws, "SALES_LEDGER", "ACCOUNT_REF") { }
+    }
+
+    public class PurchaseRecord : TableRecord, IPurchaseRecord
+    {
+        internal PurchaseRecord(SdoWorkspace ws) : base(ws, "PURCHASE_LEDGER", "ACCOUNT_REF") { }
+    }
+
+    public class InvoiceRecord : TableRecord, IInvoiceRecord
+    {
+        internal InvoiceRecord(SdoWorkspace ws) : base(ws, "INVOICE", "INVOICE_NUMBER") { }
+    }
+
+    public class PopRecord : TableRecord, IPopRecord
+    {
+        internal PopRecord(SdoWorkspace ws) : base(ws, "POP_ORDER", "ORDER_NUMBER") { }
+    }
+
     /// <summary>A record of one table found by its key: sales/purchase ledger, invoice, purchase order.</summary>
-    public class TableRecord : ISalesRecord, IPurchaseRecord, IInvoiceRecord, IPopRecord
+    public abstract class TableRecord
     {
         readonly SdoWorkspace _ws;
         readonly string _table, _key;
@@ -758,7 +778,8 @@ namespace Sage.Accounts.SdoInterfaces
         }
     }
 
-    /// <summary>The count of a ledger's addresses: the registered one and the further ones of the busiest account.</summary>
+    /// <summary>A ledger's address slots: the registered one and the further ones up to the highest index in use
+    /// (a new address takes the next index).</summary>
     public class Addresses : ICustomerAddresses, ISupplierAddresses
     {
         readonly SdoWorkspace _ws;
