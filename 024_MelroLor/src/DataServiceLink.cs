@@ -27,6 +27,8 @@ namespace MelroLor
                 if (ac.IsConnected())
                 {
                     ac.RaiseEvent(eventScope, eventZone, eventType, eventState, dataPath, param);
+                    // Disposing the client releases nothing; the connection is closed here.
+                    ac.Disconnect();
                     return true;
                 }
             }
@@ -80,6 +82,7 @@ namespace MelroLor
                     ac.GetCount<Backup>(filterList, ref dummyUintMax);
                     uint dummyuintLast = 0;
                     ac.QueryData<Backup>(0u /* skip */, dummyUintMax, ref backupList, ref dummyuintLast, sortList, filterList);
+                    ac.Disconnect();
                 }
 
                 return backupList;

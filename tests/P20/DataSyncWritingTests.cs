@@ -326,11 +326,9 @@ namespace Enterprise.Tests.P20
             var link = new DataServiceLink();
             using (var service = new StandIn())
             {
-                // The link leaves its connection open (it never disconnects), so stopping the service calls the
-                // library's connection-closed callback: keep a live one registered for that.
-                service.Admin().SetConnectionClosedCallback((ref long id) => { });
                 Assert.True(link.RaiseEvent(EventScope.DataService, EventZone.MsOffice, EventType.ConnectionError, EventState.Set, @"C:\Data\ACCDATA", "p20-event"));
                 Assert.Contains(File.ReadAllLines(Path.Combine(service.Dir, "state.txt")), l => l.StartsWith("event\t") && l.Contains("\t1\t1\t2\t1\tC:\\Data\\ACCDATA\tp20-event\t"));
+                Assert.DoesNotContain(File.ReadAllLines(Path.Combine(service.Dir, "state.txt")), l => l.StartsWith("conn\t"));
                 service.Control.ShutdownDataService(StandIn.Host);
                 Assert.False(link.RaiseEvent(EventScope.DataService, EventZone.MsOffice, EventType.ConnectionError, EventState.Reset, @"C:\Data\ACCDATA", "p20-down"));
                 Assert.DoesNotContain(File.ReadAllLines(Path.Combine(service.Dir, "state.txt")), l => l.Contains("p20-down"));
