@@ -11,16 +11,16 @@ namespace Sage.Common.Controls
         Right
     }
 
-    public class Panel : System.Windows.Forms.Panel
+    public partial class Panel : System.Windows.Forms.Panel
     {
     }
 
-    public class Button : System.Windows.Forms.Button
+    public partial class Button : System.Windows.Forms.Button
     {
         public ButtonAlignmentInContainer Alignment { get; set; }
     }
 
-    public class Label : System.Windows.Forms.Label
+    public partial class Label : System.Windows.Forms.Label
     {
         private System.Windows.Forms.ToolTip toolTip;
 
