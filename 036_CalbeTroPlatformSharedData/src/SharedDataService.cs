@@ -27,10 +27,16 @@ namespace CalbeTro.Platform.SharedData
 	public class SharedDataService : ISBDSharedDataService2, ISBDOperationNotify
 	{
         /// <summary>
-        /// With PreserveSig false a failing HRESULT is raised as an exception, not returned.
+        /// The ProgID registered for a class under HKEY_CLASSES_ROOT\CLSID\{clsid}\ProgID, read as
+        /// ole32's ProgIDFromCLSID reads it (there is no ole32 here); empty when none is registered.
         /// </summary>
-        [DllImport("ole32.dll", CharSet = CharSet.Unicode, PreserveSig = false)]
-        private static extern string ProgIDFromCLSID([In] ref Guid clsid);
+        private static string ProgIDFromCLSID([In] ref Guid clsid)
+        {
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(@"CLSID\{" + clsid.ToString().ToUpper() + @"}\ProgID"))
+            {
+                return key == null ? string.Empty : (key.GetValue("") as string ?? string.Empty);
+            }
+        }
 
         #region Constants 
 
@@ -417,13 +423,14 @@ namespace CalbeTro.Platform.SharedData
                         if (sProgID != String.Empty)
                         {
 
-                            // Returns null for an unregistered ProgID; CreateInstance then throws
-                            // inside the try and the failure is only logged.
-                            Type objType = Type.GetTypeFromProgID(sProgID);
+                            // An unregistered ProgID throws inside the try and the failure is only
+                            // logged.
+                            Type objType = null;
                             try
                             {
                                 // create the class form the ProgID
-                                object oConfigObject = Activator.CreateInstance(objType);
+                                object oConfigObject = Loader.CreateObjectFromProgID<object>(sProgID);
+                                objType = oConfigObject.GetType();
 
                                 // if the instance of the object was created from the ProgID 
                                 // then add it to the list of add-ins
@@ -461,12 +468,11 @@ namespace CalbeTro.Platform.SharedData
                                 SBDLogger.Log(LogLevel.LOG_CRITICAL, e.Message);
                             }
                         }
-
-                        // Assigned after every add-in entry, so the form sees the list even when
-                        // entries fail.
-                        frmCommonOptions.AddIns = lAddIns;
                     }
                 }
+
+                // The form saves every add-in in the list, the Mobile add-in added below too.
+                frmCommonOptions.AddIns = lAddIns;
 
                 // Mobile loading failures, including a missing assembly, are logged and the dialog
                 // still opens.

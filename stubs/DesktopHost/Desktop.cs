@@ -20,7 +20,7 @@ using MelvoMex;
 
 namespace DesktopHost
 {
-    public class Desktop : ISBDServiceSite, ISBDApplicationSite, IMessageFilter
+    public partial class Desktop : ISBDServiceSite, ISBDApplicationSite, IMessageFilter
     {
         public const string DesktopLoaded = "__DALRONO_DesktopLoaded";
         private const int WM_KEYDOWN = 0x100;
@@ -174,6 +174,8 @@ namespace DesktopHost
                 Console.WriteLine("command {0}: not registered", name);
                 return;
             }
+            bool bind = command.Application == null;
+            if (bind) command.Application = UI.ActiveApplication;  // a command acts on the active application
             try
             {
                 Console.WriteLine("command {0}: {1}", name, command.InvokeCommand(null) ?? "(no result)");
@@ -181,6 +183,10 @@ namespace DesktopHost
             catch (Exception e)
             {
                 Console.WriteLine("command {0} failed: {1}", name, (e.InnerException ?? e).Message);
+            }
+            finally
+            {
+                if (bind) command.Application = null;
             }
         }
 
@@ -226,20 +232,16 @@ namespace DesktopHost
             return true;
         }
 
-        private void RunScript()
+        /// <summary>One step of the command line (see DialogSteps.cs for the order they run in).</summary>
+        private void RunStep(string step)
         {
-            foreach (string step in _script)
-            {
-                if (step == "--close") continue;
-                Keys key;
-                ISBDApplication application = step.StartsWith("--activate=") ? _applications.Find(a => a.Name == step.Substring(11)) : null;
-                if (step.StartsWith("--key=") && Enum.TryParse(step.Substring(6), true, out key)) Key(key);
-                else if (application != null) Activate(application);
-                else Invoke(step);
-                System.Windows.Forms.Application.DoEvents();
-                BuildMenu(false);
-            }
-            if (_script.Contains("--close")) _main.Close();
+            Keys key;
+            ISBDApplication application = step.StartsWith("--activate=") ? _applications.Find(a => a.Name == step.Substring(11)) : null;
+            if (DialogStep(step)) { }
+            else if (step.StartsWith("--key=") && Enum.TryParse(step.Substring(6), true, out key)) Key(key);
+            else if (application != null) Activate(application);
+            else Invoke(step);
+            BuildMenu(false);
         }
 
         private void Exit()
@@ -263,7 +265,7 @@ namespace DesktopHost
         public void Run()
         {
             Load();
-            _main.Shown += (s, e) => _main.BeginInvoke(new MethodInvoker(RunScript));
+            _main.Shown += (s, e) => _main.BeginInvoke(new MethodInvoker(StartScript));
             _main.FormClosed += (s, e) => Exit();
             System.Windows.Forms.Application.AddMessageFilter(this);
             System.Windows.Forms.Application.Idle += (s, e) => { if (ApplicationUI(UI.ActiveApplication) != null) ApplicationUI(UI.ActiveApplication).OnIdle(); };
