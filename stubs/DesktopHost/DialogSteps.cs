@@ -57,7 +57,7 @@ namespace DesktopHost
 
         private static Control Find(Control parent, string name)
         {
-            Control found = parent.Controls.Find(name, true).FirstOrDefault(c => c.Visible);
+            Control found = parent.Controls.Find(name, true).FirstOrDefault();
             if (found != null) return found;
             foreach (Control child in parent.Controls)
             {
