@@ -247,7 +247,7 @@ namespace CalbeTro.Platform.Surveys
     [ProgId("DALRONO.14.Platform.Surveys.Survey")]
     [Guid("349442AD-AC5D-4403-B6E8-3987610975B6")]
     [ComVisible(true)]
-    public class Survey : CalbeTroPlatformInterfaces.ISurvey
+    public class Survey : ISurvey
     {
         #region [ private members ]
         /// <summary>
@@ -379,13 +379,11 @@ namespace CalbeTro.Platform.Surveys
 
         /// <summary>
         /// A new COM attribute object is created on every call, and it gets a copy of the current
-        /// entries. The ProgID must be registered, or Activator.CreateInstance receives a null type
-        /// and throws.
+        /// entries. The ProgID must be registered (or its class loaded), or the Loader throws.
         /// </summary>
         public ISBDAttributes2 GetAdditionalData()
         {
-            Type t1 = Type.GetTypeFromProgID("DALRONO.14.Platform.Attributes");
-            ISBDAttributes2 ia = (ISBDAttributes2)Activator.CreateInstance(t1);
+            ISBDAttributes2 ia = CalbeTro.Platform.DotNet.COM.Loader.CreateObjectFromProgID<ISBDAttributes2>("DALRONO.14.Platform.Attributes");
 
 
             if ((_attributes != null) && (_attributes.Count > 0))

@@ -1,5 +1,5 @@
 using DorreZo;
-using CalbeTro.Platform.Surveys.UI.PromptForm;
+using static CalbeTro.Platform.Surveys.UI.PromptForm;
 using CalbeTroPlatformInterfaces;
 using System;
 using System.Runtime.InteropServices;

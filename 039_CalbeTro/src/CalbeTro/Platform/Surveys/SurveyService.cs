@@ -997,8 +997,7 @@ namespace CalbeTro.Platform.Surveys
             // The registration component is created late, through its ProgID. Every application it
             // lists is sent as a pair: the name is its 1-based position and the value is its name.
             // For example, the first application is sent as "1".
-            Type objType = Type.GetTypeFromProgID("DALRONO.14.Platform.ApplicationRegistration"); 
-            object obj = Activator.CreateInstance(objType);
+            object obj = CalbeTro.Platform.DotNet.COM.Loader.CreateObjectFromProgID<object>("DALRONO.14.Platform.ApplicationRegistration");
             CApplicationRegistration reg = (CApplicationRegistration) obj;
             reg.Load();
             surveyData.DesktopApps = new PairOfStringString[reg.Count];
