@@ -293,7 +293,7 @@ namespace DesktopHost
 
         public Guid Identifier { get; private set; }
         public string Name { get; private set; }
-        public string UserName { get; private set; }
+        public string UserName { get; set; }
         public ISBDAttributes Attributes { get { return _attributes; } }
         public ISBDApplicationSite Site { get; set; }
         public void Startup() { }
