@@ -1506,10 +1506,12 @@ namespace CalbeTro.Platform.Surveys
                 // rewrites the same value.
                 RegistryKey reg = userKey.CreateSubKey(keyLocation);
                 reg.SetValue("*", 0x2, RegistryValueKind.DWord);
+                reg.Close();
 
                 keyLocation = string.Format(@"{0}\{1}\{2}", escdomainsKeyLocation, domain, subdomain);
                 reg = userKey.CreateSubKey(keyLocation);
                 reg.SetValue("*", 0x2, RegistryValueKind.DWord);
+                reg.Close();
             }
 
             public static void Remove()
