@@ -113,6 +113,9 @@ namespace DesktopHost
             CCommandButtonClass loaded = new CCommandButtonClass { Name = DesktopLoaded, Caption = DesktopLoaded, Application = _applications[0] };
             object before = null;
             UI.Commands.Add(loaded, ref before);
+            // The native application's own commands (settings "Commands", names separated by ';').
+            foreach (string name in (System.Configuration.ConfigurationManager.AppSettings["Commands"] ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                UI.Commands.Add(new CCommandButtonClass { Name = name, Caption = name, Application = _applications[0] }, ref before);
             loaded.InvokeCommand(null);
             BuildMenu(true);
         }
