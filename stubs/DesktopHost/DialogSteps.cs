@@ -1,7 +1,7 @@
 // Stand-in for the desktop program SBDDesktop (absent): how a scripted run goes on while a command holds a
 // modal dialog open. The steps run one per tick of a timer on the UI thread, so the steps after a command
 // that shows a dialog (or a message box) run inside that dialog's message loop and act on it:
-//   --show                  prints the top dialog's title and the tabs of its tab controls
+//   --show                  prints the top dialog's title, the tabs of its tab controls and the rows of its lists
 //   --show=<control name>   prints that control's text (and whether it is checked)
 //   --set=<name>=<text>     sets a control's text
 //   --tab=<tab text>        selects that tab page
@@ -93,7 +93,12 @@ namespace DesktopHost
             else if (parts[0] == "--validate")
                 Console.WriteLine("dialog {0}: validated {1}", dialog.Text, dialog.ValidateChildren());
             else if (parts[0] == "--show" && control == null)
+            {
                 Console.WriteLine("dialog {0}: tabs {1}", dialog.Text, string.Join(", ", Tabs(dialog).SelectMany(t => t.TabPages.Cast<TabPage>()).Select(p => p.Text)));
+                foreach (ListView list in Lists(dialog))
+                    foreach (ListViewItem row in list.Items)
+                        Console.WriteLine("dialog {0}: {1}: row {2}", dialog.Text, list.Parent.Text, string.Join(" | ", row.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text)));
+            }
             else if (parts[0] == "--show")
                 Console.WriteLine("dialog {0}: {1} = {2}{3}", dialog.Text, parts[1], control.Text,
                     control is CheckBox ? (((CheckBox)control).Checked ? " (checked)" : "") : control is RadioButton ? (((RadioButton)control).Checked ? " (checked)" : "") : "");
@@ -112,6 +117,15 @@ namespace DesktopHost
             else if (control is Button)
                 ((Button)control).PerformClick();
             return true;
+        }
+
+        private static System.Collections.Generic.IEnumerable<ListView> Lists(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                if (child is ListView) yield return (ListView)child;
+                foreach (ListView list in Lists(child)) yield return list;
+            }
         }
 
         private static System.Collections.Generic.IEnumerable<TabControl> Tabs(Control parent)

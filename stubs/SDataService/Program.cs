@@ -32,7 +32,9 @@ namespace SDataService
                 string path = Uri.UnescapeDataString(context.Request.Url.AbsolutePath);
                 try
                 {
-                    EndPointFeed feed = File.Exists(feedFile) ? EndPointFeed.Load(File.OpenRead(feedFile)) : new EndPointFeed();
+                    EndPointFeed feed = new EndPointFeed();
+                    if (File.Exists(feedFile))
+                        using (Stream stream = File.OpenRead(feedFile)) feed = EndPointFeed.Load(stream);
                     if (path == "/sdata/$service/stop" && context.Request.HttpMethod == "POST")
                         running = false;
                     else if (path == Registry && context.Request.HttpMethod == "GET")
