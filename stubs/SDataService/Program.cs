@@ -2,7 +2,8 @@
 // port of its configuration (Sage.SData.Service.Config) serving the endpoint registry from Endpoints.xml
 // beside the configuration file. GET /sdata/$system/registry/-/endpoints returns the feed; PUT of an
 // Atom entry there updates the entry with the same url (isBrowsable: the application switched on/off);
-// POST /sdata/$service/stop stops the service.
+// POST /sdata/$service/stop stops the service. It writes what it does to SDataService.log beside the
+// configuration file.
 using System;
 using System.IO;
 using System.Linq;
@@ -22,10 +23,11 @@ namespace SDataService
             ServiceConfiguration config = new ServiceConfiguration();
             config.Load();
             string feedFile = Path.Combine(Path.GetDirectoryName(ServiceConfiguration.FileName), "Endpoints.xml");
+            Action<string> log = line => File.AppendAllText(Path.Combine(Path.GetDirectoryName(feedFile), "SDataService.log"), line + Environment.NewLine);
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + config.Port + "/sdata/");
             listener.Start();
-            Console.WriteLine("SData service on port {0}, registry {1}", config.Port, feedFile);
+            log("SData service on port " + config.Port + ", registry " + feedFile);
             for (bool running = true; running;)
             {
                 HttpListenerContext context = listener.GetContext();
@@ -52,7 +54,7 @@ namespace SDataService
                         {
                             entry.IsBrowsable = update.IsBrowsable;
                             feed.ToXml().Save(feedFile);
-                            Console.WriteLine("{0} {1}", entry.ApplicationName, entry.IsBrowsable ? "on" : "off");
+                            log(entry.ApplicationName + " " + (entry.IsBrowsable ? "on" : "off"));
                         }
                     }
                     else
@@ -61,11 +63,12 @@ namespace SDataService
                 catch (Exception e)
                 {
                     context.Response.StatusCode = 500;
-                    Console.WriteLine(e.Message);
+                    log(e.Message);
                 }
                 context.Response.Close();
             }
             listener.Stop();
+            log("SData service stopped");
             return 0;
         }
     }

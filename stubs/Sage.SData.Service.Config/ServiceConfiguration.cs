@@ -84,7 +84,8 @@ namespace Sage.SData.Service.Config
         {
             if (IsServiceRunning) return;
             string program = Path.Combine(Path.GetDirectoryName(typeof(ServiceConfiguration).Assembly.Location), "SDataService.exe");
-            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + program + "\"") { UseShellExecute = false };
+            // Its own (unread) output pipes: the service outlives its starter and must not hold the starter's.
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + program + "\"") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
             info.EnvironmentVariables["SDATA_SERVICE_CONFIG"] = FileName;
             Process.Start(info).Dispose();
             for (int i = 0; wait && i < 100 && !IsServiceRunning; i++) System.Threading.Thread.Sleep(100);
