@@ -1,6 +1,6 @@
 // Stand-in for the vendor's themed WinForms controls (Sage.Common.Controls, absent): the controls and
 // members the shared data service's dialogs (parts 014, 036) use, over the plain WinForms controls.
-// Themes are not drawn: UseThemes is kept, theme colours come from the system colours.
+// Themes are not drawn: UseThemes is kept (ThemedForm and ThemeSupport are in the files beside this one).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -25,9 +25,6 @@ namespace Sage.Common.Controls
         public bool UseHotKey { get { return UseMnemonic; } set { UseMnemonic = value; } }
     }
 
-    public class ThemedForm : Form
-    {
-    }
 
     public class TabControl : System.Windows.Forms.TabControl
     {
@@ -84,26 +81,6 @@ namespace Sage.Common.Controls
     public class PictureBox : System.Windows.Forms.PictureBox
     {
         public bool UseThemes { get; set; }
-    }
-
-    // Reads colours of a theme class; without themes here, the matching system colour.
-    public class ThemeSupport : IDisposable
-    {
-        private readonly string themeClass;
-
-        public ThemeSupport(Control control, string themeClass)
-        {
-            this.themeClass = themeClass;
-        }
-
-        public Color GetThemeColor(int part, int state, int property)
-        {
-            if (themeClass == "LinkLabel")
-                return state == 3 ? SystemColors.GrayText : SystemColors.HotTrack;
-            return property == 3803 ? SystemColors.ControlText : SystemColors.Control;
-        }
-
-        public void Dispose() { }
     }
 
     public enum MultiSelect
