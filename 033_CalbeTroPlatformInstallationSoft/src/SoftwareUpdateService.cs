@@ -38,7 +38,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
 	[ComDefaultInterface(typeof(ISoftwareUpdateService))]
 	[ClassInterface(ClassInterfaceType.None)]
 	[Guid("DB8A52A8-82FA-4D2B-8BB3-44FEA4B0B2B2")]
-	public class SoftwareUpdateService : ISoftwareUpdateService4
+	public class SoftwareUpdateService : ISoftwareUpdateService4, ISBDOperationNotify
 	{
         private const string SAGE_SOFTWARE_UPDATE_APPLICATION_PROCESS = "CalbeTro.Platform.Installation.SoftwareUpdates.UI";
         private const string SAGE_SOFTWARE_UPDATE_APPLICATION = "CalbeTro.Platform.Installation.SoftwareUpdates.UI.exe";
@@ -135,7 +135,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
 
         protected System.Threading.Timer _oFeedsTimer;
 
-        protected System.Windows.Threading.Dispatcher _dispatcher;
+        protected System.Threading.SynchronizationContext _dispatcher;
 
         protected List<KeyValuePair<string, string>> _lProductFeeds = new List<KeyValuePair<string, string>>();
         protected DateTime _dtMinDate = DateTime.MinValue;
@@ -227,11 +227,13 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
 		/// <param name="state"></param>
         protected void AutoCheckTimer_Tick(Object state)
         {
-			// This callback runs on a thread-pool thread. CurrentDispatcher here creates or
-			// fetches a dispatcher for that pool thread, not the desktop UI thread, and that
-			// dispatcher is then stored in the shared _dispatcher field.
-			_dispatcher = Dispatcher.CurrentDispatcher;
-			_dispatcher.BeginInvoke((MethodInvoker)delegate
+			// This callback runs on a thread-pool thread: the check is posted to the desktop's UI
+			// thread captured at desktop load (none yet: the startup sequence has not run either).
+			if (_dispatcher == null)
+			{
+				return;
+			}
+			_dispatcher.Post(delegate
 			{
 				// Ticks before AutoCheckForUpdates has finished at least once are ignored, so the
 				// minute timer cannot start a check ahead of the startup sequence.
@@ -239,7 +241,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
 				{
 					this.StartCheckForUpdatesWorker(_oApplication);
 				}
-			});
+			}, null);
         }
 
         public int Count
@@ -394,9 +396,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
 
         private void InvokeNewFeedCommand()
         {
-			// This goes through the dispatcher captured at desktop load. If the method runs before
+			// This goes through the UI thread captured at desktop load. If the method runs before
 			// that capture, _dispatcher is null and the call throws.
-			_dispatcher.BeginInvoke((MethodInvoker)delegate
+			_dispatcher.Post(delegate
 			{
 				DesktopUIHelper oHelper = new DesktopUIHelper();
 				ISBDService DALRONOService = _oApplication.GetService(MelvoMex.DALRONO_CLSID.CalbeTroPlatform_UserInterface_Service);
@@ -408,7 +410,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
 					// missing, GetCommand's result is used without a null check.
 					CMDProductFeedFound.InvokeCommand(null);
 				}
-			});
+			}, null);
         }
 
 		/// <summary>
@@ -709,7 +711,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
                                 // through this dispatcher, so it must be captured on the thread
                                 // that handles DesktopLoaded, and it must be captured before the
                                 // timer is created.
-                                _dispatcher = Dispatcher.CurrentDispatcher;
+                                _dispatcher = SynchronizationContext.Current ?? new WindowsFormsSynchronizationContext();
                                 // The first feed poll is one full period after desktop load
                                 // (900,000 ms = 15 minutes by default), not immediately. The
                                 // Action passed as state is what FeedsTimer_Tick calls when new
@@ -2062,7 +2064,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
                     (
                         delegate(CalbeTro.Platform.Common.Attribute attribute)
                         {
-                            return attribute.Key == "__DALRONO__DesktopHelpFileName";
+                            return attribute.Key == HelpFileHelper.ATTRIB_HELP_FILE_NAME;
                         }
                     );
 
@@ -2078,7 +2080,14 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
                     }
                 }
 
-                p.Start();
+                _strMessage = "Launching " + strMainFormApplication + " " + p.StartInfo.Arguments;
+                DALRONOLogger.Log(LogLevel.Info, _strMessage);
+                // The command line is only logged until the update window's program is built beside
+                // the desktop.
+                if (File.Exists(strMainFormApplication))
+                {
+                    p.Start();
+                }
             }
         }
 

@@ -27,6 +27,7 @@ namespace Sage.Common.Controls
 
     public class ThemedForm : Form
     {
+        public bool UseThemes { get; set; }
     }
 
     public class TabControl : System.Windows.Forms.TabControl
