@@ -59,8 +59,13 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
             return oSettings;
         }
 
+        /// <summary>Writes the settings into the shared data when they differ from what it holds.</summary>
         public void SetSoftwareUpdateServiceSettings(ISoftwareUpdateServiceSettings oSettings)
         {
+            if (Describe(oSettings) == Describe(GetSoftwareUpdateServiceSettings()))
+            {
+                return;
+            }
             SharedDataHelper oSharedData = new SharedDataHelper();
             oSharedData.SetValue(AUTOCHECK, oSettings.AutoCheck);
             oSharedData.SetValue(AUTODOWNLOAD, oSettings.AutoDownload);
@@ -71,6 +76,13 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
             oSharedData.SetValue(CHECKINFORMATION, WriteTable(oSettings.ApplicationUpdateCheckInformation));
             oSharedData.SetValue(REGISTRATIONS, WriteTable(oSettings.RegisteredApplications));
             oSharedData.Serialise();
+        }
+
+        private static string Describe(ISoftwareUpdateServiceSettings oSettings)
+        {
+            return string.Join("|", oSettings.AutoCheck, oSettings.AutoDownload, oSettings.AutoInstall, oSettings.DisplayConfirmation,
+                oSettings.InstallationCheckpoint, oSettings.Repository, WriteTable(oSettings.ApplicationUpdateCheckInformation),
+                WriteTable(oSettings.RegisteredApplications));
         }
 
         private static bool GetBoolean(SharedDataHelper oSharedData, string strKey, bool bDefault)

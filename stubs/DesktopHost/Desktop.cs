@@ -107,6 +107,7 @@ namespace DesktopHost
                 Console.WriteLine("application started {0} (attributes: {1})", application.Name,
                     application.Attributes is ISBDAttributes2 ? string.Join(", ", ((ISBDAttributes2)application.Attributes).Keys) : "");
             }
+            RegisterForUpdates(_applications[0]);
             foreach (ISBDApplication application in _applications)
                 Activate(application);
 
