@@ -238,7 +238,7 @@ namespace DesktopHost
         {
             Keys key;
             ISBDApplication application = step.StartsWith("--activate=") ? _applications.Find(a => a.Name == step.Substring(11)) : null;
-            if (DialogStep(step)) { }
+            if (DialogStep(step) || UpdateStep(step)) { }
             else if (step.StartsWith("--key=") && Enum.TryParse(step.Substring(6), true, out key)) Key(key);
             else if (application != null) Activate(application);
             else Invoke(step);

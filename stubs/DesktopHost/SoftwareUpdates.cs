@@ -1,11 +1,13 @@
 // Stand-in for the desktop program SBDDesktop (absent): its native application registers itself with the
 // software update service at start, as the product did, when the desktop's environment gives its update
 // attributes: DESKTOP_UPDATE_ATTRIBUTES="ProductVersion=25.0.1;AutomatedCheckFrequencyOverride=2" (with the
-// application's help-file attribute added).
+// application's help-file attribute added). Like the product, it asks for the product feeds (step --feeds)
+// and reads them when the service invokes ProductFeedFound; step --menu prints the menu as it stands.
 using System;
 using CalbeTro.Platform.Installation.SoftwareUpdates.Common;
 using CalbeTroPlatform;
 using CalbeTroPlatformInterfaces;
+using CalbeTroPlatformUIInterfaces;
 using MelvoMex;
 
 namespace DesktopHost
@@ -30,6 +32,34 @@ namespace DesktopHost
             if (help != null) attributes.Add(CalbeTro.Platform.Common.HelpFileHelper.ATTRIB_HELP_FILE_NAME, ref help);
             updates.RegisterAttributes(application, attributes);
             Console.WriteLine("registered for updates {0} ({1})", application.Name, string.Join(", ", attributes.Keys));
+            UI.Add(new FeedReader { Service = updates as ISoftwareUpdateService2 });
+        }
+
+        private bool UpdateStep(string step)
+        {
+            ISoftwareUpdateService2 updates = GetService(DALRONO_CLSID.CalbeTroPlatform_SoftwareUpdate_Service) as ISoftwareUpdateService2;
+            if (step == "--feeds" && updates != null) updates.ManualUpdateFeeds();
+            else if (step == "--menu")
+            {
+                Console.WriteLine("menu:");
+                BuildMenu(true);
+            }
+            else return false;
+            return true;
+        }
+
+        /// <summary>Reads the product feeds when the service says new ones came.</summary>
+        private class FeedReader : ISBDOperationNotify
+        {
+            public ISoftwareUpdateService2 Service;
+
+            public void OnOperationInvoked(DALRONOOperationType Type, object Source, ISBDAttributes Arguments)
+            {
+                ISBDCommand command = Source as ISBDCommand;
+                if (Type != DALRONOOperationType._dalrono_op_InvokeCommand || command == null || command.Name != "ProductFeedFound") return;
+                for (int i = 0; i < Service.Count; i++)
+                    Console.WriteLine("product feed {0}: {1}", Service.GetAtIndex(i).Key, Service.GetAtIndex(i).Value);
+            }
         }
     }
 }
