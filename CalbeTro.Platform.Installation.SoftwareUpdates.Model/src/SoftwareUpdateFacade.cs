@@ -35,6 +35,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
         public const string REPORTED_VERSION = "ReportedProductVersion";
 
         private readonly object _oLock = new object();
+        private readonly object _oCheckLock = new object();
         private readonly StringBuilder _oSDKLog = new StringBuilder();
         private List<KeyValuePair<string, string>> _oCachedFeeds = new List<KeyValuePair<string, string>>();
         private ITransferController _oController;
@@ -83,7 +84,11 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
         /// <summary>The proxy of the shared settings (Common Options), else the system's.</summary>
         public IWebProxy GetWebProxy()
         {
-            SharedDataHelper oSharedData = new SharedDataHelper();
+            SharedDataHelper oSharedData;
+            lock (SoftwareUpdateServiceSettingsHelper._oStoreLock)
+            {
+                oSharedData = new SharedDataHelper();
+            }
             ProxySettingsHelper oProxyHelper = new ProxySettingsHelper();
             string strAddress = Convert.ToString(oSharedData.GetValue("ADVANCEDPROXYADDRESS"));
             if (!Convert.ToBoolean(oSharedData.GetValue("USEADVANCEDPROXY")) || string.IsNullOrEmpty(strAddress))
@@ -107,8 +112,16 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
         /// </summary>
         public List<ISoftwareUpdateTicket> CheckForSoftwareUpdates(bool bForegroundDownload, CheckForUpdatesType type = CheckForUpdatesType.CheckUpdates)
         {
+            // The service runs its update check and its ping on two workers at once: one at a time.
+            lock (_oCheckLock)
+            {
+                return CheckForSoftwareUpdates(bForegroundDownload, type, new SoftwareUpdateFeed(Settings.Repository, GetWebProxy()));
+            }
+        }
+
+        private List<ISoftwareUpdateTicket> CheckForSoftwareUpdates(bool bForegroundDownload, CheckForUpdatesType type, SoftwareUpdateFeed oFeed)
+        {
             List<ISoftwareUpdateTicket> oFound = new List<ISoftwareUpdateTicket>();
-            SoftwareUpdateFeed oFeed = new SoftwareUpdateFeed(Settings.Repository, GetWebProxy());
             try
             {
                 foreach (string strProductID in Settings.RegisteredApplications.Keys.ToList())
@@ -514,6 +527,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
                 ISoftwareUpdateTicket oTicket = oTickets[i];
                 oTicket.State = SoftwareUpdateTicketState.Installing;
                 if (oWorker != null && oWorker.WorkerReportsProgress) oWorker.ReportProgress(i * 100 / oTickets.Count, oTicket);
+                MakeRunnable(Path.Combine(PendingFolder, oTicket.Filename));
                 InstallResult oResult = oInstaller.Install(oTicket);
                 oTicket.State = oResult.Success ? SoftwareUpdateTicketState.Installed : SoftwareUpdateTicketState.InstallFailed;
                 RestartRequired |= oResult.RestartRequired;
@@ -574,6 +588,21 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
         {
             Version oVersion;
             return Version.TryParse(strVersion, out oVersion) ? oVersion : new Version(0, 0);
+        }
+
+        [System.Runtime.InteropServices.DllImport("libc", SetLastError = true)]
+        private static extern int chmod(string strPath, uint uiMode);
+
+        /// <summary>
+        /// A downloaded package is started as a program; off Windows a file runs only with its execute
+        /// permission, which a download does not give it.
+        /// </summary>
+        private static void MakeRunnable(string strFile)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix && File.Exists(strFile))
+            {
+                chmod(strFile, Convert.ToUInt32("755", 8));
+            }
         }
 
         private void Save()

@@ -28,7 +28,11 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
         /// <summary>The repository setting; without one, the Repository folder of the deployment folder.</summary>
         public string GetRepository()
         {
-            string strRepository = Convert.ToString(new SharedDataHelper().GetValue(REPOSITORY));
+            string strRepository;
+            lock (_oStoreLock)
+            {
+                strRepository = Convert.ToString(new SharedDataHelper().GetValue(REPOSITORY));
+            }
             return string.IsNullOrEmpty(strRepository)
                 ? Path.Combine(new DeploymentAttributeBuilder().GetFolderPath(), "Repository")
                 : strRepository;
@@ -42,7 +46,11 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
 
         public ISoftwareUpdateServiceSettings GetSoftwareUpdateServiceSettings()
         {
-            SharedDataHelper oSharedData = new SharedDataHelper();
+            SharedDataHelper oSharedData;
+            lock (_oStoreLock)
+            {
+                oSharedData = new SharedDataHelper();
+            }
             SoftwareUpdateServiceSettings oSettings = new SoftwareUpdateServiceSettings();
             oSettings.AutoCheck = GetBoolean(oSharedData, AUTOCHECK, true);
             oSettings.AutoDownload = GetBoolean(oSharedData, AUTODOWNLOAD, true);
@@ -61,6 +69,17 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
 
         /// <summary>Writes the settings into the shared data when they differ from what it holds.</summary>
         public void SetSoftwareUpdateServiceSettings(ISoftwareUpdateServiceSettings oSettings)
+        {
+            lock (_oStoreLock)
+            {
+                Write(oSettings);
+            }
+        }
+
+        /// <summary>The model's threads read and write the shared data file one at a time.</summary>
+        internal static readonly object _oStoreLock = new object();
+
+        private void Write(ISoftwareUpdateServiceSettings oSettings)
         {
             if (Describe(oSettings) == Describe(GetSoftwareUpdateServiceSettings()))
             {

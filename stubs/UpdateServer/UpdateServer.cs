@@ -40,7 +40,7 @@ namespace UpdateServer
                 HttpListenerContext context;
                 try { context = _listener.GetContext(); }
                 catch (Exception) { return; }
-                ThreadPool.QueueUserWorkItem(_ => Answer(context));
+                new Thread(() => Answer(context)) { IsBackground = true }.Start();
             }
         }
 
