@@ -145,12 +145,24 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
         }
     }
 
-    /// <summary>Where the update service keeps its files: the platform's storage folder.</summary>
+    /// <summary>
+    /// Where the update service keeps its files: the platform's storage folder, looked up once (the
+    /// registry is not read from several threads at once).
+    /// </summary>
     public class DeploymentAttributeBuilder
     {
+        private static string _strFolder;
+
         public string GetFolderPath()
         {
-            return Path.GetDirectoryName(SharedDataHelper.FileName);
+            lock (SoftwareUpdateServiceSettingsHelper._oStoreLock)
+            {
+                if (_strFolder == null)
+                {
+                    _strFolder = Path.GetDirectoryName(SharedDataHelper.FileName);
+                }
+                return _strFolder;
+            }
         }
     }
 }
