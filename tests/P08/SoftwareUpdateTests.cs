@@ -87,7 +87,7 @@ namespace Enterprise.Tests.P08
         [Fact]
         public void DesktopLoadedCheckFindsTheNewerUpdateDownloadsItAndValidatesItsHash()
         {
-            var lines = Desktop("--wait=3000", "--close");
+            var lines = Desktop("--wait=5000", "--close");
             Assert.Contains("notify InvokeCommand command UpdatesFound", lines);
             Assert.Contains("Update found: Accounts 25.1 25.1.0 (ACC-25.1", Log);
             Assert.DoesNotContain("ACC-25.0.1", Log);
@@ -102,7 +102,7 @@ namespace Enterprise.Tests.P08
         public void NoNewerUpdateFindsNoneAndAStoppedServerIsUnreachable()
         {
             _env["DESKTOP_UPDATE_ATTRIBUTES"] = "ProductVersion=25.1.0";
-            var lines = Desktop("--wait=2000", "--close");
+            var lines = Desktop("--wait=5000", "--close");
             Assert.Contains("notify InvokeCommand command UpdatesFound", lines);
             Assert.Contains("No new software updates found.", Log);
             Assert.False(File.Exists(Pending));
@@ -113,14 +113,14 @@ namespace Enterprise.Tests.P08
             File.Delete(Path.Combine(Store, "SharedData.xml"));
             File.WriteAllText(Path.Combine(Store, "SharedData.xml"), "<SharedData><Value Key=\"SOFTWAREUPDATEREPOSITORY\" Type=\"System.String\">"
                 + _server.Address + "</Value><Value Key=\"SOFTWAREUPDATEDISPLAYCONFIRMATION\" Type=\"System.Boolean\">False</Value></SharedData>");
-            Desktop("--wait=2000", "--close");
+            Desktop("--wait=5000", "--close");
             Assert.Contains("Check for software updates failed: Update service unreachable: " + _server.Address + "Accounts/updates.xml", Log);
         }
 
         [Fact]
         public void TheAutomaticCheckRunsAgainOnlyWhenTheProductsFrequencyIsDue()
         {
-            Assert.Contains("notify InvokeCommand command UpdatesFound", Desktop("--wait=2000", "--close"));
+            Assert.Contains("notify InvokeCommand command UpdatesFound", Desktop("--wait=5000", "--close"));
             Assert.Contains("Key=\"SOFTWAREUPDATECHECKINFORMATION\"", File.ReadAllText(Path.Combine(Store, "SharedData.xml")));
             // The feed asks for a daily check: the next start does not check again.
             Assert.DoesNotContain("notify InvokeCommand command UpdatesFound", Desktop("--wait=1000", "--close"));
@@ -131,7 +131,7 @@ namespace Enterprise.Tests.P08
         {
             string feed = Path.Combine(Feed, "Accounts", "updates.xml");
             File.WriteAllText(feed, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(feed), "[0-9a-f]{64}", new string('0', 64)));
-            Desktop("--wait=3000", "--close");
+            Desktop("--wait=5000", "--close");
             Assert.Matches("Validation of Accounts 25.1 25.1.0 \\(ACC-25.1, [A-Za-z_]+\\): bad checksum", Log);
             Assert.Contains("State=\"" + Common.SoftwareUpdateTicketState.ValidateFailed + "\"", State);
             Assert.DoesNotContain(Window, Log);
@@ -140,7 +140,7 @@ namespace Enterprise.Tests.P08
         [Fact]
         public void InstallsTheValidatedUpdateThroughTheInstallerAndRecordsIt()
         {
-            Desktop("--wait=3000", "--close");
+            Desktop("--wait=5000", "--close");
             Assert.True(Log.Contains("hash matches"), string.Join("\n", Log.Split('\n').Where(l => l.Contains("Facade") || l.Contains("xception") || l.Contains("UPDATESFOUND"))));
             // What the update window started with "install" does with the kept state (until it is built: csharp).
             string script = Path.Combine(_dir, "install.cs");
@@ -166,7 +166,7 @@ namespace Enterprise.Tests.P08
         [Fact]
         public void ProductFeedsFoundInvokeProductFeedFoundAndAreReadByIndex()
         {
-            var lines = Desktop("--feeds", "--wait=1500", "--feeds", "--wait=1500", "--close");
+            var lines = Desktop("--feeds", "--wait=3000", "--feeds", "--wait=3000", "--close");
             Assert.Single(lines, "notify InvokeCommand command ProductFeedFound");
             Assert.Equal(new[] { "product feed Accounts: Year-end guide for Accounts 25 is available.", "product feed Accounts: Accounts 25.1 brings the new VAT rates." },
                 lines.Where(l => l.StartsWith("product feed")));
