@@ -138,6 +138,16 @@ namespace Enterprise.Tests.P08
         }
 
         [Fact]
+        public void AMissingPackageIsATransferErrorAndNothingIsDownloaded()
+        {
+            File.Delete(Path.Combine(Feed, "Accounts", "accounts-25.1.sh"));
+            Assert.Contains("desktop closed", Desktop("--wait=5000", "--close"));
+            Assert.Contains("failed: 0x80190194 HTTP status 404", Log);
+            Assert.Contains("State=\"" + Common.SoftwareUpdateTicketState.TransferFailed + "\"", State);
+            Assert.False(File.Exists(Pending));
+        }
+
+        [Fact]
         public void InstallsTheValidatedUpdateThroughTheInstallerAndRecordsIt()
         {
             Desktop("--wait=5000", "--close");
