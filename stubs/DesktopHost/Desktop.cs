@@ -107,6 +107,7 @@ namespace DesktopHost
                 Console.WriteLine("application started {0} (attributes: {1})", application.Name,
                     application.Attributes is ISBDAttributes2 ? string.Join(", ", ((ISBDAttributes2)application.Attributes).Keys) : "");
             }
+            RegisterForUpdates(_applications[0]);
             foreach (ISBDApplication application in _applications)
                 Activate(application);
 
@@ -242,7 +243,7 @@ namespace DesktopHost
         {
             Keys key;
             ISBDApplication application = step.StartsWith("--activate=") ? _applications.Find(a => a.Name == step.Substring(11)) : null;
-            if (DialogStep(step) || ApplicationStep(step) || DiscoveryStep(step)) { }
+            if (DialogStep(step) || ApplicationStep(step) || DiscoveryStep(step) || UpdateStep(step)) { }
             else if (step.StartsWith("--key=") && Enum.TryParse(step.Substring(6), true, out key)) Key(key);
             else if (application != null) Activate(application);
             else Invoke(step);
