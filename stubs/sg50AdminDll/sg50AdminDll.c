@@ -335,7 +335,8 @@ static void disconnect(int s)
     drop("conn", 1, S[s].id); drop("session", 1, S[s].id);
     S[s].data = 0;
 }
-void AdminDisconnect(void) { lk(); disconnect(dslot()); S[cur].control = 0; ul(1); }
+/* The connection-closed callback belongs to the client that set it: its disconnect forgets it. */
+void AdminDisconnect(void) { lk(); disconnect(dslot()); S[cur].control = 0; closedcb = 0; ul(1); }
 void UnloadConnection(int id) { lk(); disconnect(id & 7); S[id & 7].control = 0; ul(1); }
 
 /* ---------------------------------------------------------------- settings */
