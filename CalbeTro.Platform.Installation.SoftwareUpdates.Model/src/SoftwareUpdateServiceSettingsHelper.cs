@@ -81,7 +81,13 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
 
         private void Write(ISoftwareUpdateServiceSettings oSettings)
         {
-            if (Describe(oSettings) == Describe(GetSoftwareUpdateServiceSettings()))
+            // The update modes are saved into the shared data (Common Options, the update window): the
+            // settings take them from there instead of writing an older copy back.
+            ISoftwareUpdateServiceSettings oStored = GetSoftwareUpdateServiceSettings();
+            oSettings.AutoCheck = oStored.AutoCheck;
+            oSettings.AutoDownload = oStored.AutoDownload;
+            oSettings.AutoInstall = oStored.AutoInstall;
+            if (Describe(oSettings) == Describe(oStored))
             {
                 return;
             }

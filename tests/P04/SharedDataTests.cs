@@ -137,6 +137,35 @@ namespace Enterprise.Tests.P04
             Assert.Contains("dialog Common Options: oProxySettingsRadioButton = Use these proxy settings (checked)", lines);
         }
 
+        /// <summary>The desktop's native application registers with the update service (033), which asks no first-start question.</summary>
+        private void RegisterForUpdates()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Store));
+            File.WriteAllText(Store, "<SharedData><Value Key=\"SOFTWAREUPDATEDISPLAYCONFIRMATION\" Type=\"System.Boolean\">False</Value></SharedData>");
+            _env["DESKTOP_UPDATE_ATTRIBUTES"] = "ProductVersion=25.0.1";
+        }
+
+        [Fact]
+        public void ShowsTheSoftwareUpdatesTabOnlyForAnApplicationRegisteredForUpdates()
+        {
+            RegisterForUpdates();
+            var lines = DesktopHostTests.Run(_env, "--activate=Accounts", "CommonOptions", "--show", "--click=Cancel",
+                "--activate=Example", "CommonOptions", "--show", "--click=Cancel", "--close");
+            Assert.Equal(new[] { "dialog Common Options: tabs Software Updates, Sage Account, Network Settings", "dialog Common Options: tabs Sage Account, Network Settings" },
+                lines.Where(l => l.StartsWith("dialog Common Options: tabs")));
+        }
+
+        [Fact]
+        public void SavesTheManualUpdateModeAndTheUpdateServiceKeepsIt()
+        {
+            RegisterForUpdates();
+            DesktopHostTests.Run(_env, "--activate=Accounts", "CommonOptions", "\"--tab=Software Updates\"", "--click=oManualRadioButton", "--click=OK", "--close");
+            Assert.Contains("Key=\"AUTOCHECK\" Type=\"System.Boolean\">False<", File.ReadAllText(Store));
+
+            var lines = DesktopHostTests.Run(_env, "--activate=Accounts", "CommonOptions", "\"--tab=Software Updates\"", "--show=oManualRadioButton", "--click=Cancel", "--close");
+            Assert.Contains("dialog Common Options: oManualRadioButton = Manual (checked)", lines);
+        }
+
         [Fact]
         public void InvalidOrUncheckableCredentialsKeepTheDialogOpenAndSaveNothing()
         {
