@@ -2082,12 +2082,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
 
                 _strMessage = "Launching " + strMainFormApplication + " " + p.StartInfo.Arguments;
                 DALRONOLogger.Log(LogLevel.Info, _strMessage);
-                // The command line is only logged until the update window's program is built beside
-                // the desktop.
-                if (File.Exists(strMainFormApplication))
-                {
-                    p.Start();
-                }
+                p.Start();
             }
         }
 
