@@ -371,10 +371,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
                 bool bDownload = false;
                 // The checkbox is looked up by the ticket GUID. Any exception while reading it is
                 // logged, and that ticket is left out of the download list.
-                HtmlElement oElement = oWebBrowser.Document.GetElementById(oSoftwareUpdateTicket.ID.ToString());
                 try
                 {
-                    bDownload = Convert.ToBoolean(oElement.GetAttribute("checked"));
+                    bDownload = Convert.ToBoolean(GetCheckedAttribute(oSoftwareUpdateTicket.ID.ToString()));
                     if (bDownload)
                     {
                         Facade.SoftwareUpdatesToDownload.Add(oSoftwareUpdateTicket.ID);
@@ -408,12 +407,12 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
                 bool bInstall = false;
                 // Checkbox ids on the page are the ticket GUIDs in their default string form. A
                 // ticket with no matching element is left out of the selection.
-                HtmlElement oElement = oWebBrowser.Document.GetElementById(softwareUpdateTicket.ID.ToString());
-                if (oElement != null)
+                string strChecked = GetCheckedAttribute(softwareUpdateTicket.ID.ToString());
+                if (strChecked != null)
                 {
                     try
                     {
-                        bInstall = Convert.ToBoolean(oElement.GetAttribute("checked"));
+                        bInstall = Convert.ToBoolean(strChecked);
                         if (bInstall)
                         {
                             oInstallIDs.Add(softwareUpdateTicket);
@@ -490,6 +489,13 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
                 else
                 {
                     oWebBrowser.DocumentText = strPage;
+                }
+                _strPage = strPage;
+                // Without a browser engine no document is made: the page handed over is logged.
+                if (oWebBrowser.Document == null)
+                {
+                    DALRONOLogger.Log(LogLevel.Info, "MainForm.ShowPage: " + strPage);
+                    return;
                 }
                 // The UI handler is set again after every write so that each new document uses
                 // this form's IDocHostUIHandler for keys, context menus and host flags.
@@ -1098,10 +1104,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
         {
             // Only some pages contain the "resetsettings" checkbox. On other pages no reset
             // happens.
-            HtmlElement oResetSettings = oWebBrowser.Document.GetElementById("resetsettings");
-            if (oResetSettings != null)
+            string checkedStatus = GetCheckedAttribute("resetsettings");
+            if (checkedStatus != null)
             {
-                string checkedStatus = oResetSettings.GetAttribute("checked");
                 bool bResetSettings = System.Convert.ToBoolean(checkedStatus);
                 if (bResetSettings)
                 {
@@ -1211,7 +1216,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
 
         private void oErrorDetailsButton_Click(object sender, EventArgs e)
         {
-            HtmlElement oErrorDetails = oWebBrowser.Document.GetElementById("errordetails");
+            HtmlElement oErrorDetails = oWebBrowser.Document?.GetElementById("errordetails");
             if (oErrorDetails != null)
             {
                 oErrorDetails.Style = "visibility:visible";
