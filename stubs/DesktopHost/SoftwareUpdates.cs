@@ -2,7 +2,8 @@
 // software update service at start, as the product did, when the desktop's environment gives its update
 // attributes: DESKTOP_UPDATE_ATTRIBUTES="ProductVersion=25.0.1;AutomatedCheckFrequencyOverride=2" (with the
 // application's help-file attribute added). Like the product, it asks for the product feeds (step --feeds)
-// and reads them when the service invokes ProductFeedFound; step --menu prints the menu as it stands.
+// and reads them when the service invokes ProductFeedFound; step --menu prints the menu as it stands. Its
+// FileExit command (App.config's Commands), which the service invokes for "install now", closes the desktop.
 using System;
 using CalbeTro.Platform.Installation.SoftwareUpdates.Common;
 using CalbeTroPlatform;
@@ -33,6 +34,7 @@ namespace DesktopHost
             updates.RegisterAttributes(application, attributes);
             Console.WriteLine("registered for updates {0} ({1})", application.Name, string.Join(", ", attributes.Keys));
             UI.Add(new FeedReader { Service = updates as ISoftwareUpdateService2 });
+            UI.Add(new FileExit { Desktop = this });
         }
 
         private bool UpdateStep(string step)
@@ -46,6 +48,18 @@ namespace DesktopHost
             }
             else return false;
             return true;
+        }
+
+        /// <summary>File > Exit: closes the desktop.</summary>
+        private class FileExit : ISBDOperationNotify
+        {
+            public Desktop Desktop;
+
+            public void OnOperationInvoked(DALRONOOperationType Type, object Source, ISBDAttributes Arguments)
+            {
+                ISBDCommand command = Source as ISBDCommand;
+                if (Type == DALRONOOperationType._dalrono_op_InvokeCommand && command != null && command.Name == "FileExit") Desktop._main.Close();
+            }
         }
 
         /// <summary>Reads the product feeds when the service says new ones came.</summary>

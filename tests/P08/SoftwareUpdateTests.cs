@@ -41,6 +41,7 @@ namespace Enterprise.Tests.P08
 
         public void Dispose()
         {
+            P09.SoftwareUpdateWindowTests.KillWindows(Store);
             _server.Dispose();
             Directory.Delete(_dir, true);
         }
@@ -60,7 +61,7 @@ namespace Enterprise.Tests.P08
 
         private List<string> Desktop(params string[] steps)
         {
-            return DesktopHostTests.Run(_env, steps);
+            return P09.SoftwareUpdateWindowTests.Desktop(_env, steps);
         }
 
         private static List<string> After(List<string> lines, string marker, int occurrence)

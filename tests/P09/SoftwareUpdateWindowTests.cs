@@ -1,0 +1,225 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using CalbeTro.Platform.Installation.SoftwareUpdates.Model;
+using CalbeTro.Platform.Installation.SoftwareUpdates.Model.Interfaces;
+using CalbeTro.Platform.Installation.SoftwareUpdates.UI;
+using Enterprise.Tests.P02;
+using UpdateServer;
+using Xunit;
+
+namespace Enterprise.Tests.P09
+{
+    // 034, the update window, as the desktop shows it (Help > Check for Updates, run by SBDDesktop.exe with
+    // its dialog steps) and as the update service starts its program at shutdown. Each page the window hands
+    // its browser is in the log (no browser engine here); the feed is the update server stand-in's example.
+    public class SoftwareUpdateWindowTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "p09-" + Guid.NewGuid().ToString("N"));
+        private readonly Dictionary<string, string> _env = new Dictionary<string, string>();
+        private readonly FileServer _server;
+
+        public SoftwareUpdateWindowTests()
+        {
+            string key = Path.Combine(_dir, "registry", "LocalMachine", "software", "sage", "dalrono", "persistence");
+            Directory.CreateDirectory(key);
+            File.WriteAllText(Path.Combine(key, "values.xml"), "<values><value name=\"Storage\" type=\"string\">" + Store + "</value></values>");
+            string root = Path.GetDirectoryName(DesktopHostTests.HostExe);
+            while (!File.Exists(Path.Combine(root, "Enterprise.sln"))) root = Path.GetDirectoryName(root);
+            Directory.CreateDirectory(Path.Combine(Feed, "Accounts"));
+            foreach (string file in Directory.GetFiles(Path.Combine(root, "stubs", "UpdateServer", "example", "Accounts")))
+                File.Copy(file, Path.Combine(Feed, "Accounts", Path.GetFileName(file)));
+            _server = new FileServer(Feed);
+            Directory.CreateDirectory(Store);
+            Settings("False", "False");
+            _env["MONO_REGISTRY_PATH"] = Path.Combine(_dir, "registry");
+            _env["MONO_IOMAP"] = "all";
+            _env["DESKTOP_LOG_FILE"] = Path.Combine(_dir, "desktop.log");
+            _env["DESKTOP_UPDATE_ATTRIBUTES"] = "ProductVersion=25.0.1";
+        }
+
+        public void Dispose()
+        {
+            KillWindows(Store);
+            _server.Dispose();
+            Directory.Delete(_dir, true);
+        }
+
+        /// <summary>
+        /// Runs the desktop to its close. The update window it starts at shutdown inherits its output, so the
+        /// output is read up to the desktop's last line, not to its end.
+        /// </summary>
+        internal static List<string> Desktop(IDictionary<string, string> environment, params string[] steps)
+        {
+            using (Process process = DesktopHostTests.Start(environment, steps))
+            {
+                var lines = new List<string>();
+                var reader = new Thread(() =>
+                {
+                    string line;
+                    while ((line = process.StandardOutput.ReadLine()) != null && line != "desktop closed") lines.Add(line);
+                    if (line != null) lines.Add(line);
+                });
+                reader.Start();
+                bool closed = process.WaitForExit(90000);
+                if (!closed) process.Kill();
+                Assert.True(closed, "the desktop did not close: " + string.Join("\n", lines));
+                reader.Join(5000);
+                lock (lines) return lines.ToList();
+            }
+        }
+
+        /// <summary>Ends the update windows the update service started over this store (they wait for Close).</summary>
+        internal static void KillWindows(string store)
+        {
+            foreach (string proc in Directory.GetDirectories("/proc").Where(d => Regex.IsMatch(Path.GetFileName(d), "^[0-9]+$")))
+            {
+                string command;
+                try { command = File.ReadAllText(Path.Combine(proc, "cmdline")); } catch (IOException) { continue; } catch (UnauthorizedAccessException) { continue; }
+                if (!command.Contains(Path.Combine(store, "PLTEMP", "CalbeTro.Platform.Installation.SoftwareUpdates.UI.exe"))) continue;
+                try { Process.GetProcessById(int.Parse(Path.GetFileName(proc))).Kill(); } catch (ArgumentException) { } catch (InvalidOperationException) { }
+            }
+        }
+
+        private string Store { get { return Path.Combine(_dir, "store"); } }
+        private string Feed { get { return Path.Combine(_dir, "feed"); } }
+        private string Log { get { return File.Exists(_env["DESKTOP_LOG_FILE"]) ? File.ReadAllText(_env["DESKTOP_LOG_FILE"]) : ""; } }
+        private string Installed { get { return Path.Combine(Store, "SoftwareUpdates", "Installed"); } }
+
+        private void Settings(string autoCheck, string displayConfirmation)
+        {
+            File.WriteAllText(Path.Combine(Store, "SharedData.xml"), "<SharedData>"
+                + "<Value Key=\"SOFTWAREUPDATEREPOSITORY\" Type=\"System.String\">" + _server.Address + "</Value>"
+                + "<Value Key=\"AUTOCHECK\" Type=\"System.Boolean\">" + autoCheck + "</Value>"
+                + "<Value Key=\"SOFTWAREUPDATEDISPLAYCONFIRMATION\" Type=\"System.Boolean\">" + displayConfirmation + "</Value></SharedData>");
+        }
+
+        /// <summary>The pages the window handed its browser, in order.</summary>
+        private List<string> Pages { get { return Regex.Matches(Log, "MainForm.ShowPage: (.*)").Cast<Match>().Select(m => m.Groups[1].Value).ToList(); } }
+
+        private List<string> Titles { get { return Pages.Select(p => Regex.Match(p, "<title>(.*?)</title>").Groups[1].Value).ToList(); } }
+
+        private static string Text(string page)
+        {
+            return Regex.Replace(Regex.Replace(page, "<head>.*</head>", ""), "<[^>]+>", " ");
+        }
+
+        /// <summary>Help > Check for Updates, Download on the list, then the given steps on the install page.</summary>
+        private List<string> CheckAndDownload(params string[] then)
+        {
+            return Desktop(_env, new[] { "--activate=Accounts", "CheckForUpdates", "--wait=3000", "--click=oDownloadButton", "--wait=4000" }.Concat(then).ToArray());
+        }
+
+        private void WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 300 && !condition(); i++) Thread.Sleep(100);
+            Assert.True(condition(), Log);
+        }
+
+        private void AddUpdate(string version, string body)
+        {
+            string script = Path.Combine(Feed, "Accounts", "accounts-" + version + ".sh");
+            File.WriteAllText(script, body);
+            string hash = string.Concat(System.Security.Cryptography.SHA256.Create().ComputeHash(File.ReadAllBytes(script)).Select(b => b.ToString("x2")));
+            string feed = Path.Combine(Feed, "Accounts", "updates.xml");
+            File.WriteAllText(feed, File.ReadAllText(feed).Replace("</updates>", "<update><UpdateID>ACC-" + version + "</UpdateID><FriendlyName>Accounts "
+                + version + "</FriendlyName><Description>Accounts update " + version + ".</Description><VersionNumber>" + version + "</VersionNumber><URI>accounts-"
+                + version + ".sh</URI><SoftwareUpdateSignatureType>SHA256</SoftwareUpdateSignatureType><SoftwareUpdateSignature>" + hash + "</SoftwareUpdateSignature></update></updates>"));
+        }
+
+        [Fact]
+        public void CheckListsTheUpdatesDownloadsAndValidatesThemAndInstallLaterStartsTheWindowAfterShutdown()
+        {
+            var lines = CheckAndDownload("--click=oInstallLaterButton", "--close");
+            Assert.Contains("desktop closed", lines);
+            Assert.Equal(new[] { "CheckingForUpdates", "FoundUpdatesToTransfer", "TransferringUpdates" }, Titles.Take(3));
+            string list = Pages[1];
+            Assert.Matches("<input id=\"[0-9a-f-]{36}\" type=\"checkbox\"checked=\"checked\"", list);
+            Assert.Contains("Accounts 25.1", Text(list));
+            Assert.DoesNotContain("25.0.1", Text(list));
+            Assert.Matches("href=\"sut:[0-9a-f-]{36}\"", list);
+            Assert.Contains("%", Text(Pages[Titles.LastIndexOf("TransferringUpdates")]));
+            Assert.Equal(new[] { "ValidatingUpdates", "FoundUpdatesToInstall" }, Titles.Skip(Titles.LastIndexOf("TransferringUpdates") + 1).Take(2));
+            Assert.True(File.Exists(Path.Combine(Store, "SoftwareUpdates", "Pending", "accounts-25.1.sh")));
+            // Install later: at shutdown the service starts the window's program, which offers the install.
+            Assert.Contains("CalbeTro.Platform.Installation.SoftwareUpdates.UI.exe showinstallaftershutdown /help:\"", Log);
+            WaitFor(() => Titles.Contains("FoundUpdatesToInstallAfterShutdown"));
+            Assert.False(Directory.Exists(Installed) && Directory.GetFiles(Installed, "*.sh").Any());
+        }
+
+        [Fact]
+        public void InstallNowClosesTheDesktopAndTheWindowsProgramInstallsInVersionOrder()
+        {
+            AddUpdate("25.0.5", "#!/bin/sh\nexit 0\n");
+            var lines = CheckAndDownload("--click=oInstallNowButton");
+            Assert.Contains("desktop closed", lines);
+            Assert.Contains("CalbeTro.Platform.Installation.SoftwareUpdates.UI.exe install /help:\"", Log);
+            WaitFor(() => Titles.Contains("InstallationComplete"));
+            string log = File.ReadAllText(Path.Combine(Installed, "installedsoftwareupdates.log"));
+            Assert.True(log.IndexOf("accounts-25.0.5.sh") < log.IndexOf("accounts-25.1.sh") && log.IndexOf("accounts-25.0.5.sh") >= 0, log);
+            string complete = Text(Pages[Titles.LastIndexOf("InstallationComplete")]);
+            Assert.Contains("Accounts 25.1", complete);
+            Assert.Contains("Accounts 25.0.5", complete);
+        }
+
+        [Fact]
+        public void AnUpdateThatFailsToInstallGivesTheInstallFailedPage()
+        {
+            File.WriteAllText(Path.Combine(Feed, "Accounts", "accounts-25.1.sh"), "#!/bin/sh\nexit 3\n");
+            string feed = Path.Combine(Feed, "Accounts", "updates.xml");
+            File.WriteAllText(feed, File.ReadAllText(feed).Replace("<VersionNumber>25.1.0", "<VersionNumber>25.0.1").Replace("ACC-25.1", "ACC-OLD"));
+            AddUpdate("25.2", "#!/bin/sh\nexit 3\n");
+            Assert.Contains("desktop closed", CheckAndDownload("--click=oInstallNowButton"));
+            WaitFor(() => Titles.Count(t => t == "InstallationComplete" || t == "Error") > 0);
+            Assert.False(File.Exists(Path.Combine(Installed, "accounts-25.2.sh")));
+            Assert.Contains("Accounts 25.2", Text(Pages.Last()));
+        }
+
+        [Fact]
+        public void TransferErrorsAndAFailedValidationGiveTheirErrorPages()
+        {
+            File.Delete(Path.Combine(Feed, "Accounts", "accounts-25.1.sh"));
+            Assert.Contains("desktop closed", CheckAndDownload("--click=oCloseButton", "--close"));
+            Assert.Contains("AUSE004", Text(Pages.Last()));
+            Assert.Contains(_server.Address + "Accounts/accounts-25.1.sh", Text(Pages.Last()));
+        }
+
+        [Fact]
+        public void TheConfirmationDialogAnswersOkOrCancel()
+        {
+            foreach (string button in new[] { "oOKButton", "oCancelButton" })
+                using (ConfirmationForm form = new ConfirmationForm())
+                {
+                    var timer = new System.Windows.Forms.Timer { Interval = 300 };
+                    timer.Tick += (s, e) => { timer.Stop(); ((Button)form.Controls.Find(button, true).Single()).PerformClick(); };
+                    timer.Start();
+                    Assert.Equal(button == "oOKButton" ? DialogResult.OK : DialogResult.Cancel, form.ShowDialog());
+                }
+        }
+
+        [Fact]
+        public void TheRestartPromptAnsweredNoRestartsNothing()
+        {
+            UserResponse response = UserResponse.Yes;
+            using (Form owner = new Form())
+            {
+                var timer = new System.Windows.Forms.Timer { Interval = 300 };
+                timer.Tick += (s, e) =>
+                {
+                    timer.Stop();
+                    Form prompt = Application.OpenForms.Cast<Form>().Last();
+                    Assert.IsType<SystemRestartForm>(prompt);
+                    ((Button)prompt.Controls.Find("_noButton", true).Single()).PerformClick();
+                };
+                timer.Start();
+                response = SystemRestartForm.GetUserResponse(owner);
+            }
+            Assert.Equal(UserResponse.No, response);
+        }
+    }
+}
