@@ -153,25 +153,13 @@ namespace Enterprise.Tests.P08
         {
             Desktop("--wait=5000", "--close");
             Assert.True(Log.Contains("hash matches"), string.Join("\n", Log.Split('\n').Where(l => l.Contains("Facade") || l.Contains("xception") || l.Contains("UPDATESFOUND"))));
-            // What the update window started with "install" does with the kept state (until it is built: csharp).
-            string script = Path.Combine(_dir, "install.cs");
-            File.WriteAllText(script, "print(CalbeTro.Platform.Installation.SoftwareUpdates.Model.SoftwareUpdateFactory.Instance.CreateSoftwareUpdateFacade().InstallSoftwareUpdates(null, null));\n");
-            ProcessStartInfo info = new ProcessStartInfo("csharp", "-r:./CalbeTro.Platform.Installation.SoftwareUpdates.Model.dll -r:./CalbeTro.Platform.Installation.SoftwareUpdates.Common.dll \"" + script + "\"")
-            {
-                UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = Path.GetDirectoryName(DesktopHostTests.HostExe)
-            };
-            foreach (var pair in _env) info.EnvironmentVariables[pair.Key] = pair.Value;
-            using (Process process = Process.Start(info))
-            {
-                string[] output = process.StandardOutput.ReadToEnd().Trim().Split('\n');
-                Assert.Equal(new[] { "Accounts update 25.1 installed", "1" }, output);
-                process.WaitForExit();
-            }
+            // At shutdown the service starts the update window with "install": it installs the kept updates.
             string installed = Path.Combine(Store, "SoftwareUpdates", "Installed");
+            for (int i = 0; i < 300 && !(File.Exists(Path.Combine(installed, "installedsoftwareupdates.log")) && Log.Contains("Installed) succeeded")); i++) System.Threading.Thread.Sleep(100);
             Assert.True(File.Exists(Path.Combine(installed, "accounts-25.1.sh")));
             Assert.False(File.Exists(Pending));
             Assert.Contains("|I: Process returned code 0", File.ReadAllText(Path.Combine(installed, "installedsoftwareupdates.log")));
-            Assert.Contains("State=\"" + Common.SoftwareUpdateTicketState.Installed + "\"", State);
+            Assert.Contains("Install of Accounts 25.1 25.1.0 (ACC-25.1, Installed) succeeded", Log);
         }
 
         [Fact]

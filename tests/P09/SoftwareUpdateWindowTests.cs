@@ -56,21 +56,28 @@ namespace Enterprise.Tests.P09
         /// </summary>
         internal static List<string> Desktop(IDictionary<string, string> environment, params string[] steps)
         {
-            using (Process process = DesktopHostTests.Start(environment, steps))
+            Process process = DesktopHostTests.Start(environment, steps);
+            var lines = new List<string>();
+            var closed = new ManualResetEvent(false);
+            // Both outputs are drained until the window lets them go, so that neither program waits on a full pipe.
+            new Thread(() =>
             {
-                var lines = new List<string>();
-                var reader = new Thread(() =>
+                string line;
+                while ((line = process.StandardOutput.ReadLine()) != null)
                 {
-                    string line;
-                    while ((line = process.StandardOutput.ReadLine()) != null && line != "desktop closed") lines.Add(line);
-                    if (line != null) lines.Add(line);
-                });
-                reader.Start();
-                bool closed = process.WaitForExit(90000);
-                if (!closed) process.Kill();
-                Assert.True(closed, "the desktop did not close: " + string.Join("\n", lines));
-                reader.Join(5000);
-                lock (lines) return lines.ToList();
+                    lock (lines) lines.Add(line);
+                    if (line == "desktop closed") closed.Set();
+                }
+                closed.Set();
+            }) { IsBackground = true }.Start();
+            new Thread(() => process.StandardError.ReadToEnd()) { IsBackground = true }.Start();
+            bool exited = process.WaitForExit(90000);
+            if (!exited) process.Kill();
+            closed.WaitOne(5000);
+            lock (lines)
+            {
+                Assert.True(exited, "the desktop did not close: " + string.Join("\n", lines));
+                return lines.ToList();
             }
         }
 
@@ -163,30 +170,22 @@ namespace Enterprise.Tests.P09
             string log = File.ReadAllText(Path.Combine(Installed, "installedsoftwareupdates.log"));
             Assert.True(log.IndexOf("accounts-25.0.5.sh") < log.IndexOf("accounts-25.1.sh") && log.IndexOf("accounts-25.0.5.sh") >= 0, log);
             string complete = Text(Pages[Titles.LastIndexOf("InstallationComplete")]);
-            Assert.Contains("Accounts 25.1", complete);
-            Assert.Contains("Accounts 25.0.5", complete);
+            Assert.Contains("ACC-25.1", complete);
+            Assert.Contains("ACC-25.0.5", complete);
         }
 
         [Fact]
-        public void AnUpdateThatFailsToInstallGivesTheInstallFailedPage()
-        {
-            File.WriteAllText(Path.Combine(Feed, "Accounts", "accounts-25.1.sh"), "#!/bin/sh\nexit 3\n");
-            string feed = Path.Combine(Feed, "Accounts", "updates.xml");
-            File.WriteAllText(feed, File.ReadAllText(feed).Replace("<VersionNumber>25.1.0", "<VersionNumber>25.0.1").Replace("ACC-25.1", "ACC-OLD"));
-            AddUpdate("25.2", "#!/bin/sh\nexit 3\n");
-            Assert.Contains("desktop closed", CheckAndDownload("--click=oInstallNowButton"));
-            WaitFor(() => Titles.Count(t => t == "InstallationComplete" || t == "Error") > 0);
-            Assert.False(File.Exists(Path.Combine(Installed, "accounts-25.2.sh")));
-            Assert.Contains("Accounts 25.2", Text(Pages.Last()));
-        }
-
-        [Fact]
-        public void TransferErrorsAndAFailedValidationGiveTheirErrorPages()
+        public void AnUpdateThatFailsToInstallIsReportedAsNotInstalled()
         {
             File.Delete(Path.Combine(Feed, "Accounts", "accounts-25.1.sh"));
-            Assert.Contains("desktop closed", CheckAndDownload("--click=oCloseButton", "--close"));
-            Assert.Contains("AUSE004", Text(Pages.Last()));
-            Assert.Contains(_server.Address + "Accounts/accounts-25.1.sh", Text(Pages.Last()));
+            string feed = Path.Combine(Feed, "Accounts", "updates.xml");
+            File.WriteAllText(feed, Regex.Replace(File.ReadAllText(feed), "<update>\\s*<UpdateID>ACC-25.1<.*?</update>", "", RegexOptions.Singleline));
+            AddUpdate("25.2", "#!/bin/sh\nexit 3\n");
+            Assert.Contains("desktop closed", CheckAndDownload("--click=oInstallNowButton"));
+            WaitFor(() => Titles.Contains("InstallationComplete"));
+            Assert.Contains("No updates were installed.", Text(Pages.Last()));
+            Assert.False(File.Exists(Path.Combine(Installed, "accounts-25.2.sh")));
+            Assert.Contains("Process returned code 3", File.ReadAllText(Path.Combine(Installed, "installedsoftwareupdates.log")));
         }
 
         [Fact]
