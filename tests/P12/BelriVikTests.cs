@@ -340,7 +340,7 @@ namespace Enterprise.Tests.P12
             string work = Path.Combine(Path.GetTempPath(), "p12-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(work, "c:"));
             string editor = Path.Combine(work, "edit.sh");
-            string root = FindRoot(), cwd = Environment.CurrentDirectory, path = Environment.GetEnvironmentVariable("PATH");
+            string root = Repo.Root, cwd = Environment.CurrentDirectory, path = Environment.GetEnvironmentVariable("PATH");
             try
             {
                 Environment.CurrentDirectory = work;
@@ -370,14 +370,6 @@ namespace Enterprise.Tests.P12
                 Environment.SetEnvironmentVariable("EDITOR", null);
                 Directory.Delete(work, true);
             }
-        }
-
-        static string FindRoot()
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "Enterprise.sln")))
-                dir = dir.Parent;
-            return dir.FullName;
         }
     }
 }

@@ -9,16 +9,8 @@ namespace Enterprise.Tests.P14
     // stand-in by stubs/BrokerService/run (private mount and network namespace; needs root, as in CI).
     public class BrokerTests
     {
-        static readonly string Root = FindRoot();
+        static readonly string Root = Repo.Root;
         static readonly string Host = Path.Combine(Root, "stubs/AccountsHost/bin/Debug/net48/AccountsHost.exe");
-
-        static string FindRoot()
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "Enterprise.sln")))
-                dir = dir.Parent;
-            return dir.FullName;
-        }
 
         // Runs the broker verb once per (serial, key, account number) inside one run of the stand-in script.
         static string Run(string options, params string[] calls)

@@ -10,16 +10,8 @@ namespace Enterprise.Tests.P16
     // 005: the AccountsHost bank-cloud verbs, over the stand-in accounts database (stubs/AccountsData).
     public class BankCloudTests
     {
-        static readonly string Root = FindRoot();
+        static readonly string Root = Repo.Root;
         static readonly string Data = Path.Combine(Root, "stubs/AccountsData");
-
-        static string FindRoot()
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "Enterprise.sln")))
-                dir = dir.Parent;
-            return dir.FullName;
-        }
 
         static string Temp()
         {

@@ -8,7 +8,7 @@ namespace Enterprise.Tests.P17
     // 040: the integration DLL's managed half, run from the AccountsHost verbs as the accounts program ran it.
     public class EvtaTraTests : IDisposable
     {
-        static readonly string Root = FindRoot();
+        static readonly string Root = Repo.Root;
         readonly string temp = Path.Combine(Path.GetTempPath(), "p17-" + Guid.NewGuid().ToString("N"));
 
         public EvtaTraTests()
@@ -24,14 +24,6 @@ namespace Enterprise.Tests.P17
         public void Dispose()
         {
             Directory.Delete(temp, true);
-        }
-
-        static string FindRoot()
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "Enterprise.sln")))
-                dir = dir.Parent;
-            return dir.FullName;
         }
 
         // Runs a verb of the accounts-program stand-in in the temp folder; env pairs are set for that process.

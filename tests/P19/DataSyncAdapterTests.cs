@@ -12,18 +12,10 @@ namespace Enterprise.Tests.P19
     // runs it, over the stand-in accounts database (stubs/AccountsData).
     public class Company : IDisposable
     {
-        public static readonly string Root = FindRoot();
+        public static readonly string Root = Repo.Root;
         static readonly string Data = Path.Combine(Root, "stubs/AccountsData");
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "p19-" + Guid.NewGuid().ToString("N"));
         string _synced;
-
-        static string FindRoot()
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "Enterprise.sln")))
-                dir = dir.Parent;
-            return dir.FullName;
-        }
 
         public Company()
         {

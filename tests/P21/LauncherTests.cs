@@ -17,19 +17,11 @@ namespace Enterprise.Tests.P21
     // folder, the adapter (024) of the engine stand-in's AppAdapters, and the stand-in accounts database.
     public sealed class Accounts : IDisposable
     {
-        static readonly string Root = FindRoot();
+        static readonly string Root = Repo.Root;
         static readonly string Bin = Path.Combine(Root, "stubs/AccountsHost/bin/Debug/net48");
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "p21-" + Guid.NewGuid().ToString("N"));
         public string UdpPort = "0";
         Process _service;
-
-        static string FindRoot()
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "Enterprise.sln")))
-                dir = dir.Parent;
-            return dir.FullName;
-        }
 
         public Accounts()
         {

@@ -16,18 +16,10 @@ namespace Enterprise.Tests.P22
     // whose HOME holds the user's registry (SurveyCastURL) and whose XDG_CONFIG_HOME holds SurveyVault.xml.
     public class InProductSurveyTests : IDisposable
     {
-        static readonly string Root = FindRoot();
+        static readonly string Root = Repo.Root;
         readonly string home = Path.Combine(Path.GetTempPath(), "p22-" + Guid.NewGuid().ToString("N"));
         string Vault => Path.Combine(home, ".config/Sage/SSB/Accounts/SurveyVault.xml");
         string Opened => Path.Combine(home, "opened.txt");
-
-        static string FindRoot()
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "Enterprise.sln")))
-                dir = dir.Parent;
-            return dir.FullName;
-        }
 
         public InProductSurveyTests()
         {

@@ -16,15 +16,7 @@ namespace Enterprise.Tests.P23
     // 013 the Transaction Email tray helper, 026 its data layer, 042 its stylesheets, 028 its Outlook interop.
     public class TmailTests
     {
-        static readonly string Root = FindRoot();
-
-        static string FindRoot()
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "Enterprise.sln")))
-                dir = dir.Parent;
-            return dir.FullName;
-        }
+        static readonly string Root = Repo.Root;
 
         // An accounts data folder with its TMail folder.
         static string DataFolder()
