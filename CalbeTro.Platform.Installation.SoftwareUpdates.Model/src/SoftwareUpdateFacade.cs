@@ -37,6 +37,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
         private readonly object _oLock = new object();
         private readonly object _oCheckLock = new object();
         private readonly StringBuilder _oSDKLog = new StringBuilder();
+        private readonly Dictionary<Guid, SoftwareUpdateTransferDetails> _oFailedTransfers = new Dictionary<Guid, SoftwareUpdateTransferDetails>();
         private List<KeyValuePair<string, string>> _oCachedFeeds = new List<KeyValuePair<string, string>>();
         private ITransferController _oController;
 
@@ -248,7 +249,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
 
         public bool CanTransferSoftwareUpdates()
         {
-            return Tickets().Any(t => t.State == SoftwareUpdateTicketState.Transfer || t.State == SoftwareUpdateTicketState.TransferFailed);
+            return Tickets().Any(t => t.State == SoftwareUpdateTicketState.Transfer || t.State == SoftwareUpdateTicketState.TransferFailed || t.State == SoftwareUpdateTicketState.Error);
         }
 
         public bool IsTransferingSoftwareUpdates()
@@ -263,13 +264,14 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
             {
                 ISoftwareUpdateTicket oTicket;
                 if (!SoftwareUpdateTickets.TryGetValue(oID, out oTicket)
-                    || (oTicket.State != SoftwareUpdateTicketState.Transfer && oTicket.State != SoftwareUpdateTicketState.TransferFailed))
+                    || (oTicket.State != SoftwareUpdateTicketState.Transfer && oTicket.State != SoftwareUpdateTicketState.TransferFailed && oTicket.State != SoftwareUpdateTicketState.Error))
                 {
                     continue;
                 }
                 try
                 {
                     oTicket.State = SoftwareUpdateTicketState.Downloading;
+                    lock (_oFailedTransfers) _oFailedTransfers.Remove(oTicket.ID);
                     oTicket.TransferID = Controller.CreateTransfer(oTicket);
                     Log(LogLevel.Info, "Downloading " + oTicket + " from " + oTicket.URI);
                 }
@@ -324,9 +326,24 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
             Save();
         }
 
+        /// <summary>The details of a transfer, or of a ticket's transfer: for a failed one, those it ended with.</summary>
         public ISoftwareUpdateTransferDetails GetSoftwareUpdateTransferDetails(Guid oTransferID)
         {
-            ITransferStatistics oStatistics = Controller.GetTransferStatistics(oTransferID);
+            ISoftwareUpdateTicket oTicket;
+            SoftwareUpdateTransferDetails oFailed;
+            lock (_oFailedTransfers)
+            {
+                if (_oFailedTransfers.TryGetValue(oTransferID, out oFailed)) return oFailed;
+            }
+            if (SoftwareUpdateTickets.TryGetValue(oTransferID, out oTicket))
+            {
+                oTransferID = oTicket.TransferID;
+            }
+            return Details(Controller.GetTransferStatistics(oTransferID));
+        }
+
+        private static SoftwareUpdateTransferDetails Details(ITransferStatistics oStatistics)
+        {
             if (oStatistics == null)
             {
                 return null;
@@ -403,7 +420,8 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
             {
                 oTicket = TicketOfTransfer(oArgs.TransferStatistics);
                 if (oTicket == null) return;
-                oTicket.State = SoftwareUpdateTicketState.TransferFailed;
+                oTicket.State = SoftwareUpdateTicketState.Error;
+                lock (_oFailedTransfers) _oFailedTransfers[oTicket.ID] = Details(oArgs.TransferStatistics);
                 try { Controller.CancelTransfer(oTicket.TransferID); }
                 catch (Exception) { }
                 Save();
@@ -492,7 +510,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
             {
                 strReason = ex.Message;
             }
-            oSoftwareUpdateTicket.State = bValid ? SoftwareUpdateTicketState.Installation : SoftwareUpdateTicketState.ValidateFailed;
+            oSoftwareUpdateTicket.State = bValid ? SoftwareUpdateTicketState.Installation : SoftwareUpdateTicketState.TransferFailed;
             Log(bValid ? LogLevel.Info : LogLevel.Error, string.Format("Validation of {0}: {1}", oSoftwareUpdateTicket, strReason));
             Save();
             return bValid;

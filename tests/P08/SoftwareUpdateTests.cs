@@ -134,7 +134,7 @@ namespace Enterprise.Tests.P08
             File.WriteAllText(feed, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(feed), "[0-9a-f]{64}", new string('0', 64)));
             Desktop("--wait=5000", "--close");
             Assert.Matches("Validation of Accounts 25.1 25.1.0 \\(ACC-25.1, [A-Za-z_]+\\): bad checksum", Log);
-            Assert.Contains("State=\"" + Common.SoftwareUpdateTicketState.ValidateFailed + "\"", State);
+            Assert.Contains("State=\"" + Common.SoftwareUpdateTicketState.TransferFailed + "\"", State);
             Assert.DoesNotContain(Window, Log);
         }
 
@@ -144,7 +144,7 @@ namespace Enterprise.Tests.P08
             File.Delete(Path.Combine(Feed, "Accounts", "accounts-25.1.sh"));
             Assert.Contains("desktop closed", Desktop("--wait=5000", "--close"));
             Assert.Contains("failed: 0x80190194 HTTP status 404", Log);
-            Assert.Contains("State=\"" + Common.SoftwareUpdateTicketState.TransferFailed + "\"", State);
+            Assert.Contains("State=\"" + Common.SoftwareUpdateTicketState.Error + "\"", State);
             Assert.False(File.Exists(Pending));
         }
 

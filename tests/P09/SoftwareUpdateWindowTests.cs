@@ -56,7 +56,11 @@ namespace Enterprise.Tests.P09
         /// </summary>
         internal static List<string> Desktop(IDictionary<string, string> environment, params string[] steps)
         {
-            Process process = DesktopHostTests.Start(environment, steps);
+            return Desktop(DesktopHostTests.Start(environment, steps));
+        }
+
+        private static List<string> Desktop(Process process)
+        {
             var lines = new List<string>();
             var closed = new ManualResetEvent(false);
             // Both outputs are drained until the window lets them go, so that neither program waits on a full pipe.
@@ -186,6 +190,48 @@ namespace Enterprise.Tests.P09
             Assert.Contains("No updates were installed.", Text(Pages.Last()));
             Assert.False(File.Exists(Path.Combine(Installed, "accounts-25.2.sh")));
             Assert.Contains("Process returned code 3", File.ReadAllText(Path.Combine(Installed, "installedsoftwareupdates.log")));
+        }
+
+        /// <summary>
+        /// A download that fails shows the error page of its transfer error's code; one that arrives but fails
+        /// validation shows the failed download with the validation's log.
+        /// </summary>
+        [Theory]
+        [InlineData("missing", "AUSE002", "The update could not be found.")]
+        [InlineData("disconnected", "AUSE003", "Detailed error code = 2149580816")]
+        [InlineData("diskfull", "AUSE005", "There is not enough free disk space to download the update.")]
+        [InlineData("badhash", "AUSE004", "bad checksum")]
+        public void AFailedDownloadShowsTheErrorPageOfItsCause(string fault, string code, string text)
+        {
+            string feed = Path.Combine(Feed, "Accounts", "updates.xml");
+            string[] steps = { "--activate=Accounts", "CheckForUpdates", "--wait=3000", "--click=oDownloadButton", "--wait=4000", "--click=oCloseButton", "--close" };
+            if (fault == "missing") File.Delete(Path.Combine(Feed, "Accounts", "accounts-25.1.sh"));
+            if (fault == "badhash") File.WriteAllText(feed, Regex.Replace(File.ReadAllText(feed), "[0-9a-f]{64}", new string('0', 64)));
+            if (fault == "disconnected")
+            {
+                var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+                probe.Start();
+                int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+                File.WriteAllText(feed, File.ReadAllText(feed).Replace("<URI>accounts-25.1.sh", "<URI>http://127.0.0.1:" + port + "/accounts-25.1.sh"));
+            }
+            List<string> lines;
+            if (fault == "diskfull")
+            {
+                // The downloads' folder is a 64 KB file system of the desktop's own (a private mount namespace).
+                AddUpdate("25.2", "#!/bin/sh\n#" + new string('x', 200000) + "\n");
+                string transfers = Path.Combine(Store, "SoftwareUpdates", "Transfers");
+                Directory.CreateDirectory(transfers);
+                var info = new ProcessStartInfo("unshare", "-rm sh -c 'mount -t tmpfs -o size=64k tmpfs \"$0\" && exec mono \"$@\"' \"" + transfers
+                    + "\" \"" + DesktopHostTests.HostExe + "\" " + string.Join(" ", steps)) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+                foreach (var pair in _env) info.EnvironmentVariables[pair.Key] = pair.Value;
+                lines = Desktop(Process.Start(info));
+            }
+            else lines = Desktop(_env, steps);
+            Assert.Contains("desktop closed", lines);
+            Assert.Equal("Error", Titles.Last());
+            Assert.Contains("Error code = " + code, Text(Pages.Last()));
+            Assert.True(Text(Pages.Last()).Contains(text), Text(Pages.Last()));
         }
 
         [Fact]

@@ -48,7 +48,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Common
         /// </summary>
         Failed,
         /// <summary>
-        /// Download failed with no transfer error code to explain it.
+        /// Download failed with no transfer error code to explain it, or what arrived is not valid.
         /// </summary>
         TransferFailed,
         /// <summary>
@@ -60,10 +60,11 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Common
         ReadyToInstall = Downloaded,
         SoftwareUpdateTicketState_ReadyToInstall = Downloaded,
         Installation = Validated,
-        ValidateFailed = Invalid,
-        SoftwareUpdateTicketState_ValidateFailed = Invalid,
         Error = Failed,
-        SoftwareUpdateTicketState_InstallFailed = InstallFailed,
+        // What the window looks for after a step: a download that failed with its transfer error (it cannot
+        // be validated), a download that validation found bad (it cannot be installed).
+        SoftwareUpdateTicketState_ValidateFailed = Failed,
+        SoftwareUpdateTicketState_InstallFailed = TransferFailed,
     }
     #endregion
 
