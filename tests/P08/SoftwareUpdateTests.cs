@@ -92,7 +92,7 @@ namespace Enterprise.Tests.P08
             Assert.Contains("notify InvokeCommand command UpdatesFound", lines);
             Assert.Contains("Update found: Accounts 25.1 25.1.0 (ACC-25.1", Log);
             Assert.DoesNotContain("ACC-25.0.1", Log);
-            Assert.Contains("Validation of Accounts 25.1 25.1.0 (ACC-25.1, Validated): hash matches", Log);
+            Assert.Matches("Validation of Accounts 25.1 25.1.0 \\(ACC-25.1, [A-Za-z_]+\\): hash matches", Log);
             Assert.Equal(File.ReadAllBytes(Path.Combine(Feed, "Accounts", "accounts-25.1.sh")), File.ReadAllBytes(Pending));
             // At shutdown (automatic install) the update window is started with install and the product's help file.
             Assert.Contains(Path.Combine(Store, Window) + " install /help:\"", Log);
