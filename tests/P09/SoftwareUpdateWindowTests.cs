@@ -234,6 +234,77 @@ namespace Enterprise.Tests.P09
             Assert.True(Text(Pages.Last()).Contains(text), Text(Pages.Last()));
         }
 
+        /// <summary>The desktop's shared data service, as the window reaches it through its site.</summary>
+        private class SharedData : DesktopHost.HostService, CalbeTroPlatformInterfaces.ISBDSharedDataService, CalbeTroPlatformInterfaces.ISBDServiceSite
+        {
+            public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
+            public SharedData() : base(MelvoMex.DALRONO_CLSID.CalbeTroPlatform_SharedData_Service, "Shared Data Service") { }
+            public object GetValue(string key) { return Values[key]; }
+            public void SetValue(string key, ref object value) { Values[key] = value; }
+            public string[] GetKeys() { return Values.Keys.ToArray(); }
+            public override CalbeTroPlatformInterfaces.ISBDService GetService(Guid id) { return id == Identifier ? this : null; }
+        }
+
+        private static T Private<T>(object owner, string name, params object[] args)
+        {
+            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            System.Reflection.FieldInfo field = owner.GetType().GetField(name, flags);
+            return field != null ? (T)field.GetValue(owner) : (T)owner.GetType().GetMethod(name, flags).Invoke(owner, args);
+        }
+
+        /// <summary>
+        /// With automatic checking off, the page that finds no updates offers the box to turn it back on; ticked,
+        /// Close resets the settings in the facade and the shared data. There is no browser engine to tick the box
+        /// in: the test ticks it in the page the window holds.
+        /// </summary>
+        [Fact]
+        public void ClosingWithTheResetBoxTickedResetsTheAutomaticSettings()
+        {
+            var settings = new SoftwareUpdateServiceSettings { AutoCheck = false, AutoDownload = true, AutoInstall = true };
+            var shared = new SharedData();
+            using (MainForm form = new MainForm(MainForm.COMMAND_SHOWINSTALL) { Facade = new SoftwareUpdateFacade { Settings = settings }, Site = shared })
+            {
+                form.Show();
+                Private<object>(form, "ShowFoundNoUpdatesPage");
+                string page = Private<string>(form, "_strPage");
+                Assert.Contains("<input id=\"resetsettings\" type=\"checkbox\" />", page);
+                typeof(MainForm).GetField("_strPage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .SetValue(form, page.Replace("id=\"resetsettings\" type=\"checkbox\"", "id=\"resetsettings\" type=\"checkbox\" checked=\"checked\""));
+                ((Button)form.Controls.Find("oCloseButton", true).Single()).PerformClick();
+                Assert.False(form.Visible);
+            }
+            Assert.Equal(new object[] { true, false, false }, new[] { "AUTOCHECK", "AUTODOWNLOAD", "AUTOINSTALL" }.Select(k => shared.Values[k]));
+            Assert.True(settings.AutoCheck && !settings.AutoDownload && !settings.AutoInstall);
+        }
+
+        /// <summary>A details link (sut:ticket) on the list opens the update's details dialog instead of navigating.</summary>
+        [Fact]
+        public void TheDetailsLinkOpensTheUpdatesDetailsDialog()
+        {
+            var ticket = new SoftwareUpdateTicket { FriendlyName = "Accounts 25.1", Description = "Accounts update 25.1." };
+            var facade = new SoftwareUpdateFacade { Settings = new SoftwareUpdateServiceSettings() };
+            facade.SoftwareUpdateTickets[ticket.ID] = ticket;
+            Form opened = null;
+            using (MainForm form = new MainForm(MainForm.COMMAND_SHOWINSTALL) { Facade = facade })
+            {
+                form.Show();
+                var timer = new System.Windows.Forms.Timer { Interval = 300 };
+                timer.Tick += (s, e) =>
+                {
+                    timer.Stop();
+                    opened = Application.OpenForms.Cast<Form>().Last();
+                    ((Button)opened.Controls.Find("oCloseButton", true).Single()).PerformClick();
+                };
+                timer.Start();
+                var navigating = new WebBrowserNavigatingEventArgs(new Uri("sut:" + ticket.ID), "");
+                typeof(WebBrowser).GetMethod("OnNavigating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(form.Controls.Find("oWebBrowser", true).Single(), new object[] { navigating });
+                Assert.True(navigating.Cancel);
+            }
+            Assert.IsType<DetailsForm>(opened);
+            Assert.True(opened.IsDisposed || !opened.Visible);
+        }
+
         [Fact]
         public void TheConfirmationDialogAnswersOkOrCancel()
         {
