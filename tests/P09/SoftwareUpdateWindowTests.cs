@@ -318,23 +318,29 @@ namespace Enterprise.Tests.P09
                 }
         }
 
+        /// <summary>After an installer asked for a restart, closing the window asks first; No restarts nothing.</summary>
         [Fact]
         public void TheRestartPromptAnsweredNoRestartsNothing()
         {
+            Form prompt = null;
             UserResponse response = UserResponse.Yes;
-            using (Form owner = new Form())
+            var facade = new SoftwareUpdateFacade { Settings = new SoftwareUpdateServiceSettings(), RestartRequired = true };
+            using (MainForm form = new MainForm(MainForm.COMMAND_SHOWINSTALLAFTERSHUTDOWN) { Facade = facade })
             {
+                form.Show();
                 var timer = new System.Windows.Forms.Timer { Interval = 300 };
                 timer.Tick += (s, e) =>
                 {
                     timer.Stop();
-                    Form prompt = Application.OpenForms.Cast<Form>().Last();
-                    Assert.IsType<SystemRestartForm>(prompt);
+                    prompt = Application.OpenForms.Cast<Form>().Last();
                     ((Button)prompt.Controls.Find("_noButton", true).Single()).PerformClick();
+                    response = ((SystemRestartForm)prompt).Response;
                 };
                 timer.Start();
-                response = SystemRestartForm.GetUserResponse(owner);
+                ((Button)form.Controls.Find("oCloseButton", true).Single()).PerformClick();
+                Assert.False(form.Visible);
             }
+            Assert.IsType<SystemRestartForm>(prompt);
             Assert.Equal(UserResponse.No, response);
         }
     }
