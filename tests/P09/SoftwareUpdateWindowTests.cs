@@ -161,6 +161,13 @@ namespace Enterprise.Tests.P09
             Assert.Contains("CalbeTro.Platform.Installation.SoftwareUpdates.UI.exe showinstallaftershutdown /help:\"", Log);
             WaitFor(() => Titles.Contains("FoundUpdatesToInstallAfterShutdown"));
             Assert.False(Directory.Exists(Installed) && Directory.GetFiles(Installed, "*.sh").Any());
+            // Its Install button (a program of its own: pressed through the X server) installs them.
+            var search = Process.Start(new ProcessStartInfo("xdotool", "search --sync --name \"^Software Updates$\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            string window = search.StandardOutput.ReadLine();
+            search.WaitForExit();
+            Process.Start("xdotool", "mousemove --window " + window + " 417 394 click 1").WaitForExit();
+            WaitFor(() => Titles.Contains("InstallationComplete"));
+            Assert.True(File.Exists(Path.Combine(Installed, "accounts-25.1.sh")));
         }
 
         [Fact]
