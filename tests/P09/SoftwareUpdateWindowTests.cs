@@ -143,9 +143,19 @@ namespace Enterprise.Tests.P09
                 + version + ".sh</URI><SoftwareUpdateSignatureType>SHA256</SoftwareUpdateSignatureType><SoftwareUpdateSignature>" + hash + "</SoftwareUpdateSignature></update></updates>"));
         }
 
+        /// <summary>The update windows shown on the X server, bottom to top (this process's own forms may linger there).</summary>
+        private static List<string> Windows()
+        {
+            var search = Process.Start(new ProcessStartInfo("xdotool", "search --onlyvisible --name \"^Software Updates$\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            string found = search.StandardOutput.ReadToEnd();
+            search.WaitForExit();
+            return found.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+        }
+
         [Fact]
         public void CheckListsTheUpdatesDownloadsAndValidatesThemAndInstallLaterStartsTheWindowAfterShutdown()
         {
+            List<string> before = Windows();
             var lines = CheckAndDownload("--click=oInstallLaterButton", "--close");
             Assert.Contains("desktop closed", lines);
             Assert.Equal(new[] { "CheckingForUpdates", "FoundUpdatesToTransfer", "TransferringUpdates" }, Titles.Take(3));
@@ -162,9 +172,8 @@ namespace Enterprise.Tests.P09
             WaitFor(() => Titles.Contains("FoundUpdatesToInstallAfterShutdown"));
             Assert.False(Directory.Exists(Installed) && Directory.GetFiles(Installed, "*.sh").Any());
             // Its Install button (a program of its own: pressed through the X server) installs them.
-            var search = Process.Start(new ProcessStartInfo("xdotool", "search --sync --name \"^Software Updates$\"") { UseShellExecute = false, RedirectStandardOutput = true });
-            string window = search.StandardOutput.ReadLine();
-            search.WaitForExit();
+            string window = null;
+            WaitFor(() => (window = Windows().Except(before).LastOrDefault()) != null);
             Process.Start("xdotool", "mousemove --window " + window + " 417 394 click 1").WaitForExit();
             WaitFor(() => Titles.Contains("InstallationComplete"));
             Assert.True(File.Exists(Path.Combine(Installed, "accounts-25.1.sh")));
