@@ -53,7 +53,7 @@ namespace Enterprise.Tests.P02
             }
         }
 
-        private static void InOrder(List<string> lines, params string[] expected)
+        internal static void InOrder(List<string> lines, params string[] expected)
         {
             int at = -1;
             foreach (string line in expected)

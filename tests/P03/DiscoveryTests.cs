@@ -14,22 +14,11 @@ namespace Enterprise.Tests.P03
     {
         private const string Shop = "https://shop.uk.example/inproduct/accounts.aspx?versionid=27";
 
-        private static void InOrder(List<string> lines, params string[] expected)
-        {
-            int at = -1;
-            foreach (string line in expected)
-            {
-                int next = lines.IndexOf(line, at + 1);
-                Assert.True(next > at, "missing \"" + line + "\" after line " + at + " in:\n" + string.Join("\n", lines));
-                at = next;
-            }
-        }
-
         [Fact]
         public void StartsWithTheDesktopAndShowsThePageBuiltFromTheApplicationsAttributes()
         {
             var lines = DesktopHostTests.Run("--attribute=ProductName=accounts", "--attribute=VersionId=27", "InProductDiscovery", "--close");
-            InOrder(lines,
+            DesktopHostTests.InOrder(lines,
                 "listener added InProductDiscoveryService",
                 "service started In-Product Discovery Service {59c2362b-c80a-4bf6-8d67-6e5356221806}",
                 "menu Help > In-Product Discovery",
@@ -63,7 +52,7 @@ namespace Enterprise.Tests.P03
         {
             var lines = DesktopHostTests.Run("--attribute=ProductName=accounts", "--attribute=VersionId=27",
                 "InProductDiscovery", "ExampleWindow", "InProductDiscovery", "InProductDiscoveryRefresh", "--close");
-            InOrder(lines,
+            DesktopHostTests.InOrder(lines,
                 "window added Example window (hosted)",
                 "notify InvokeCommand command InProductDiscovery",
                 "in-product discovery: page " + Shop + ", active window In Product Discovery",
@@ -78,7 +67,7 @@ namespace Enterprise.Tests.P03
         public void PageScriptReachesTheRegisteredControllerAndUnknownNamesAreIgnored()
         {
             var lines = DesktopHostTests.Run("InProductDiscovery", "--script=Wishlist,add", "--script=Basket,add", "--close");
-            InOrder(lines,
+            DesktopHostTests.InOrder(lines,
                 "page script window.external.Process(Wishlist, add)",
                 "page script window.external.Process(Basket, add)",
                 "controller Basket: add");
@@ -99,7 +88,7 @@ namespace Enterprise.Tests.P03
                 var path = new Dictionary<string, string> { { "PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH") } };
                 var lines = DesktopHostTests.Run(path, "InProductDiscovery", "--navigate=ssbsexternal://shop.uk.example/buy?item=1",
                     "--navigate=ssbexternal://shop.uk.example/help", "--navigate=https://shop.uk.example/other", "--close");
-                InOrder(lines,
+                DesktopHostTests.InOrder(lines,
                     "page link ssbsexternal://shop.uk.example/buy?item=1",
                     "page shown https://shop.uk.example/inproduct/.aspx",
                     "page link ssbexternal://shop.uk.example/help",

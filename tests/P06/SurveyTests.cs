@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using CalbeTro.Platform.Surveys;
+using Enterprise.Tests.P02;
 using Xunit;
 
 namespace Enterprise.Tests.P06
@@ -79,17 +80,6 @@ namespace Enterprise.Tests.P06
             }
         }
 
-        private static void InOrder(List<string> lines, params string[] expected)
-        {
-            int at = -1;
-            foreach (string line in expected)
-            {
-                int next = lines.IndexOf(line, at + 1);
-                Assert.True(next > at, "missing \"" + line + "\" after line " + at + " in:\n" + string.Join("\n", lines));
-                at = next;
-            }
-        }
-
         [Fact]
         public void WritesTheTrustedSiteKeysWhileRunningAndRemovesThemOnShutdown()
         {
@@ -112,13 +102,13 @@ namespace Enterprise.Tests.P06
         public void RegistersTheApplicationOnceAndKeepsItsSurveyInTheUsersFile()
         {
             var lines = Run("SurveyRegisterApplication", "SurveyRegisterApplication", "SurveyRegister", "--wait=1000");
-            InOrder(lines, "survey application registered: Accounts for user MANAGER", "survey RegisterApplication refused: Application already registered.");
+            DesktopHostTests.InOrder(lines, "survey application registered: Accounts for user MANAGER", "survey RegisterApplication refused: Application already registered.");
             string store = File.ReadAllText(Store("MANAGER"));
             Assert.Contains("<Application>Accounts</Application>", store);
             Assert.Contains("<RunsBeforePrompt>0</RunsBeforePrompt>", store);   // the server's parameters, saved
 
             lines = Run("SurveyRegisterApplication", "SurveyGet", "SurveyUnregister");
-            InOrder(lines, "survey Normal: enabled=True due=True deferred=False runs=0 completed=0 parameters=7/60/0/10", "survey Normal: not registered");
+            DesktopHostTests.InOrder(lines, "survey Normal: enabled=True due=True deferred=False runs=0 completed=0 parameters=7/60/0/10", "survey Normal: not registered");
             Assert.DoesNotContain("<Application>Accounts</Application>", File.ReadAllText(Store("MANAGER")));
         }
 
@@ -127,7 +117,7 @@ namespace Enterprise.Tests.P06
         {
             var lines = Run("SurveyRegisterApplication", "SurveyRegister", "--wait=1000", "SurveyPrompt", "--show", "--click=oNoRadio", "--click=OK",
                 "SurveyGet", "OptBack", "SurveyGet");
-            InOrder(lines, "dialog Customer survey: tabs ", "command registered OptBack",
+            DesktopHostTests.InOrder(lines, "dialog Customer survey: tabs ", "command registered OptBack",
                 "survey Normal: enabled=False due=False deferred=False runs=0 completed=0 parameters=7/60/0/10",
                 "survey Normal: enabled=True due=True deferred=False runs=0 completed=0 parameters=7/60/0/10");
         }
@@ -137,7 +127,7 @@ namespace Enterprise.Tests.P06
         {
             var lines = Run("SurveyRegisterApplication", "SurveyRegister", "--wait=1000", "SurveyPrompt", "--click=oYesRadio", "--click=OK",
                 "--wait=1500", "--show=oAddressLabel", "SurveyGet");
-            InOrder(lines, "window title Accounts customer survey", "dialog Accounts customer survey: oAddressLabel = " + Url,
+            DesktopHostTests.InOrder(lines, "window title Accounts customer survey", "dialog Accounts customer survey: oAddressLabel = " + Url,
                 "survey Normal: enabled=True due=False deferred=False runs=0 completed=0 parameters=7/60/0/10");
             Assert.Contains(_requests, r => r.StartsWith("  DesktopApps: 1=Accounts; 2=Example"));
         }
@@ -147,7 +137,7 @@ namespace Enterprise.Tests.P06
         {
             var lines = Run("SurveyRegisterApplication", "SurveyRegister", "--wait=1000", "__DALRONO_DesktopLoaded", "--wait=1000", "--show",
                 "--exit=Accounts", "__DALRONO_DesktopLoaded", "--wait=1500", "--show", "--click=oDeferRadio", "--click=OK", "SurveyGet");
-            InOrder(lines, "dialog: none open", "dialog Customer survey: tabs ",
+            DesktopHostTests.InOrder(lines, "dialog: none open", "dialog Customer survey: tabs ",
                 "survey Normal: enabled=True due=False deferred=True runs=0 completed=0 parameters=7/60/0/10");
             Assert.Contains(_requests, r => r.StartsWith("Alive Accounts/Professional/27.0/Normal attempt 1: true"));
         }
@@ -170,7 +160,7 @@ namespace Enterprise.Tests.P06
         public void ChangingUserSwitchesToTheNewUsersStore()
         {
             var lines = Run("SurveyRegisterApplication", "SurveyRegister", "--wait=1000", "--user=ALICE", "--wait=1000", "SurveyGet");
-            InOrder(lines, "user ALICE", "survey Normal: enabled=True due=True deferred=False runs=0 completed=0 parameters=7/60/0/10");
+            DesktopHostTests.InOrder(lines, "user ALICE", "survey Normal: enabled=True due=True deferred=False runs=0 completed=0 parameters=7/60/0/10");
             Assert.Contains("<Application>Accounts</Application>", File.ReadAllText(Store("ALICE")));
             Assert.True(File.Exists(Store("MANAGER")));
         }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using CalbeTro.Platform.Installation.Install;
 using CalbeTro.Platform.Installation.Install.Interfaces;
+using CalbeTro.Platform.Installation.SoftwareUpdates.Model;
 using Xunit;
 
 namespace Enterprise.Tests.P07
@@ -42,7 +43,7 @@ namespace Enterprise.Tests.P07
         public void APackageThatSucceedsIsMovedToTheInstalledFolderAndLogged()
         {
             Package("update.sh", 0);
-            InstallResult result = new InstallController(_pending, _installed).Install(new Ticket { Filename = "update.sh" });
+            InstallResult result = new InstallController(_pending, _installed).Install(new SoftwareUpdateTicket { Filename = "update.sh" });
 
             Assert.True(result.Success);
             Assert.False(result.RestartRequired);
@@ -56,7 +57,7 @@ namespace Enterprise.Tests.P07
         public void APackageThatFailsStaysPendingAndIsLogged()
         {
             Package("update.sh", 5);
-            InstallResult result = new InstallController(_pending, _installed).Install(new Ticket { Filename = "update.sh" });
+            InstallResult result = new InstallController(_pending, _installed).Install(new SoftwareUpdateTicket { Filename = "update.sh" });
 
             Assert.False(result.Success);
             Assert.True(File.Exists(Path.Combine(_pending, "update.sh")));
@@ -70,9 +71,9 @@ namespace Enterprise.Tests.P07
             File.WriteAllText(Path.Combine(_root, "outside.sh"), "#!/bin/sh\nexit 0\n");
             InstallController controller = new InstallController(_pending, _installed);
 
-            Assert.False(controller.Install(new Ticket { Filename = "../outside.sh" }).Success);
-            Assert.False(controller.Install(new Ticket { Filename = Path.Combine(_root, "outside.sh") }).Success);
-            Assert.False(controller.Install(new Ticket { Filename = "absent.sh" }).Success);
+            Assert.False(controller.Install(new SoftwareUpdateTicket { Filename = "../outside.sh" }).Success);
+            Assert.False(controller.Install(new SoftwareUpdateTicket { Filename = Path.Combine(_root, "outside.sh") }).Success);
+            Assert.False(controller.Install(new SoftwareUpdateTicket { Filename = "absent.sh" }).Success);
             Assert.Equal(2, Log().Count(l => l.Contains("is not located in")));
             Assert.Contains(Log(), l => l.Contains("does not exist"));
             Assert.DoesNotContain(Log(), l => l.Contains("Launching"));

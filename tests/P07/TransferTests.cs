@@ -6,6 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using CalbeTro.Platform.Installation.SoftwareUpdates.Common;
 using CalbeTro.Platform.Installation.Transfer;
+using CalbeTro.Platform.Installation.SoftwareUpdates.Model;
 using Xunit;
 
 namespace Enterprise.Tests.P07
@@ -47,7 +48,7 @@ namespace Enterprise.Tests.P07
 
         private Guid Create(string url, string filename)
         {
-            Guid id = _controller.CreateTransfer(new Ticket { URI = url, Filename = filename, FriendlyName = "Update " + filename });
+            Guid id = _controller.CreateTransfer(new SoftwareUpdateTicket { URI = url, Filename = filename, FriendlyName = "Update " + filename });
             _created.Add(id);
             return id;
         }
@@ -217,26 +218,5 @@ namespace Enterprise.Tests.P07
             }
             return null;
         }
-    }
-
-    // A ticket as the update service hands it on (the Model's ticket class).
-    internal class Ticket : ISoftwareUpdateTicket
-    {
-        public Guid ID { get; } = Guid.NewGuid();
-        public Guid TransferID { get; set; }
-        public string UpdateID { get; set; }
-        public string FriendlyName { get; set; }
-        public string Description { get; set; }
-        public string ProductID { get; set; }
-        public string VersionNumber { get; set; }
-        public string URI { get; set; }
-        public string Filename { get; set; }
-        public long Filesize { get; set; }
-        public string SoftwareUpdateSignature { get; set; }
-        public string SoftwareUpdateSignatureType { get; set; }
-        public List<CalbeTro.Platform.Common.Attribute> Attributes { get; set; }
-        public bool ForegroundDownload { get; set; }
-        public SoftwareUpdateTicketState State { get; set; }
-        public override string ToString() { return FriendlyName; }
     }
 }

@@ -261,11 +261,25 @@ namespace Enterprise.Tests.P09
             public override CalbeTroPlatformInterfaces.ISBDService GetService(Guid id) { return id == Identifier ? this : null; }
         }
 
-        private static T Private<T>(object owner, string name, params object[] args)
+        private const System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+
+        private static void Press(Control form, string button)
         {
-            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-            System.Reflection.FieldInfo field = owner.GetType().GetField(name, flags);
-            return field != null ? (T)field.GetValue(owner) : (T)owner.GetType().GetMethod(name, flags).Invoke(owner, args);
+            ((Button)form.Controls.Find(button, true).Single()).PerformClick();
+        }
+
+        /// <summary>Once the dialog about to open is up, presses its button; the dialog is handed to seen first.</summary>
+        private static void PressSoon(string button, Action<Form> seen = null)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                timer.Stop();
+                Form dialog = Application.OpenForms.Cast<Form>().Last();
+                seen?.Invoke(dialog);
+                Press(dialog, button);
+            };
+            timer.Start();
         }
 
         /// <summary>
@@ -281,12 +295,12 @@ namespace Enterprise.Tests.P09
             using (MainForm form = new MainForm(MainForm.COMMAND_SHOWINSTALL) { Facade = new SoftwareUpdateFacade { Settings = settings }, Site = shared })
             {
                 form.Show();
-                Private<object>(form, "ShowFoundNoUpdatesPage");
-                string page = Private<string>(form, "_strPage");
-                Assert.Contains("<input id=\"resetsettings\" type=\"checkbox\" />", page);
-                typeof(MainForm).GetField("_strPage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .SetValue(form, page.Replace("id=\"resetsettings\" type=\"checkbox\"", "id=\"resetsettings\" type=\"checkbox\" checked=\"checked\""));
-                ((Button)form.Controls.Find("oCloseButton", true).Single()).PerformClick();
+                typeof(MainForm).GetMethod("ShowFoundNoUpdatesPage", Hidden).Invoke(form, null);
+                System.Reflection.FieldInfo page = typeof(MainForm).GetField("_strPage", Hidden);
+                string box = "<input id=\"resetsettings\" type=\"checkbox\" />";
+                Assert.Contains(box, (string)page.GetValue(form));
+                page.SetValue(form, ((string)page.GetValue(form)).Replace(box, box.Replace(" />", " checked=\"checked\" />")));
+                Press(form, "oCloseButton");
                 Assert.False(form.Visible);
             }
             Assert.Equal(new object[] { true, false, false }, new[] { "AUTOCHECK", "AUTODOWNLOAD", "AUTOINSTALL" }.Select(k => shared.Values[k]));
@@ -304,17 +318,9 @@ namespace Enterprise.Tests.P09
             using (MainForm form = new MainForm(MainForm.COMMAND_SHOWINSTALL) { Facade = facade })
             {
                 form.Show();
-                var timer = new System.Windows.Forms.Timer { Interval = 300 };
-                timer.Tick += (s, e) =>
-                {
-                    timer.Stop();
-                    opened = Application.OpenForms.Cast<Form>().Last();
-                    ((Button)opened.Controls.Find("oCloseButton", true).Single()).PerformClick();
-                };
-                timer.Start();
+                PressSoon("oCloseButton", dialog => opened = dialog);
                 var navigating = new WebBrowserNavigatingEventArgs(new Uri("sut:" + ticket.ID), "");
-                typeof(WebBrowser).GetMethod("OnNavigating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .Invoke(form.Controls.Find("oWebBrowser", true).Single(), new object[] { navigating });
+                typeof(WebBrowser).GetMethod("OnNavigating", Hidden).Invoke(form.Controls.Find("oWebBrowser", true).Single(), new object[] { navigating });
                 Assert.True(navigating.Cancel);
             }
             Assert.IsType<DetailsForm>(opened);
@@ -327,9 +333,7 @@ namespace Enterprise.Tests.P09
             foreach (string button in new[] { "oOKButton", "oCancelButton" })
                 using (ConfirmationForm form = new ConfirmationForm())
                 {
-                    var timer = new System.Windows.Forms.Timer { Interval = 300 };
-                    timer.Tick += (s, e) => { timer.Stop(); ((Button)form.Controls.Find(button, true).Single()).PerformClick(); };
-                    timer.Start();
+                    PressSoon(button);
                     Assert.Equal(button == "oOKButton" ? DialogResult.OK : DialogResult.Cancel, form.ShowDialog());
                 }
         }
@@ -339,25 +343,15 @@ namespace Enterprise.Tests.P09
         public void TheRestartPromptAnsweredNoRestartsNothing()
         {
             Form prompt = null;
-            UserResponse response = UserResponse.Yes;
             var facade = new SoftwareUpdateFacade { Settings = new SoftwareUpdateServiceSettings(), RestartRequired = true };
             using (MainForm form = new MainForm(MainForm.COMMAND_SHOWINSTALLAFTERSHUTDOWN) { Facade = facade })
             {
                 form.Show();
-                var timer = new System.Windows.Forms.Timer { Interval = 300 };
-                timer.Tick += (s, e) =>
-                {
-                    timer.Stop();
-                    prompt = Application.OpenForms.Cast<Form>().Last();
-                    ((Button)prompt.Controls.Find("_noButton", true).Single()).PerformClick();
-                    response = ((SystemRestartForm)prompt).Response;
-                };
-                timer.Start();
-                ((Button)form.Controls.Find("oCloseButton", true).Single()).PerformClick();
+                PressSoon("_noButton", dialog => prompt = dialog);
+                Press(form, "oCloseButton");
                 Assert.False(form.Visible);
             }
-            Assert.IsType<SystemRestartForm>(prompt);
-            Assert.Equal(UserResponse.No, response);
+            Assert.Equal(UserResponse.No, Assert.IsType<SystemRestartForm>(prompt).Response);
         }
     }
 }
