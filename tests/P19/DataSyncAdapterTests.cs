@@ -29,12 +29,15 @@ namespace Enterprise.Tests.P19
         }
 
         // Runs the engine as a user does; returns its exit code and what it printed.
-        public (int code, string output) TryEngine(string arguments)
+        public (int code, string output) TryEngine(string arguments) => RunEngine(Dir, Dir, arguments);
+
+        // The engine with its store in dir, over the stand-in database whose odbc.ini is in data.
+        public static (int code, string output) RunEngine(string dir, string data, string arguments)
         {
-            var start = new ProcessStartInfo("mono", "'" + Path.Combine(Root, "stubs/DataExchangeEngine/bin/Debug/net48/DataExchangeEngine.exe") + "' --store '" + Path.Combine(Dir, "store") + "' " + arguments)
+            var start = new ProcessStartInfo("mono", "'" + Path.Combine(Root, "stubs/DataExchangeEngine/bin/Debug/net48/DataExchangeEngine.exe") + "' --store '" + Path.Combine(dir, "store") + "' " + arguments)
             { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             start.EnvironmentVariables["ODBCSYSINI"] = Data;
-            start.EnvironmentVariables["ODBCINI"] = Path.Combine(Dir, "odbc.ini");
+            start.EnvironmentVariables["ODBCINI"] = Path.Combine(data, "odbc.ini");
             using (var process = Process.Start(start))
             {
                 var error = process.StandardError.ReadToEndAsync();

@@ -34,20 +34,7 @@ namespace Enterprise.Tests.P20
             return path;
         }
 
-        public (int code, string output) TryEngine(string arguments)
-        {
-            var start = new ProcessStartInfo("mono", "'" + Path.Combine(P19.Company.Root, "stubs/DataExchangeEngine/bin/Debug/net48/DataExchangeEngine.exe") + "' --store '" + Path.Combine(Dir, "store") + "' " + arguments)
-            { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-            start.EnvironmentVariables["ODBCSYSINI"] = Data;
-            start.EnvironmentVariables["ODBCINI"] = Path.Combine(Dir, "ACCDATA", "odbc.ini");
-            using (var process = Process.Start(start))
-            {
-                var error = process.StandardError.ReadToEndAsync();
-                string output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                return (process.ExitCode, output + error.Result);
-            }
-        }
+        public (int code, string output) TryEngine(string arguments) => P19.Company.RunEngine(Dir, Path.Combine(Dir, "ACCDATA"), arguments);
 
         public string Engine(string arguments)
         {
