@@ -144,21 +144,22 @@ namespace AccountsHost
             return 0;
         }
 
-        // launcherqueue DATASET FILE TYPE LINKTYPE LINKID [FILE TYPE LINKTYPE LINKID ...]: adds the documents to
-        // the upload queue, from the program's native vector of FileUploadItem through the bridge.
+        // launcherqueue DATASET FILE TYPE NUMBER LINKTYPE LINKID [FILE TYPE NUMBER LINKTYPE LINKID ...]: adds the
+        // documents to the upload queue, from the program's native vector of FileUploadItem through the bridge;
+        // each item's id is the adapter's artefact id of the document's type and number.
         public static unsafe int LauncherQueue(string[] args)
         {
-            int count = (args.Length - 1) / 4;
+            int count = (args.Length - 1) / 5;
             byte* items = Low.Alloc(172 * count);
             for (int i = 0; i < count; i++)
             {
                 byte* item = items + 172 * i;
-                string[] a = args.Skip(1 + 4 * i).Take(4).ToArray();
+                string[] a = args.Skip(1 + 5 * i).Take(5).ToArray();
                 Low.String(item, a[1]);
-                Low.String(item + 24, a[2]);
-                Low.String(item + 48, a[3]);
+                Low.String(item + 24, a[3]);
+                Low.String(item + 48, a[4]);
                 Low.String(item + 72, "");
-                Low.String(item + 96, Guid.NewGuid().ToString("N"));
+                Low.String(item + 96, MelroLor.ArtefactIdHelper.CreateNewId(a[1], int.Parse(a[2], CultureInfo.InvariantCulture)));
                 Low.String(item + 120, Path.GetFullPath(a[0]));
                 Low.String(item + 144, "");
             }

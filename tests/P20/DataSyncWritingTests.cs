@@ -59,9 +59,11 @@ namespace Enterprise.Tests.P20
             return (JArray)JObject.Parse(File.ReadAllText(Path.Combine(folder, query + ".json")))["rows"];
         }
 
-        public string Sql(string sql)
+        public string Sql(string sql) => Sql(Db, sql);
+
+        public static string Sql(string db, string sql)
         {
-            var start = new ProcessStartInfo("sqlite3", "'" + Db + "' \"" + sql + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            var start = new ProcessStartInfo("sqlite3", "'" + db + "' \"" + sql + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
             using (var process = Process.Start(start))
             {
                 string output = process.StandardOutput.ReadToEnd().Trim();
@@ -114,24 +116,28 @@ namespace Enterprise.Tests.P20
         }
 
         [Fact]
-        public void ContactPostReturnsTheNewIdAndPatchChangesThatContact()
+        public void ContactPostReturnsTheSyncsIdAndPatchByAnIdTheSyncSentChangesThatContact()
         {
             using (var books = new Books())
             {
                 var (code, output) = books.Apply(
                     "postContact", new { linkType = "customer", linkId = Books.Id("BRO001"), name = "Bob Second", telephone = "0191 333 3333" },
-                    "patchContact", new { id = "customer-BRO001-2", linkType = "customer", linkId = Books.Id("BRO001"), name = "Bob Changed" },
                     // a customer posted in the same run: its contact is its registered (first) address
                     "postCustomer", new { id = "cloud-c1", code = "NEW001", name = "New Customer Ltd" },
                     "postContact", new { linkType = "customer", linkId = "cloud-c1", name = "Nina New", email = "nina@new.example" });
                 Assert.True(code == 0, output);
-                Assert.Contains("postContact: applied, id customer-BRO001-2", output);
-                Assert.Contains("postContact: applied, id customer-NEW001-1", output);
+                Assert.Contains("postContact: applied, id " + Books.Id("Customer-BRO001-2"), output);
+                Assert.Contains("postContact: applied, id " + Books.Id("Customer-NEW001"), output);
                 var contacts = books.Rows("contact");
+                (code, output) = books.Apply(
+                    "patchContact", new { id = (string)Books.Row(contacts, "Customer-BRO001-2")["id"], linkType = "customer", linkId = Books.Id("BRO001"), name = "Bob Changed" },
+                    "patchContact", new { id = (string)Books.Row(contacts, "Customer-BRO001")["id"], linkType = "customer", linkId = Books.Id("BRO001"), name = "Beth Changed" });
+                Assert.True(code == 0, output);
+                contacts = books.Rows("contact");
                 var second = Books.Row(contacts, "Customer-BRO001-2");
                 Assert.Equal("Bob Changed", (string)second["name"]);
                 Assert.Equal("0191 333 3333", (string)second["telephone"]);
-                Assert.Equal("Beth Rowe", (string)Books.Row(contacts, "Customer-BRO001")["name"]);
+                Assert.Equal("Beth Changed", (string)Books.Row(contacts, "Customer-BRO001")["name"]);
                 Assert.Equal("nina@new.example", (string)Books.Row(contacts, "Customer-NEW001")["email"]);
                 Assert.Equal("Contact Address 2|Bronze Ltd", books.Sql("SELECT DESCRIPTION, NAME FROM CUSTOMER_ADDRESS"));
             }

@@ -211,20 +211,31 @@ namespace Enterprise.Tests.P21
         }
 
         [Fact]
-        public void QueuedDocumentsPassTheBridgeIntoTheAdaptersQueue()
+        public void QueuedDocumentsPassTheBridgeIntoTheAdaptersQueueAndTheEnginesUploadWritesTheirLinksBack()
         {
             using (var accounts = new Accounts())
             {
-                accounts.Configure();
+                // the SDO opens the company at <path>/ACCDATA
+                string db = Path.Combine(accounts.Dir, "ACCDATA", "accounts.db");
+                Directory.CreateDirectory(Path.GetDirectoryName(db));
+                File.Copy(Path.Combine(accounts.Dir, "accounts.db"), db);
+                accounts.Configure(accounts.Dir);
                 string invoice = accounts.WriteFile("invoice.pdf", "pdf"), letter = accounts.WriteFile("a letter with a long name.pdf", "pdf");
-                string output = accounts.Host("launcherqueue C1 '" + invoice + "' SalesInvoice Customer BRO001 '" + letter + "' Letter Supplier SUP001");
+                string output = accounts.Host("launcherqueue C1 '" + invoice + "' SalesInvoice 1 Customer BRO001 '" + letter + "' Letter 2 Supplier SUP001");
                 Assert.Equal(2, output.Split('\n').Count(l => l.StartsWith("queued: ")));
-                var queue = JArray.Parse(File.ReadAllText(accounts.Store("MelroLor.AppAdapter.V24/FileQueue.C1.json")));
+                string queueFile = accounts.Store("MelroLor.AppAdapter.V24/FileQueue.C1.json");
+                var queue = JArray.Parse(File.ReadAllText(queueFile));
                 Assert.Equal(new[] { invoice, letter }, queue.Select(i => (string)i["filePath"]));
                 Assert.Equal("SalesInvoice", (string)queue[0]["type"]);
                 Assert.Equal("Supplier", (string)queue[1]["linkType"]);
                 Assert.Equal("SUP001", (string)queue[1]["linkId"]);
                 Assert.Contains("queued: " + (string)queue[0]["id"] + " " + invoice, output);
+
+                var (code, upload) = P19.Company.RunEngine(accounts.Dir, accounts.Dir, "upload C1 '" + queueFile + "' '" + Path.Combine(accounts.Dir, "up") + "'");
+                Assert.True(code == 0, upload);
+                string Url(string type, string link) => new Uri(Path.Combine(accounts.Dir, "up", "C1", type, link) + "/").AbsoluteUri;
+                Assert.Equal("1|" + Url("SalesInvoice", "BRO001"), P20.Books.Sql(db, "SELECT * FROM DOCUMENT_LINK"));
+                Assert.Equal("2|S|SUP001|" + Url("Letter", "SUP001"), P20.Books.Sql(db, "SELECT * FROM CONTACT_HISTORY_LINK"));
             }
         }
 

@@ -14,7 +14,11 @@ namespace MelroLor.VerbImplementations.Calculators
     {
         public override object GetCalculatedValue(JObject json, JSonVerbPropertyDetails property)
         {
-            string id = json.Value<string>(property.PropertyName);
+            return KeyOf(json.Value<string>(property.PropertyName));
+        }
+
+        internal static string KeyOf(string id)
+        {
             if (string.IsNullOrEmpty(id))
             {
                 return id;
