@@ -141,6 +141,17 @@ namespace DesktopHost
             UI.OnOperationInvoked(DALRONOOperationType.DALRONOOperationType_ActivatedApplication, application, null);
         }
 
+        /// <summary>The one Help menu, found by name as the services find it (the native application's survey calls
+        /// register it at start-up; registered again where a service cleared the menu); the support and discovery
+        /// entries join it.</summary>
+        public ISBDOption HelpMenu()
+        {
+            CalbeTro.Platform.Common.DesktopUIHelper helper = new CalbeTro.Platform.Common.DesktopUIHelper();
+            return helper.GetMenuOption(UI, "Help") ?? helper.RegisterOption(UI.Menu.Options,
+                helper.GetCommand(UI, "Help") ?? helper.RegisterCommand(UI, new CalbeTro.Platform.DotNet.CommandDescriptor("Help", "&Help") { Type = DALRONOCommandType.DALRONOCommandType_ButtonPopup }),
+                new CalbeTro.Platform.DotNet.OptionDescriptor("Help"));
+        }
+
         /// <summary>The main menu, rebuilt from the menu service's option tree.</summary>
         public void BuildMenu(bool print)
         {

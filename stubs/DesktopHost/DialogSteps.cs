@@ -2,14 +2,18 @@
 // modal dialog open. The steps run one per tick of a timer on the UI thread, so the steps after a command
 // that shows a dialog (or a message box) run inside that dialog's message loop and act on it:
 //   --show                  prints the top dialog's title, the tabs of its tab controls and the rows of its lists
+//                           (of a message box: its message)
 //   --show=<control name>   prints that control's text (and whether it is checked)
-//   --set=<name>=<text>     sets a control's text
+//   --set=<name>=<text>     puts the focus in a control (as a click into it does) and sets its text
 //   --tab=<tab text>        selects that tab page
-//   --click=<name or text>  clicks a button, checks a radio button, toggles a check box
+//   --click=<name or text>  clicks a button, checks a radio button, toggles a check box; as a mouse click, it
+//                           first moves the focus there: the control left is validated, and a validation
+//                           that cancels keeps the focus and stops the click
 //   --validate              validates the dialog's controls (as leaving a field does)
 //   --wait=<ms>             lets the dialog run that long before the next step
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace DesktopHost
@@ -95,6 +99,9 @@ namespace DesktopHost
             else if (parts[0] == "--show" && control == null)
             {
                 Console.WriteLine("dialog {0}: tabs {1}", dialog.Text, string.Join(", ", Tabs(dialog).SelectMany(t => t.TabPages.Cast<TabPage>()).Select(p => p.Text)));
+                // Mono's message box draws its text itself, from a field of its form
+                object message = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(dialog);
+                if (message != null) Console.WriteLine("dialog {0}: message {1}", dialog.Text, message);
                 foreach (ListView list in Lists(dialog))
                     foreach (ListViewItem row in list.Items)
                         Console.WriteLine("dialog {0}: {1}: row {2}", dialog.Text, list.Parent.Text, string.Join(" | ", row.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text)));
@@ -103,13 +110,18 @@ namespace DesktopHost
                 Console.WriteLine("dialog {0}: {1} = {2}{3}", dialog.Text, parts[1], control.Text,
                     control is CheckBox ? (((CheckBox)control).Checked ? " (checked)" : "") : control is RadioButton ? (((RadioButton)control).Checked ? " (checked)" : "") : "");
             else if (parts[0] == "--set")
+            {
+                TakeFocus(control);
                 control.Text = parts.Length > 2 ? parts[2] : "";
+            }
             else if (parts[0] == "--tab")
             {
                 foreach (TabControl tabs in Tabs(dialog))
                     foreach (TabPage page in tabs.TabPages)
                         if (page.Text == parts[1]) tabs.SelectedTab = page;
             }
+            else if (!TakeFocus(control))
+                return true;
             else if (control is RadioButton)
                 ((RadioButton)control).Checked = true;
             else if (control is CheckBox)
@@ -117,6 +129,14 @@ namespace DesktopHost
             else if (control is Button)
                 ((Button)control).PerformClick();
             return true;
+        }
+
+        /// <summary>What a mouse click does first: the focus moves to the control clicked, so the control left runs its
+        /// validation; a validation that cancels keeps the focus, and the click does not happen.</summary>
+        private static bool TakeFocus(Control control)
+        {
+            control.Focus();
+            return control.Focused || !control.CanFocus;
         }
 
         private static System.Collections.Generic.IEnumerable<ListView> Lists(Control parent)

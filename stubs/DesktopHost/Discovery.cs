@@ -37,13 +37,12 @@ namespace DesktopHost
         {
             if (Discovery == null) return;
             ISBDApplication native = _applications[0];
-            ISBDCommand help = new CCommandButtonPopupClass { Name = "DesktopHelp", Caption = "&Help", Application = native };
             ISBDCommand show = new CCommandButtonClass { Name = DiscoveryCommand, Caption = "In-Product &Discovery", Application = native };
             ISBDCommand refresh = new CCommandButtonClass { Name = DiscoveryRefreshCommand, Caption = "In-Product Discovery (refreshed)", Application = native };
             object before = null;
-            foreach (ISBDCommand command in new[] { help, show, refresh })
+            foreach (ISBDCommand command in new[] { show, refresh })
                 UI.Commands.Add(command, ref before);
-            ISBDOption menu = UI.Menu.Options.Add(help, ref before);
+            ISBDOption menu = HelpMenu();
             menu.Children.Add(show, ref before);
             menu.Children.Add(refresh, ref before);
             Discovery.RegisterController("BasketController", new PageController("Basket"));

@@ -34,20 +34,20 @@ namespace DesktopHost
             _application = application;
         }
 
-        /// <summary>Adds the application's Help menu and the desktop's Window menu.</summary>
+        /// <summary>Adds the application's entries to the Help menu, and the desktop's Window menu.</summary>
         public static void Register(Desktop desktop, ISBDApplication application)
         {
-            Menu(desktop, application, "AccountsHelp", "&Help", ShowCommand, "Support information", RefreshCommand, "Refresh support information");
-            Menu(desktop, null, "DesktopWindow", "&Window", HideCommand, "Hide windows");
+            Menu(desktop, application, desktop.HelpMenu(), ShowCommand, "Support information", RefreshCommand, "Refresh support information");
+            object before = null;
+            CCommandButtonPopupClass window = new CCommandButtonPopupClass { Name = "DesktopWindow", Caption = "&Window" };
+            desktop.UI.Commands.Add(window, ref before);
+            Menu(desktop, null, desktop.UI.Menu.Options.Add(window, ref before), HideCommand, "Hide windows");
             desktop.UI.Add(new SupportMenu(desktop, application));
         }
 
-        private static void Menu(Desktop desktop, ISBDApplication application, string name, string caption, params string[] items)
+        private static void Menu(Desktop desktop, ISBDApplication application, ISBDOption option, params string[] items)
         {
             object before = null;
-            CCommandButtonPopupClass popup = new CCommandButtonPopupClass { Name = name, Caption = caption, Application = application };
-            desktop.UI.Commands.Add(popup, ref before);
-            ISBDOption option = desktop.UI.Menu.Options.Add(popup, ref before);
             for (int i = 0; i < items.Length; i += 2)
             {
                 CCommandButtonClass command = new CCommandButtonClass { Name = items[i], Caption = items[i + 1], Application = application };
@@ -78,7 +78,8 @@ namespace DesktopHost
             }
         }
 
-        /// <summary>The page the active support window handed its browser: its categories and the facts that could not be read.</summary>
+        /// <summary>The page the active support window handed its browser: its categories, the application's serial number and
+        /// company, and the facts that could not be read.</summary>
         private void PrintPage()
         {
             ISBDWindow window = _desktop.UI.WindowManager.ActiveWindow;
@@ -87,6 +88,8 @@ namespace DesktopHost
             string page = form.ShownPage;
             Console.WriteLine("support page {0}: {1}", form.Text,
                 string.Join(" | ", Regex.Matches(page, "<h2>(.*?)</h2>").Cast<Match>().Select(m => m.Groups[1].Value)));
+            foreach (Match fact in Regex.Matches(page, "<td class=\"label\">(Serial number|Company)</td><td class=\"data\">([^<]*)</td>"))
+                Console.WriteLine("support page {0}: {1}", fact.Groups[1].Value, System.Net.WebUtility.HtmlDecode(fact.Groups[2].Value));
             foreach (Match fact in Regex.Matches(page, "<td class=\"label\">([^<]*)</td><td class=\"data\"><span class=\"error\"[^>]*>([^<]*)</span>"))
                 Console.WriteLine("support page unread {0}: {1}", fact.Groups[1].Value, System.Net.WebUtility.HtmlDecode(fact.Groups[2].Value));
         }

@@ -60,7 +60,7 @@ namespace Sage.SData.Service.Config
             get { return (GetValue(Setting.Ssl) == "True" ? "https" : "http") + "://127.0.0.1:" + Port + "/sdata/"; }
         }
 
-        /// <summary>True when the service answers on its port.</summary>
+        /// <summary>True when the service answers on its port (a port out of range: not running).</summary>
         public bool IsServiceRunning
         {
             get
@@ -73,7 +73,7 @@ namespace Sage.SData.Service.Config
                         return true;
                     }
                 }
-                catch (SocketException)
+                catch (Exception e) when (e is SocketException || e is ArgumentOutOfRangeException)
                 {
                     return false;
                 }

@@ -25,7 +25,12 @@ namespace Enterprise.Tests.P02
 
         internal static Process Start(IDictionary<string, string> environment, params string[] steps)
         {
-            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + HostExe + "\" " + string.Join(" ", steps))
+            return StartFrom(HostExe, environment, steps);
+        }
+
+        internal static Process StartFrom(string exe, IDictionary<string, string> environment, params string[] steps)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + exe + "\" " + string.Join(" ", steps))
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -43,7 +48,12 @@ namespace Enterprise.Tests.P02
 
         internal static List<string> Run(IDictionary<string, string> environment, params string[] steps)
         {
-            using (Process process = Start(environment, steps))
+            return RunFrom(HostExe, environment, steps);
+        }
+
+        internal static List<string> RunFrom(string exe, IDictionary<string, string> environment, params string[] steps)
+        {
+            using (Process process = StartFrom(exe, environment, steps))
             {
                 var error = process.StandardError.ReadToEndAsync();
                 string output = process.StandardOutput.ReadToEnd();

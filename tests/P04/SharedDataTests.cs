@@ -203,9 +203,10 @@ namespace Enterprise.Tests.P04
             int port = StartService();
             int newPort = FreePort();
             var lines = DesktopHostTests.Run(_env, "CommonOptions", "\"--tab=SData Settings\"", "--wait=1000", "--click=Advanced",
-                "--set=tbPortNumber=80", "--validate", "--show", "--click=OK", "--show=tbPortNumber",
+                // a click on Apply leaves the port field: its check refuses 70000 and resets it, and Apply is not clicked
+                "--set=tbPortNumber=70000", "--click=Apply", "--show", "--click=OK", "--show=tbPortNumber",
                 "--set=tbPortNumber=" + newPort, "--click=Apply", "--show=tbStatus", "--click=OK", "--click=Cancel", "--close");
-            Assert.Contains("dialog SData Settings: validated False", lines);
+            Assert.Contains("dialog SData Settings: message The port number must be between 128 and 65535.", lines);
             Assert.Contains("dialog SData Settings: tbPortNumber = " + port, lines);
             Assert.Contains("dialog SData Settings: tbStatus = On", lines);
             Assert.Contains("<ServicePort>" + newPort + "</ServicePort>", File.ReadAllText(Path.Combine(SData, "ServiceConfig.xml")));

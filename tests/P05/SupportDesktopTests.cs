@@ -1,5 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Enterprise.Tests.P02;
 using Xunit;
 
@@ -29,6 +33,25 @@ namespace Enterprise.Tests.P05
             at = Find(lines, Categories, at);
             // WMI is not there on Mono: the facts read through it show their retrieval error
             Find(lines, "support page unread windows variant: Could not be read: Could not retrieve OS Management Object from WMI", at);
+        }
+
+        [Fact]
+        public void ThePageShowsTheSerialNumberSetInTheDesktopsSettings()
+        {
+            // a copy of the desktop's folder whose settings file has its serial number changed, as a user changes it
+            string dir = Path.Combine(Path.GetTempPath(), "p05-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                Process.Start(new ProcessStartInfo("cp", "-r '" + Path.GetDirectoryName(DesktopHostTests.HostExe) + "' '" + dir + "'") { UseShellExecute = false }).WaitForExit();
+                string config = Path.Combine(dir, "SBDDesktop.exe.config");
+                File.WriteAllText(config, new Regex("(key=\"SerialNumber\" value=\")[^\"]*").Replace(File.ReadAllText(config), "${1}SN77AA4521", 1));
+                var lines = DesktopHostTests.RunFrom(Path.Combine(dir, "SBDDesktop.exe"), null, "--activate=Accounts", "AccountsSupportInformation", "--close");
+                Find(lines, "support page Serial number: SN77AA4521", Find(lines, Categories));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
 
         [Fact]
