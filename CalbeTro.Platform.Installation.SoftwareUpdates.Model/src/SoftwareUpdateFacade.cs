@@ -523,7 +523,8 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
 
         /// <summary>
         /// Installs the validated tickets of SoftwareUpdatesToInstall in order through the install
-        /// controller (which records them in the installed folder's log), reporting (percent, ticket).
+        /// controller (which records them in the installed folder's log), reporting (the number of the update being
+        /// installed, 1-based; ticket).
         /// Returns how many were installed.
         /// </summary>
         public int InstallSoftwareUpdates(object sender, DoWorkEventArgs e)
@@ -544,7 +545,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
                 }
                 ISoftwareUpdateTicket oTicket = oTickets[i];
                 oTicket.State = SoftwareUpdateTicketState.Installing;
-                if (oWorker != null && oWorker.WorkerReportsProgress) oWorker.ReportProgress(i * 100 / oTickets.Count, oTicket);
+                if (oWorker != null && oWorker.WorkerReportsProgress) oWorker.ReportProgress(i + 1, oTicket);
                 MakeRunnable(Path.Combine(PendingFolder, oTicket.Filename));
                 InstallResult oResult = oInstaller.Install(oTicket);
                 oTicket.State = oResult.Success ? SoftwareUpdateTicketState.Installed : SoftwareUpdateTicketState.InstallFailed;
@@ -553,7 +554,6 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
                 Log(oResult.Success ? LogLevel.Info : LogLevel.Error, "Install of " + oTicket + (oResult.Success ? " succeeded" : " failed"));
                 Save();
             }
-            if (oWorker != null && oWorker.WorkerReportsProgress && oTickets.Count > 0) oWorker.ReportProgress(100, oTickets[oTickets.Count - 1]);
             return iInstalled;
         }
 

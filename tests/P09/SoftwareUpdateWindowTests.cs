@@ -187,6 +187,9 @@ namespace Enterprise.Tests.P09
             Assert.Contains("desktop closed", lines);
             Assert.Contains("CalbeTro.Platform.Installation.SoftwareUpdates.UI.exe install /help:\"", Log);
             WaitFor(() => Titles.Contains("InstallationComplete"));
+            // the window's first page, before an update starts, then one page per update being installed
+            Assert.Equal(new[] { "Installing update 0 of 2", "Installing update 1 of 2", "Installing update 2 of 2" },
+                Pages.Where(page => page.Contains("<title>InstallingUpdates</title>")).Select(page => Regex.Match(Text(page), "Installing update \\d+ of \\d+").Value));
             string log = File.ReadAllText(Path.Combine(Installed, "installedsoftwareupdates.log"));
             Assert.True(log.IndexOf("accounts-25.0.5.sh") < log.IndexOf("accounts-25.1.sh") && log.IndexOf("accounts-25.0.5.sh") >= 0, log);
             string complete = Text(Pages[Titles.LastIndexOf("InstallationComplete")]);
