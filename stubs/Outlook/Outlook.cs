@@ -51,7 +51,15 @@ namespace Outlook
         }
     }
 
-    public class NameSpace
+    /// <summary>COM's IDispatch lets a late-bound caller read a method as a property with arguments
+    /// (DISPATCH_PROPERTYGET), as 028 reads GetFolderFromID; C# holds that property in a class of its own.</summary>
+    public class NameSpaceProperties
+    {
+        [IndexerName("GetFolderFromID")]
+        public MAPIFolder this[object entryId, object storeId = null] { get { return ((NameSpace)this).GetFolderFromID(entryId, storeId); } }
+    }
+
+    public class NameSpace : NameSpaceProperties
     {
         public string CurrentProfileName { get; private set; }
         public SyncObjects SyncObjects { get; } = new SyncObjects();
@@ -76,7 +84,7 @@ namespace Outlook
             return folder;
         }
 
-        public MAPIFolder GetFolderFromID(object entryId, object storeId)
+        public MAPIFolder GetFolderFromID(object entryId, object storeId = null)
         {
             MAPIFolder folder = Store.Find(Convert.ToString(entryId));
             if (folder == null)

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -248,6 +249,16 @@ namespace Enterprise.Tests.P23
 
                     outlook.SendReceive();
                     Assert.Equal("Sent Items", sent.Parent.Name);
+
+                    // Sent Items opened by its ID: its items are the ones the interop reads
+                    string sentItems = Outlook.Store.Folders[5].EntryID;
+                    outlook.FolderID = sentItems;
+                    Assert.Equal(sentItems, outlook.FolderID);
+                    Assert.Contains(Enumerable.Range(1, outlook.ItemCount), i => outlook.Item(i).Subject == subject);
+                    // an unknown ID: the store's failure reaches the caller, and the open folder stays
+                    var failure = Assert.ThrowsAny<Exception>(() => outlook.FolderID = "00000000");
+                    Assert.IsType<System.Runtime.InteropServices.COMException>(failure.InnerException);
+                    Assert.Equal(sentItems, outlook.FolderID);
                 }
             }
             finally
