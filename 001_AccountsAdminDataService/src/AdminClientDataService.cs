@@ -665,8 +665,8 @@ namespace AccountsAdminDataService
             {
                 // For example, 1 gives the singular format, 3 gives the plural format, and 0 gives
                 // the no-users text.
-                userOverviewItem.Title = userCount == 1 ? string.Format(Properties.Resources.DataService_UsersOverviewFormatSingular, userCount, userCount) :
-                                        userCount != 0 ? string.Format(Properties.Resources.DataService_UsersOverviewFormatPlural, userCount, userCount) : Properties.Resources.DataService_NoUsersOverviewStatus;
+                userOverviewItem.Title = userCount == 1 ? string.Format(Properties.Resources.DataService_UsersOverviewFormatSingular, userCount) :
+                                        userCount != 0 ? string.Format(Properties.Resources.DataService_UsersOverviewFormatPlural, userCount) : Properties.Resources.DataService_NoUsersOverviewStatus;
                 userOverviewItem.Status = userCount == 0 ? StatusEnum.Information : StatusEnum.CheckOk;
                 items.Add(userOverviewItem);
 

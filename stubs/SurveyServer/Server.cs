@@ -1,7 +1,8 @@
 // Stand-in for the survey web service (SOAP 1.1, document/literal) that part 039's SurveyProxy calls:
 // Alive, GetSurveyParameters, GetSurveyTitle and GetSurveyURL, answered from a data file of live surveys
 // (read on every request) and logged one line per request.
-// Usage: SurveyServer [port] [surveys.xml]   (default 8741 and the surveys.xml beside the program)
+// Usage: SurveyServer [port] [surveys.xml]   (default 8741 and the surveys.xml beside the program); Enter at
+// the terminal stops it, else it serves until killed.
 using System;
 using System.IO;
 using System.Linq;
@@ -146,7 +147,9 @@ namespace SurveyServer
             server.Log += line => Console.WriteLine(line);
             server.Start();
             Console.WriteLine("survey service on {0} ({1}); Enter stops it", server.Url, data);
-            Console.ReadLine();
+            // its input not a terminal (a script, `&`, </dev/null) or ended: it serves until killed
+            if (Console.IsInputRedirected || Console.ReadLine() == null)
+                Thread.Sleep(Timeout.Infinite);
             server.Stop();
             return 0;
         }

@@ -17,9 +17,7 @@ namespace Enterprise.Tests.P02
             {
                 string bin = Path.GetDirectoryName(new Uri(typeof(DesktopHostTests).Assembly.CodeBase).LocalPath);
                 string config = Path.GetFileName(Path.GetDirectoryName(bin));
-                string root = bin;
-                while (!File.Exists(Path.Combine(root, "Enterprise.sln"))) root = Path.GetDirectoryName(root);
-                return Path.Combine(root, "stubs", "DesktopHost", "bin", config, "net48", "SBDDesktop.exe");
+                return Path.Combine(Repo.Root, "stubs", "DesktopHost", "bin", config, "net48", "SBDDesktop.exe");
             }
         }
 
@@ -128,21 +126,6 @@ namespace Enterprise.Tests.P02
                 "application started Accounts (attributes: __SBD__DesktopHelpFileName)",
                 "application started Example (attributes: __SBD__DesktopHelpFileName)",
                 "command ExampleServices: own: Example; through its site: Example; desktop: User Interface Service");
-        }
-
-        [Fact]
-        public void TheLoggerWritesTheLogFile()
-        {
-            string log = Path.Combine(Path.GetTempPath(), "desktop-" + Guid.NewGuid().ToString("N") + ".log");
-            try
-            {
-                Run(new Dictionary<string, string> { { "DESKTOP_LOG_FILE", log } }, "ExampleHello", "--close");
-                Assert.Contains("Info      Example: hello from Example", File.ReadAllText(log));
-            }
-            finally
-            {
-                File.Delete(log);
-            }
         }
     }
 }

@@ -25,9 +25,7 @@ namespace Enterprise.Tests.P08
             string key = Path.Combine(_dir, "registry", "LocalMachine", "software", "sage", "dalrono", "persistence");
             Directory.CreateDirectory(key);
             File.WriteAllText(Path.Combine(key, "values.xml"), "<values><value name=\"Storage\" type=\"string\">" + Store + "</value></values>");
-            string root = Path.GetDirectoryName(DesktopHostTests.HostExe);
-            while (!File.Exists(Path.Combine(root, "Enterprise.sln"))) root = Path.GetDirectoryName(root);
-            Copy(Path.Combine(root, "stubs", "UpdateServer", "example"), Feed);
+            Copy(Path.Combine(Repo.Root, "stubs", "UpdateServer", "example"), Feed);
             _server = new FileServer(Feed);
             Directory.CreateDirectory(Store);
             File.WriteAllText(Path.Combine(Store, "SharedData.xml"), "<SharedData>"

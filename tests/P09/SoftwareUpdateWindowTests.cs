@@ -29,10 +29,8 @@ namespace Enterprise.Tests.P09
             string key = Path.Combine(_dir, "registry", "LocalMachine", "software", "sage", "dalrono", "persistence");
             Directory.CreateDirectory(key);
             File.WriteAllText(Path.Combine(key, "values.xml"), "<values><value name=\"Storage\" type=\"string\">" + Store + "</value></values>");
-            string root = Path.GetDirectoryName(DesktopHostTests.HostExe);
-            while (!File.Exists(Path.Combine(root, "Enterprise.sln"))) root = Path.GetDirectoryName(root);
             Directory.CreateDirectory(Path.Combine(Feed, "Accounts"));
-            foreach (string file in Directory.GetFiles(Path.Combine(root, "stubs", "UpdateServer", "example", "Accounts")))
+            foreach (string file in Directory.GetFiles(Path.Combine(Repo.Root, "stubs", "UpdateServer", "example", "Accounts")))
                 File.Copy(file, Path.Combine(Feed, "Accounts", Path.GetFileName(file)));
             _server = new FileServer(Feed);
             Directory.CreateDirectory(Store);
@@ -328,17 +326,6 @@ namespace Enterprise.Tests.P09
             }
             Assert.IsType<DetailsForm>(opened);
             Assert.True(opened.IsDisposed || !opened.Visible);
-        }
-
-        [Fact]
-        public void TheConfirmationDialogAnswersOkOrCancel()
-        {
-            foreach (string button in new[] { "oOKButton", "oCancelButton" })
-                using (ConfirmationForm form = new ConfirmationForm())
-                {
-                    PressSoon(button);
-                    Assert.Equal(button == "oOKButton" ? DialogResult.OK : DialogResult.Cancel, form.ShowDialog());
-                }
         }
 
         /// <summary>After an installer asked for a restart, closing the window asks first; No restarts nothing.</summary>

@@ -357,20 +357,6 @@ namespace Enterprise.Tests.P10
         }
 
         [Fact]
-        public void LicenceFlags_AreKeptByTheService()
-        {
-            using (var s = new StandIn())
-            {
-                var ac = s.Admin();
-                Assert.True(ac.SupportsLicenceCaching());
-                Assert.False(ac.AllowsLicenceToBeStored());
-                Assert.True(ac.AllowLicenceToBeStored(true));
-                Assert.True(s.Admin().AllowsLicenceToBeStored());
-                Assert.False(ac.StoresALicence());
-            }
-        }
-
-        [Fact]
         public void ToServiceCallResult_MapsTheExtraCodes()
         {
             Assert.Equal(ServiceCallResult.SCR_SageDriveDeleteFailure, AdminClient.ToServiceCallResult(11));

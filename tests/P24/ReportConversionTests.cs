@@ -18,16 +18,7 @@ namespace Enterprise.Tests.P24
 
         public void Dispose() { Directory.Delete(_dir, true); }
 
-        private static string Example(string name)
-        {
-            for (var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
-            {
-                string file = Path.Combine(dir.FullName, "016_SageReportingConversionLine50", "examples", name);
-                if (File.Exists(file))
-                    return file;
-            }
-            throw new FileNotFoundException(name);
-        }
+        private static string Example(string name) => Path.Combine(Repo.Root, "016_SageReportingConversionLine50", "examples", name);
 
         private XElement Convert(string example)
         {
