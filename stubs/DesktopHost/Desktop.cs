@@ -141,9 +141,9 @@ namespace DesktopHost
             UI.OnOperationInvoked(DALRONOOperationType.DALRONOOperationType_ActivatedApplication, application, null);
         }
 
-        /// <summary>The one Help menu, found by name as the services find it (the native application's survey calls
-        /// register it at start-up; registered again where a service cleared the menu); the support and discovery
-        /// entries join it.</summary>
+        /// <summary>The one Help menu, found by name as the services find it, else registered (at start-up by the native
+        /// application's survey calls, again where a service cleared the menu); the support and discovery entries
+        /// join it.</summary>
         public ISBDOption HelpMenu()
         {
             CalbeTro.Platform.Common.DesktopUIHelper helper = new CalbeTro.Platform.Common.DesktopUIHelper();

@@ -69,7 +69,7 @@ namespace DesktopHost
             ISBDOption menu = helper.RegisterOption(options, helper.RegisterCommand(ui, new CommandDescriptor("SurveyMenu", "&Survey") { Type = DALRONOCommandType.DALRONOCommandType_ButtonPopup }), new OptionDescriptor("SurveyMenu"));
             foreach (string[] command in Commands)
                 helper.RegisterOption(menu.Children, helper.RegisterCommand(ui, new CommandDescriptor(command[0], command[1])), new OptionDescriptor(command[0]));
-            helper.RegisterOption(options, helper.RegisterCommand(ui, new CommandDescriptor("Help", "&Help") { Type = DALRONOCommandType.DALRONOCommandType_ButtonPopup }), new OptionDescriptor("Help"));
+            ((Desktop)Site).HelpMenu();
             ((ISBDSupportsOperationNotify)ui).Add(this);
         }
 
