@@ -27,7 +27,7 @@ namespace CalbeTro.Platform.Persistence
                 IPersistence persistence = new PersistenceHelper();
                 string folder = persistence.CheckForStorageKeyPath(KeyPath.Storage)
                     ? persistence.GetRegistryValue(KeyPath.Storage)
-                    : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Sage\DALRONO");
+                    : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Sage", "DALRONO");
                 return Path.Combine(folder, "SharedData.xml");
             }
         }
