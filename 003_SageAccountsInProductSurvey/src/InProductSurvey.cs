@@ -150,9 +150,12 @@ namespace Sage.Accounts.InProductSurvey
                     {
                         using (WebClient webClient = new WebClient())
                         {
-                            // Sends the current Windows credentials so that proxies needing
-                            // integrated authentication still answer.
-                            webClient.UseDefaultCredentials = true;
+                            // Sends the current Windows credentials to the proxy only, so that
+                            // proxies needing integrated authentication still answer.
+                            if (webClient.Proxy != null)
+                            {
+                                webClient.Proxy.Credentials = CredentialCache.DefaultCredentials;
+                            }
                     webClient.Headers[HttpRequestHeader.UserAgent] = HTTP_USER_AGENT;
                     return webClient.DownloadString(SurveyCastURL);
                         }
