@@ -39,7 +39,7 @@ namespace CalbeTro.Platform.DotNet
 					if (!EventLog.SourceExists(strSource))
 					{
 						// Creating a source needs administrative rights; the resulting exception
-						// is not caught here.
+						// is swallowed below, so nothing is written.
 						EventLog.CreateEventSource(strSource, strSource);
 					}
 
@@ -53,6 +53,9 @@ namespace CalbeTro.Platform.DotNet
 				}
 			}
 			catch (InvalidCastException)
+			{
+			}
+			catch (System.Security.SecurityException)
 			{
 			}
 		}
