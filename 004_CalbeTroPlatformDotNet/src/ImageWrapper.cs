@@ -9,6 +9,7 @@ namespace CalbeTro.Platform.DotNet
 	{
 		private string _strMessage;
 		Bitmap _oBitmap;
+		IntPtr _hBitmap = IntPtr.Zero;
 		
 		/// <summary>
 		/// A null bitmap is logged but still stored, so later size or pixel calls throw.
@@ -28,9 +29,13 @@ namespace CalbeTro.Platform.DotNet
 		{
 			get 
 			{
-				// GetHbitmap returns a new GDI bitmap on every call, and this class never frees
-				// it.
-				return _oBitmap.GetHbitmap();
+				// GetHbitmap returns a new GDI bitmap on every call, so the handle is created
+				// once and reused.
+				if (_hBitmap == IntPtr.Zero)
+				{
+					_hBitmap = _oBitmap.GetHbitmap();
+				}
+				return _hBitmap;
 			}
 		} 
 
@@ -72,13 +77,12 @@ namespace CalbeTro.Platform.DotNet
 				for (int j = y; j < y + cy; j++)
 				{
 					// Scales the destination offset into source space; e.g. with cx 100 and cxSrc
-					// 50, destination column x+10 reads source column xSrc/2+5. A cx or cy of zero
+					// 50, destination column x+10 reads source column xSrc+5. A cx or cy of zero
 					// skips the loops entirely.
-					int posX = (i + xSrc - x) * cxSrc / cx;
-					int posY = (j + ySrc - y) * cySrc / cy;
-					// ToArgb puts alpha in the high byte and red before blue, while SetPixel takes
-					// a COLORREF, so channel order follows the raw integer.
-					int color = _oBitmap.GetPixel(posX, posY).ToArgb();
+					int posX = (i - x) * cxSrc / cx + xSrc;
+					int posY = (j - y) * cySrc / cy + ySrc;
+					// SetPixel takes a COLORREF, so the color is converted to Win32 channel order.
+					int color = ColorTranslator.ToWin32(_oBitmap.GetPixel(posX, posY));
 
 					Interop.SetPixel(hDC, i, j, color);
 				}

@@ -101,7 +101,7 @@ namespace CalbeTro.Platform.DotNet
 			catch (Exception e) when (e is EntryPointNotFoundException || e is DllNotFoundException)
 			{
 				using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromHdc(hDC))
-				using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(color)))
+				using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.ColorTranslator.FromWin32(color)))
 				{
 					graphics.FillRectangle(brush, x, y, 1, 1);
 				}
