@@ -53,9 +53,8 @@ namespace CalbeTro.Platform.DotNet
                 // raise the event
                 ISBDPropertyNotifyDetails details = new NotifyDetails(id);
 
-                // A sink that calls Add or Remove during this loop changes the list and ends the
-                // enumeration with an exception.
-                foreach (ISBDPropertyNotify notify in this._oNotifySinks)
+                // The loop runs over a copy of the list, so a sink may call Add or Remove during it.
+                foreach (ISBDPropertyNotify notify in this._oNotifySinks.ToArray())
                 {
                     notify.OnPropertyChanged(this, details);
                 }
