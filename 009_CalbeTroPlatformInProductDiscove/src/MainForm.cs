@@ -30,6 +30,13 @@ namespace CalbeTro.Platform.InProductDiscovery
             // The handler is exposed to page script as window.external. WebBrowser requires the
             // object to be COM-visible.
             webBrowser.ObjectForScripting = scriptHandler;
+
+            // Rebind the handler to the loaded document once navigation completes.
+            webBrowser.DocumentCompleted += delegate(object sender, WebBrowserDocumentCompletedEventArgs e)
+            {
+                IHTMLDocument2 loadedDocument = webBrowser.Document?.DomDocument as IHTMLDocument2;
+                webBrowser.ObjectForScripting = new ScriptHandler(controllers, loadedDocument);
+            };
         }
 
         /// <summary>
