@@ -18,6 +18,10 @@ namespace CalbeTro.Platform.Common
             FileStream oFileStream = null;
             try
             {
+                XmlSerializer oSerializer = new XmlSerializer(oType);
+                MemoryStream oMemoryStream = new MemoryStream();
+                oSerializer.Serialize(oMemoryStream, oObject);
+
                 try
                 {
                     oFileStream = File.Open(strPath, System.IO.FileMode.CreateNew);
@@ -30,8 +34,7 @@ namespace CalbeTro.Platform.Common
                     oFileStream = File.Open(strPath, System.IO.FileMode.Truncate);
                 }
 
-                XmlSerializer oSerializer = new XmlSerializer(oType);
-                oSerializer.Serialize(oFileStream, oObject);
+                oMemoryStream.WriteTo(oFileStream);
             }
             catch (Exception oException)
             {
