@@ -133,7 +133,13 @@ namespace Sage.Tmail.SysTray {
 				Process _newProcess = new Process();
 				_newProcess.StartInfo.FileName = this._config.ApplicationPath + @"\" + TmailConstants.ApplicationEXEFileName;
 				_newProcess.StartInfo.Arguments = "/D:\"" + this._accountsDataPath + "\"";
-				if (_newProcess.Start() == false) {
+				bool _started;
+				try {
+					_started = _newProcess.Start();
+				} catch (Win32Exception) {
+					_started = false;
+				}
+				if (_started == false) {
 					Errors.WriteLog(Resources.MissingTmailEXE, Errors.eTraceLevel.Verbose);
 					MessageBox.Show("There was a problem starting Transaction Email.", Resources.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					return;
