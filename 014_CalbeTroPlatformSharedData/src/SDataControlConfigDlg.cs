@@ -162,14 +162,30 @@ namespace CalbeTro.Platform.SharedData
                 try
                 {
                     HttpStatusCode status = SDataControlConfigHelper.EnableAdapter(entry, cbActive.Checked);
+                    if ((int)status < 200 || (int)status > 299)
+                    {
+                        RevertActive();
+                    }
 
                     this.bnDetails.Enabled = cbActive.Checked;
                     this.bnTest.Enabled = cbActive.Checked;
                 }
                 catch (Exception)
                 {
-
+                    RevertActive();
                 }
+            }
+
+            /// <summary>
+            /// Puts the check box back to its previous state without calling EnableAdapter again.
+            /// </summary>
+            private void RevertActive()
+            {
+                cbActive.CheckedChanged -= cb_CheckedChange;
+                cbActive.Checked = !cbActive.Checked;
+                cbActive.CheckedChanged += cb_CheckedChange;
+                this.bnDetails.Enabled = cbActive.Checked;
+                this.bnTest.Enabled = cbActive.Checked;
             }
 
             private void rb_CheckedChange(object sender, EventArgs e)
