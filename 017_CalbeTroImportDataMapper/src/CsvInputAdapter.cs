@@ -16,6 +16,7 @@ namespace CalbeTro.ImportDataMapper {
 			// Uses the system default encoding unless a byte-order mark in the file says
 			// otherwise.
 			_reader = new StreamReader(filename, Encoding.Default, true);
+			_reader.Peek();
 			_encoding = _reader.CurrentEncoding;
 		}
 
