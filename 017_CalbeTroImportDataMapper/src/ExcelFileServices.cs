@@ -5,6 +5,7 @@ using System.Linq;
 namespace CalbeTro.ImportDataMapper {
 	using System.Runtime.Serialization.Formatters.Binary;
 	using System.Runtime.InteropServices;
+	using System.Reflection;
 
 	/// <summary>
 	/// Opens a workbook read-only through the shared Excel instance to list its sheet names.
@@ -49,11 +50,12 @@ namespace CalbeTro.ImportDataMapper {
 					Excel.Worksheet thisWorksheet = null;
 					// Excel sheet collections are 1-based, so idx runs from 1 to Count inclusive.
 					for (int iIndex = sheets.Count, idx = 1; idx <= iIndex; idx++) {
-						thisWorksheet = (Excel.Worksheet)sheets[idx];
-						titles.Add(thisWorksheet.Name);
+						object thisSheet = sheets[idx];
+						thisWorksheet = thisSheet as Excel.Worksheet;
+						titles.Add(thisWorksheet != null ? thisWorksheet.Name : (string)thisSheet.GetType().InvokeMember("Name", BindingFlags.GetProperty, null, thisSheet, null));
 						// Each worksheet is released inside the loop so no COM reference outlives
 						// its iteration.
-						Marshal.ReleaseComObject(thisWorksheet);
+						Marshal.ReleaseComObject(thisSheet);
 						thisWorksheet = null;
 					}
 

@@ -79,7 +79,7 @@ namespace CalbeTro.ImportDataMapper
             }
             if (this._workSheets != null)
             {
-                this._workSheet = (Excel.Worksheet)_workSheets[_worksheetIndex];
+                this._workSheet = _workSheets[_worksheetIndex] as Excel.Worksheet;
                 if (this._workSheet != null)
                 {
                     // Row 1 is the first row ReadLine returns, so headers are read again as data
