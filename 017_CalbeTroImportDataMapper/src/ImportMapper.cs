@@ -350,7 +350,7 @@ namespace CalbeTro.ImportDataMapper {
 								idxField = InputFields.IndexOf(mapping.SourceField.ToString());
 								// Rows shorter than the mapping leave FieldData with the previous
 								// row's value.
-								if (idxField < fields.Count) {
+								if (idxField >= 0 && idxField < fields.Count) {
 									mapping.FieldData = fields[idxField];
 									// 	Call adapters simple formatting routine
 									inAdapter.FormatData(mapping);
