@@ -21,8 +21,8 @@ namespace CalbeTro.ImportDataMapper
         private int _rowIndex;
         private int _columnCount;
         /// <summary>
-        /// Width of the sheet's used range, which can start past column A; each intermediate Range
-        /// is released at once so Excel holds no stray references.
+        /// Index of the last used column counted from column A, as the used range can start past
+        /// column A; each intermediate Range is released at once so Excel holds no stray references.
         /// </summary>
         private int CountColumns()
         {
@@ -31,7 +31,7 @@ namespace CalbeTro.ImportDataMapper
             {
                 Excel.Range usedWorkSheet = _workSheet.UsedRange;
                 Excel.Range usedColumns = usedWorkSheet.Columns;
-                count = usedColumns.Count;
+                count = usedWorkSheet.Column + usedColumns.Count - 1;
                 Marshal.ReleaseComObject(usedColumns);
                 Marshal.ReleaseComObject(usedWorkSheet);
             }
@@ -117,7 +117,7 @@ namespace CalbeTro.ImportDataMapper
                 // GetColumnLetter is given a zero-based index, so a count of 3 asks for column
                 // index 2.
                 Excel.Range currentRow = _workSheet.get_Range("A1", MapperUtilities.GetColumnLetter(_columnCount - 1) + "1");
-                Array rangeValues = (Array) currentRow.Value2;
+                Array rangeValues = currentRow.Value2 as Array ?? new object[] { currentRow.Value2 };
                 if (rangeValues != null)
                 {
                     foreach (object data in rangeValues)
@@ -156,9 +156,9 @@ namespace CalbeTro.ImportDataMapper
 
                 if (rangeValues == null)
                 {
-                    rangeValues = Array.CreateInstance(typeof(string), 1);
-                    // A non-string scalar such as a number turns into null here under the as cast.
-                    rangeValues.SetValue(currentRow.Value as string, 0);
+                    rangeValues = Array.CreateInstance(typeof(object), 1);
+                    // The scalar is kept as is, so numbers and dates survive.
+                    rangeValues.SetValue(currentRow.Value, 0);
                 }
                 int j = 0;
                 if (rangeValues != null)

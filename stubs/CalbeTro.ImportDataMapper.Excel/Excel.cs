@@ -175,6 +175,9 @@ namespace CalbeTro.ImportDataMapper.Excel
             _columns = columns;
         }
 
+        /// <summary>The block's first column, counted from 1 at column A.</summary>
+        public int Column => _left;
+
         /// <summary>The same block seen as a collection of columns.</summary>
         public Range Columns => new Range(_sheet, _top, _left, _bottom, _right, true);
 
