@@ -146,9 +146,7 @@ namespace CalbeTro.Platform.Support.Model
                 Regex.Replace(
                 source,
                 @"{{\s*img_root\s*}}",
-                Path.Combine(
-                @"file:///",
-                _resourceDirectory));
+                @"file:///" + _resourceDirectory);
             return source;
         }
 
