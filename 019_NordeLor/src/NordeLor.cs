@@ -60,8 +60,45 @@ namespace NordeLor
 	{
 		#region Methods
 		#region Inherited from IDashboard
+		[DispId(0)]
+		string Name
+		{
+			[DispId(0)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+		}
+
+		[ComAliasName("CalbeTroPlatformUIInterfaces.wireHWND")]
+		[DispId(1)]
+		IntPtr hWnd
+		{
+			[DispId(1)]
+			[return: ComAliasName("CalbeTroPlatformUIInterfaces.wireHWND")]
+			get;
+		}
+
+		CalbeTroPlatformInterfaces.ISBDApplication Application
+		{
+			[DispId(101)]
+			[return: MarshalAs(UnmanagedType.Interface)]
+			get;
+			[DispId(101)]
+			[param: In, MarshalAs(UnmanagedType.Interface)]
+			set;
+		}
+
 		[DispId(101)]
 		void let_Application([MarshalAs(UnmanagedType.Interface), In] CalbeTroPlatformInterfaces.ISBDApplication pVal);
+
+		IDashboardPage Page
+		{
+			[DispId(102)]
+			[return: MarshalAs(UnmanagedType.Interface)]
+			get;
+			[DispId(102)]
+			[param: In, MarshalAs(UnmanagedType.Interface)]
+			set;
+		}
 
 		[DispId(102)]
 		void let_Page([MarshalAs(UnmanagedType.Interface), In] IDashboardPage pVal);
@@ -79,6 +116,16 @@ namespace NordeLor
 
 		[DispId(200)]
 		void Print();
+
+		[DispId(300)]
+		uint Locale
+		{
+			[DispId(300)]
+			get;
+			[DispId(300)]
+			[param: In]
+			set;
+		}
 
 		/// <summary>
 		/// CreateHeadline2 works like CreateHeadline but hands back an IHeadline2 through Headline.
@@ -377,6 +424,22 @@ namespace NordeLor
 	{
 		#region Methods
 		#region Inherited from IDashboardPage
+		[DispId(1)]
+		CPanels Panels
+		{
+			[DispId(1)]
+			[return: MarshalAs(UnmanagedType.Interface)]
+			get;
+		}
+
+		[DispId(2)]
+		CDataReaders DataReaders
+		{
+			[DispId(2)]
+			[return: MarshalAs(UnmanagedType.Interface)]
+			get;
+		}
+
 		[DispId(3)]
 		[return: MarshalAs(UnmanagedType.BStr)]
 		string Render();
