@@ -120,6 +120,8 @@ namespace GalvoMex
         // Methods
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(1)]
         public virtual extern void Load([MarshalAs(UnmanagedType.Interface), In] IXMLDOMDocument2 Schema);
+        [DispId(2)]
+        public virtual extern CFields SinkFields { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(3)]
         [return: MarshalAs(UnmanagedType.Interface)]
         public virtual extern CRecords Transform([MarshalAs(UnmanagedType.Interface), In] CRecords Source, [MarshalAs(UnmanagedType.Interface), In] CErrors Errors);
