@@ -23,8 +23,12 @@ namespace MelroLor.CodedQueries.Sanitizers
 
         protected override object OnSanitizeProperty(object value)
         {
-            // Non-string values become null, and Regex.Match throws on null.
+            // Non-string values become null and are treated as non-matching.
             String sval = value as String;
+            if (sval == null)
+            {
+                return "";
+            }
 
             // A new Regex is built on each call.
             Match m = GetRegex().Match(sval);

@@ -27,8 +27,8 @@ namespace MelroLor.CodedQueries.Sanitizers
         {
             String urlStr = "";
 
-            // A null or non-string value leaves test null, and IndexOf then throws.
-            string test = value as string;
+            // A null or non-string value is tested as an empty string, which has no protocol.
+            string test = value as string ?? "";
             
             bool HasProtocol = false;
             
