@@ -79,7 +79,7 @@ namespace MelroLor.Sdo
 			object value;
             if (property.Calculator == null)
 	         {
-		        value =  json.Value<object>(property.PropertyName);
+		        value = property.Required && json[property.PropertyName].Type == JTokenType.Null ? null : json.Value<object>(property.PropertyName);
 	         }
 	         else
 	         {
@@ -96,7 +96,7 @@ namespace MelroLor.Sdo
 
 			if (property.Type ==  "String" && property.IsTruncateToMaxFieldLength)
 			{
-				value = TruncateStringToLength(value.ToString(), property.MaxFieldLength);
+				value = TruncateStringToLength(value?.ToString(), property.MaxFieldLength);
 			}
 
 			if (property.Type == "float" && property.IsMoneyValue)
