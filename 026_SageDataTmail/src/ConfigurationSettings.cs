@@ -205,7 +205,7 @@ namespace Sage.Data.Tmail
 
 		public string INIFileName
 		{
-            get { return _iniFilePath + @"\" + INI_FILE_NAME; }
+            get { return _iniFilePath; }
 		}
 
 		public string HelpFilePath
@@ -228,7 +228,7 @@ namespace Sage.Data.Tmail
 
 		public string LogFileName
 		{
-            get { return _iniFilePath + @"\" + TRACE_LOG_FILE_NAME; }
+            get { return Path.GetDirectoryName(_iniFilePath) + @"\" + TRACE_LOG_FILE_NAME; }
 		}
 
 		/// <summary>
