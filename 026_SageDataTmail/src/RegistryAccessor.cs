@@ -13,8 +13,7 @@ namespace Sage.Data.Tmail
         #region Supporting Types
 
         /// <summary>
-        /// Names map to Registry roots in GetHive; HKUS has no case there, so it falls to the
-        /// default and opens HKCU, not HKEY_USERS.
+        /// Names map to Registry roots in GetHive; HKUS opens HKEY_USERS.
         /// </summary>
         public enum RegistryHive
         {
@@ -50,7 +49,10 @@ namespace Sage.Data.Tmail
                 case RegistryHive.HKLM:
                     rKey = Registry.LocalMachine;
                     break;
-                // Any value without its own case, HKUS included, resolves to the current user
+                case RegistryHive.HKUS:
+                    rKey = Registry.Users;
+                    break;
+                // Any value without its own case resolves to the current user
                 // hive.
                 default:
                     rKey = Registry.CurrentUser;
