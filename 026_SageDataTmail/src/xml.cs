@@ -156,7 +156,8 @@ namespace Sage.Data.Tmail
             if (NodeText == null)
                 return String.Empty;
 
-			// Ampersand is not escaped, so an existing & passes through unchanged.
+			// Ampersand is escaped first so the entities added below are not escaped again.
+			NodeText = NodeText.Replace("&", "&amp;");
 			NodeText = NodeText.Replace("<", "&lt;");
 			NodeText = NodeText.Replace(">", "&gt;");
 			NodeText = NodeText.Replace("'", "&apos;");
@@ -201,9 +202,9 @@ namespace Sage.Data.Tmail
 
 			XmlReader XmlRdr = GetXmlReader(Text);
 
-			// ReadOuterXml already moves past the element, so the next search starts after it and
-			// sibling matches are all collected.
-			while (!GetNode(Tag, ref XmlRdr).EOF)
+			// ReadOuterXml already moves past the element; if it lands on an adjacent match that
+			// element is taken directly, otherwise the next search starts after it.
+			while ((XmlRdr.NodeType == XmlNodeType.Element && XmlRdr.Name == Tag) || !GetNode(Tag, ref XmlRdr).EOF)
 				Ret.Add(XmlRdr.ReadOuterXml());
 
 			return Ret;
