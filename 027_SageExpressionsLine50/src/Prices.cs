@@ -90,9 +90,10 @@ namespace Sage.Expressions.Line50
             double bottomLine = CalculatePrice(iType, value, ExchangeRate, PurchasePrice, SalesPrice,
 				bHasStaticPrices, StaticPrice, iDP, rounder);
             
-			// Converts the final price from base to foreign currency a second time, so the result
-			// is in the customer's currency.
-			if (ConvertCurrency)
+			// Converts the final price from base to foreign currency when CalculatePrice has not
+			// already done so (static prices, and the value PL_FIXED or an unknown method returns), so the
+			// result is in the customer's currency.
+			if (ConvertCurrency && (bHasStaticPrices || iType <= (int)PricingMethod.PL_FIXED || iType >= (int)PricingMethod.PL_MAX))
                 return Math.Round(ForeignCurrency.BaseToForeign(ExchangeRate, bottomLine), iDP); 
             else 
                 return bottomLine;

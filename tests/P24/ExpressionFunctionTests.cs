@@ -62,7 +62,7 @@ namespace Enterprise.Tests.P24
         public void PricesFollowEachPricingMethod()
         {
             const string none = "CreateRounder(0, 0, 0, 0)";
-            Assert.Equal(new[] { "12.35", "50", "45", "0", "100", "165", "55", "7.5", "200" }, Evaluate(
+            Assert.Equal(new[] { "12.35", "50", "45", "0", "100", "165", "55", "7.5", "100" }, Evaluate(
                 "CalculatePrice(0, 12.346, 1, 80, 50, false, 0, 2, " + none + ")",   // fixed, rounded to the places
                 "CalculatePrice(1, 0, 1, 80, 50, false, 0, 2, " + none + ")",        // standard: the sales price
                 "CalculatePrice(2, 10, 1, 80, 50, false, 0, 2, " + none + ")",       // 10% off sales
@@ -71,7 +71,7 @@ namespace Enterprise.Tests.P24
                 "CalculatePrice(5, 5, 2, 80, 50, false, 0, 2, " + none + ")",        // cost at rate 2, + 5
                 "CalculatePrice(6, 10, 1, 80, 50, false, 0, 2, " + none + ")",       // sales + 10%
                 "CalculatePrice(4, 25, 1, 80, 50, true, 7.5, 2, " + none + ")",      // a static price wins
-                "CalculateCustomerListPrice(1, 0, 2, 80, 50, false, 0, 2, true, " + none + ")") // converted twice
+                "CalculateCustomerListPrice(1, 0, 2, 80, 50, false, 0, 2, true, " + none + ")") // converted once
                 .Select(l => l.Split('=')[1].Trim()));
         }
 
