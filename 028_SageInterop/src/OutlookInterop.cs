@@ -1173,10 +1173,10 @@ namespace Sage.Interop
                     targs[0] = value;
                     try
                     {
-                        // This setter writes the value to the message Body, not to any sender
-                        // field.
+                        // This setter writes the value to the item's SenderEmailAddress
+                        // property.
                         _item.GetType().InvokeMember(
-                            "Body",
+                            "SenderEmailAddress",
                             BindingFlags.SetProperty,
                             null,
                             _item,
@@ -1294,8 +1294,8 @@ namespace Sage.Interop
             {
                 try
                 {
-                    // Sending goes through a SafeMail wrapper, and any failure is traced only, so
-                    // the caller cannot tell a send failed.
+                    // Sending goes through a SafeMail wrapper; any failure is traced and passed
+                    // on to the caller.
                     SafeMail msg = new SafeMail(this);
                     msg.Send();
                     msg.Dispose();
@@ -1304,6 +1304,7 @@ namespace Sage.Interop
                 {
                     Trace.WriteLine("Error in OutlookItem.Item.Send: " + e.Message);
                     Trace.Flush();
+                    throw;
                 }
             }
 
@@ -1922,14 +1923,15 @@ namespace Sage.Interop
             {
                 try
                 {
-                    // Send failures are traced and swallowed here, and OutlookItem.Send also
-                    // swallows them.
+                    // Send failures are traced here and passed on, and OutlookItem.Send also
+                    // passes them on.
                     _redemptionItem.Send();
                 }
                 catch (Exception e)
                 {
                     Trace.WriteLine("Error in OutlookInterop.SafeMail.Send: " + e.Message);
                     Trace.Flush();
+                    throw;
                 }
             }
 
