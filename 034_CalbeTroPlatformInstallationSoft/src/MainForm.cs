@@ -1080,6 +1080,11 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
             }
             else
             {
+                if (e.Error != null)
+                {
+                    ShowErrorPage(null);
+                    return;
+                }
                 // The completion page is built from Facade before the tickets are cleaned up and
                 // the install list is cleared. Reversing this order would give the page builder
                 // the emptied state.
