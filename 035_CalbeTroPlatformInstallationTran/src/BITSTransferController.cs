@@ -404,10 +404,13 @@ namespace CalbeTro.Platform.Installation.Transfer
                         foreach (BITSFile oBITSFile in oJob.Files())
                         {
                             // Only the file name is kept, so each file lands flat in
-                            // CompletedRepository. File.Move throws if the target already exists,
-                            // and that aborts the remaining jobs.
+                            // CompletedRepository. An existing target file is left in place and the
+                            // source stays where it is, so the remaining jobs are still processed.
                             string destinationFile = Path.Combine(CompletedRepository, Path.GetFileName(oBITSFile.LocalName));
-                            File.Move(oBITSFile.LocalName, destinationFile);
+                            if (File.Exists(destinationFile) == false)
+                            {
+                                File.Move(oBITSFile.LocalName, destinationFile);
+                            }
                         }
 					}
 				}
@@ -629,8 +632,11 @@ namespace CalbeTro.Platform.Installation.Transfer
 			{
 				oJob.Complete();
 			}
-			// This loop runs even when the job was null or not completable. A null job throws
-			// here, and files of an uncompleted job may not be movable yet.
+			else
+			{
+				return;
+			}
+			// This loop runs only for a job that was just completed, so its files are available.
 			foreach (BITSFile oBITSFile in oJob.Files())
 			{
 				string destinationFile = Path.Combine(CompletedRepository, Path.GetFileName(oBITSFile.LocalName));
