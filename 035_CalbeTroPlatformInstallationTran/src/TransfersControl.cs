@@ -258,7 +258,7 @@ namespace CalbeTro.Platform.Installation.Transfer
 			Guid oTransferID = GetSelectedTransferID();
 			// Actions do not refresh the list, so their effect shows on the next timer tick or
 			// Refresh.
-			if ( _oController.CanSuspendTransfer(oTransferID) )
+			if ( Controller.CanSuspendTransfer(oTransferID) )
 			{
 				_oController.SuspendTransfer( oTransferID );
 			}
@@ -271,7 +271,7 @@ namespace CalbeTro.Platform.Installation.Transfer
 		{
 
 			Guid oTransferID = GetSelectedTransferID();
-			if ( _oController.CanResumeTransfer(oTransferID) )
+			if ( Controller.CanResumeTransfer(oTransferID) )
 			{
 				_oController.ResumeTransfer( oTransferID );
 			}
@@ -283,7 +283,7 @@ namespace CalbeTro.Platform.Installation.Transfer
 		private void oCancelToolStripButton_Click(object sender, EventArgs e)
 		{
 			Guid oTransferID = GetSelectedTransferID();
-			if ( _oController.CanCancelTransfer(oTransferID) )
+			if ( Controller.CanCancelTransfer(oTransferID) )
 			{
 				_oController.CancelTransfer( oTransferID );
 			}
@@ -309,7 +309,7 @@ namespace CalbeTro.Platform.Installation.Transfer
 		private void oCompleteToolStripButton_Click(object sender, EventArgs e)
 		{
 			Guid oTransferID = GetSelectedTransferID();
-			if ( _oController.CanCompleteTransfer(oTransferID) )
+			if ( Controller.CanCompleteTransfer(oTransferID) )
 			{
 				_oController.CompleteTransfer(oTransferID);
 			}
