@@ -502,6 +502,7 @@ namespace CalbeTro.Platform.SharedData
 
 
                 // Addin Dynamic windows are registered via AddPropertiesWindow
+                List<Control> hostedWindows = new List<Control>();
                 try
                 {
                     // Stored values must be boxed ints, or the cast throws and the error is shown
@@ -512,6 +513,7 @@ namespace CalbeTro.Platform.SharedData
                         if (control != null)
                         {
                             AddTabPage(frmCommonOptions, control);
+                            hostedWindows.Add(control);
                         }
                     }
                 }
@@ -564,6 +566,12 @@ namespace CalbeTro.Platform.SharedData
                 }
 
                 frmCommonOptions.ShowDialog();
+
+                // Detach registered windows so disposing the form does not destroy them.
+                foreach (Control hosted in hostedWindows)
+                {
+                    hosted.Parent = null;
+                }
 
             }
 			
