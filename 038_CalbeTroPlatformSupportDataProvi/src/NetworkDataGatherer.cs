@@ -185,17 +185,21 @@ namespace CalbeTro.Platform.Support.DataProvider
                 }
                 catch { }
 
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher(server, "SELECT displayName FROM FirewallProduct");
-#pragma warning disable CS0618 // Type or member is obsolete
-                foreach (ManagementObject queryObj2 in searcher.Get())
-#pragma warning restore CS0618 // Type or member is obsolete
+                try
                 {
-                    if (!string.IsNullOrEmpty(Convert.ToString(queryObj2["displayName"])))
+                    ManagementObjectSearcher searcher = new ManagementObjectSearcher(server, "SELECT displayName FROM FirewallProduct");
+#pragma warning disable CS0618 // Type or member is obsolete
+                    foreach (ManagementObject queryObj2 in searcher.Get())
+#pragma warning restore CS0618 // Type or member is obsolete
                     {
-                        // Prepending yields "B, A, Windows Firewall" for products A then B.
-                        firewallName = queryObj2["displayName"] + ", " + firewallName;
+                        if (!string.IsNullOrEmpty(Convert.ToString(queryObj2["displayName"])))
+                        {
+                            // Prepending yields "B, A, Windows Firewall" for products A then B.
+                            firewallName = queryObj2["displayName"] + ", " + firewallName;
+                        }
                     }
                 }
+                catch { }
                 {
                     // The SecurityCenter2 namespace is queried as well, so one product can appear
                     // twice; a failure in either query keeps what was already gathered.
