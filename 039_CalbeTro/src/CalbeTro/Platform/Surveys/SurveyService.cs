@@ -1119,7 +1119,7 @@ namespace CalbeTro.Platform.Surveys
         {
             // A cancelled run means a web or SOAP failure was already handled inside bg_SendData.
             // Only a successful run carries { form, url } in Result.
-            if (!e.Cancelled)
+            if (!e.Cancelled && e.Error == null)
             {
                 object[] completed = (object[])e.Result;
                 DisplaySurvey((MainForm)completed[0], (string)completed[1]); 
@@ -1460,7 +1460,7 @@ namespace CalbeTro.Platform.Surveys
                                 // Any existing OptBack child is removed before the option is
                                 // registered again, so repeated calls leave a single entry.
                                 helpOption.Children.Remove(ref key);
-                                OptionDescriptor optionDescriptor = new OptionDescriptor(c_Help);
+                                OptionDescriptor optionDescriptor = new OptionDescriptor(c_OptBack);
                                 helper.RegisterOption(helpOption.Children, command, optionDescriptor);
                             }
                         }
