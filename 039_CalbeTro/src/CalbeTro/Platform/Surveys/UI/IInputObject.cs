@@ -22,10 +22,10 @@ namespace CalbeTro.Platform.Surveys.UI{
 
 	}
 	public struct MSG {
-		public int hwmd;
+		public IntPtr hwmd;
 		public int message;
-		public int wParam;
-		public int lParam;
+		public IntPtr wParam;
+		public IntPtr lParam;
 		public int time;
 		public POINTAPI pt;
 	}
