@@ -2514,7 +2514,7 @@ internal partial class NativeModule
                             // If the large growth cannot be allocated, this is a second, smaller
                             // attempt. The end pointer keeps its offset from the start of the new
                             // block.
-                            IntPtr pv2 = new IntPtr((int)(*__pexit_list_size * 4 + 8));
+                            IntPtr pv2 = new IntPtr((int)(*__pexit_list_size * 4 + 16));
                             IntPtr hglobal2 = new IntPtr((void*)ptr2);
                             IntPtr intPtr2 = Marshal.ReAllocHGlobal(hglobal2, pv2);
                             ptr = (delegate*<void>*)((nint)intPtr2.ToPointer() - (nint)ptr2 + (nint)ptr);
