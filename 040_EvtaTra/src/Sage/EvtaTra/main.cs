@@ -359,13 +359,14 @@ namespace Sage.Accounts
       {
         sortChanged = true;
       }
-      // A date change refreshes the cache and re-sorts it with the previous sort settings. Any
-      // sort change passed in the same call is not stored, so it only takes effect on a later
+      // A date change refreshes the cache and sorts it with the sort settings passed in the same
       // call.
       if (dateRangeChanged)
       {
         cachedFromDate = fromDate;
         cachedToDate = toDate;
+        cachedSortInformation.Name = sortInformation.Name;
+        cachedSortInformation.SortOrder = sortInformation.SortOrder;
         RefreshCache();
       }
       else if (sortChanged)
