@@ -334,11 +334,18 @@ namespace teldaLix
         }
 
         /// <summary>
-        /// Always selects through the v24 library, whatever version connected.
+        /// Selects through the library of the connected version, and through the v24 library otherwise.
         /// </summary>
         public void SelectControlConnectionActive()
         {
-            SelectConnection_v24(_controlConnectionId);
+            if (_majorVersion == 21)
+                SelectConnection_v21(_controlConnectionId);
+            else if (_majorVersion == 22)
+                SelectConnection_v22(_controlConnectionId);
+            else if (_majorVersion == 23)
+                SelectConnection_v23(_controlConnectionId);
+            else
+                SelectConnection_v24(_controlConnectionId);
         }
 
         /// <summary>
