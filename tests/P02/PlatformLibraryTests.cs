@@ -78,6 +78,8 @@ namespace Enterprise.Tests.P02
             {
                 XmlSerialisationHelper.SerialiseObject(file, new CalbeTro.Platform.Common.Attribute("first-key", "a much longer first value"), typeof(CalbeTro.Platform.Common.Attribute));
                 XmlSerialisationHelper.SerialiseObject(file, new CalbeTro.Platform.Common.Attribute("k", "v"), typeof(CalbeTro.Platform.Common.Attribute));
+                // An object the serialiser refuses leaves the file as it was.
+                XmlSerialisationHelper.SerialiseObject(file, "not an attribute", typeof(CalbeTro.Platform.Common.Attribute));
                 var read = (CalbeTro.Platform.Common.Attribute)XmlSerialisationHelper.DeserialiseObject(file, typeof(CalbeTro.Platform.Common.Attribute));
                 Assert.Equal("k", read.Key);
                 Assert.Equal("v", read.Value);
@@ -131,6 +133,15 @@ namespace Enterprise.Tests.P02
                 }
                 Assert.Equal(Color.Red.ToArgb(), target.GetPixel(3, 3).ToArgb());
                 Assert.NotEqual(Color.Red.ToArgb(), target.GetPixel(0, 0).ToArgb());
+
+                // The red source pixel alone, from offset (1, 1), fills the whole 2 x 2 corner.
+                using (Graphics graphics = Graphics.FromImage(target))
+                {
+                    IntPtr hdc = graphics.GetHdc();
+                    new ImageWrapper(source).Render(hdc, 0, 0, 2, 2, 1, 1, 1, 1, ref bounds);
+                    graphics.ReleaseHdc(hdc);
+                }
+                Assert.Equal(Color.Red.ToArgb(), target.GetPixel(0, 0).ToArgb());
             }
         }
     }
