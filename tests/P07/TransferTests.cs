@@ -114,6 +114,9 @@ namespace Enterprise.Tests.P07
             Assert.True(_controller.CanSuspendTransfer(id));
             Assert.False(_controller.CanResumeTransfer(id));
             Assert.False(_controller.CanCompleteTransfer(id));
+            // Completing a transfer still under way does nothing.
+            _controller.CompleteTransfer(id);
+            Assert.False(File.Exists(Path.Combine(_controller.CompletedRepository, "slow.bin")));
 
             _controller.SuspendTransfer(id);
             ITransferStatistics suspended = _controller.GetTransferStatistics(id);
