@@ -228,6 +228,9 @@ namespace Enterprise.Tests.P20
                 foreach (var name in new[] { "type", "linkType", "linkId", "accountId", "date" })
                     Assert.Contains($"Can't find required property \"{name}\"", output);
                 Assert.DoesNotContain("\"netAmount\"", output);
+                // A required value sent as null is missing too.
+                (code, output) = books.Apply("postTransaction", new { id = "t2", netAmount = 5, date = (string)null });
+                Assert.Contains("Can't find required property \"date\"", output);
                 Assert.Equal("7", books.Sql("SELECT COUNT(*) FROM AUDIT_HEADER"));
             }
         }
