@@ -233,6 +233,7 @@ namespace Enterprise.Tests.P23
                     message.HTMLBody = "<html><body>Invoice attached</body></html>";
                     message.Attachments.Add(file, OutlookInterop.OlAttachmentType.olByValue, 1, "INV0041.xml");
                     message.InternalID = 41;
+                    message.SenderEmailAddress = "accounts@seller.example";
                     Assert.Equal("buy@able.example; accounts@able.example", message.To);
                     message.Send();
 
@@ -246,6 +247,9 @@ namespace Enterprise.Tests.P23
                     Assert.Equal(Path.GetFileName(file), sent.Attachments.Item(1).FileName);
                     Assert.Equal(Invoice, Encoding.UTF8.GetString(sent.Attachments.Item(1).Contents));
                     Assert.Equal("41", sent.UserProperties["SageTE"].Value.ToString());
+                    Assert.Equal("accounts@seller.example", sent.SenderEmailAddress);
+                    // A message the store refuses (no recipient) is reported to the caller.
+                    Assert.ThrowsAny<Exception>(() => outlook.CreateItem().Send());
 
                     outlook.SendReceive();
                     Assert.Equal("Sent Items", sent.Parent.Name);
