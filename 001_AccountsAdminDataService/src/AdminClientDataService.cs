@@ -1160,7 +1160,7 @@ namespace AccountsAdminDataService
                                 result = _ac.GetCount<EmailNotification>(filterCriteria, ref itemCount);
                                 // Same rule as in GetRange: a zero result from the e-mail count is
                                 // not passed to CheckDataServiceResult, so it does not disconnect.
-                                performDataServiceCheck =  (uint)result != 0;
+                                performDataServiceCheck = result != ServiceCallResult.Unsupported;
                             }
                             else
                             {
@@ -1173,7 +1173,7 @@ namespace AccountsAdminDataService
                             break;
                     }
 
-                    if (performDataServiceCheck) CheckDataServiceResult((ServiceResultMessageEnum)result);
+                    if (performDataServiceCheck) CheckDataServiceResult(result);
                 }
 
                 return (int)itemCount;
@@ -1230,7 +1230,7 @@ namespace AccountsAdminDataService
                             // The e-mail list skips the shared result check when the result casts
                             // to zero, so a zero result neither disconnects nor raises a
                             // notification. Any other result goes through CheckDataServiceResult.
-                            performDataServiceCheck = (uint)result != 0;
+                            performDataServiceCheck = result != ServiceResultMessageEnum.Unsupported;
                             break;
                     }
 
@@ -1324,11 +1324,9 @@ namespace AccountsAdminDataService
 
                 if (Enum.TryParse(description.PropertyName, out result))
                 {
-                    ColumnName columnName = result;
-
                     SortCriterion sortCriteria1 = new SortCriterion
                     {
-                        Column = columnName,
+                        Column = result,
                         Descending = description.Direction == ListSortDirection.Descending
                     };
 
@@ -1378,7 +1376,7 @@ namespace AccountsAdminDataService
                     break;
             }
 
-            return CheckDataServiceResult((ServiceResultMessageEnum)result);
+            return CheckDataServiceResult(result);
         }
         #endregion
 
