@@ -411,7 +411,7 @@ namespace CalbeTro.Platform.DotNet
                 }
 
                 // create wrapper a put into collection
-                object lWrapper = (object)(ImageWrapper)new ImageWrapper(oBmp);
+                object lWrapper = new ImageWrapper(oBmp);
                 // Attributes.Add ignores duplicate keys, so a second splash screen would not
                 // replace the first.
                 this.Attributes.Add("SplashScreen", ref lWrapper);
@@ -564,7 +564,7 @@ namespace CalbeTro.Platform.DotNet
             }
 
             // let the control try to handle the message
-            Control oControl = System.Windows.Forms.Control.FromChildHandle((IntPtr)message.hWnd);
+            Control oControl = System.Windows.Forms.Control.FromChildHandle(message.hWnd);
 
             if ((oControl != null) && (oControl.PreProcessMessage(ref oMessage) == true))
             {

@@ -82,7 +82,7 @@ namespace CalbeTro.Platform.DotNet
 			// A missing or unknown before-command appends at the end.
 			if (before != null)
 			{
-				ISBDCommand oBefore = (ISBDCommand)this.get_Item(ref before);
+				ISBDCommand oBefore = this.get_Item(ref before);
 				if (oBefore != null)
 					iIndex = _oList.IndexOf(oBefore);
 			}

@@ -100,7 +100,7 @@ namespace CalbeTro.Platform.DotNet
 			{
 				// Reports no current device context, consistent with SelectPicture not being
 				// supported.
-				return (IntPtr)0;
+				return IntPtr.Zero;
 			}
 		} 
 
