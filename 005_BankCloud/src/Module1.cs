@@ -16,38 +16,37 @@ partial class Module1
         string name = args.Name;
         // Display names such as "Name, Version=..., Culture=..." are cut at the first comma, so
         // any version requested maps to the single file Name.dll.
-        int num = name.IndexOf(',');
+        int commaIndex = name.IndexOf(',');
         string partialAssemblyName;
 
-        if (num >= 0)
+        if (commaIndex >= 0)
         {
-            partialAssemblyName = name.Remove(num);
+            partialAssemblyName = name.Remove(commaIndex);
         }
         else
         {
             partialAssemblyName = name;
         }
 
-        string text = System.IO.Path.Combine(directoryName, partialAssemblyName + ".dll");
-        System.Reflection.Assembly assembly = null;
+        string assemblyPath = System.IO.Path.Combine(directoryName, partialAssemblyName + ".dll");
 
         // A missing file or a failed load returns null, which lets the runtime carry on with its
         // normal failure instead of throwing from inside the resolve event.
-        if (System.IO.File.Exists(text))
+        if (System.IO.File.Exists(assemblyPath))
         {
             try
             {
                 // LoadFile loads from this exact path, so the same file reached by two different
                 // paths can load twice.
-                return System.Reflection.Assembly.LoadFile(text);
+                return System.Reflection.Assembly.LoadFile(assemblyPath);
             }
             catch (System.Exception)
             {
-                return assembly;
+                return null;
             }
         }
 
-        return assembly;
+        return null;
     }
 
     public static unsafe BankCloud.BankCloudAssemblyResolver* ConstructAssemblyResolver(BankCloud.BankCloudAssemblyResolver* resolver)
@@ -55,7 +54,7 @@ partial class Module1
         // Four bytes holds the impl pointer, so this layout assumes a 32-bit process; the handle
         // stored into the resolver is a raw int.
         BankCloud.BankCloudAssemblyResolver.BankCloudAssemblyResolverImpl* allocated = (BankCloud.BankCloudAssemblyResolver.BankCloudAssemblyResolverImpl*)Module1.@new(4U);
-        bool flag = false;
+        bool constructed = false;
 
         BankCloud.BankCloudAssemblyResolver.BankCloudAssemblyResolverImpl* ptr;
 
@@ -75,13 +74,13 @@ partial class Module1
             // The flag is set only after construction returns, so an exception in
             // ConstructResolverImpl reaches the finally with it false and frees the block. On
             // success the block is kept and owned by the resolver.
-            flag = true;
+            constructed = true;
         }
         finally
         {
-            if (!flag)
+            if (!constructed)
             {
-                Module1.delete((void*)allocated);
+                Module1.delete(allocated);
             }
         }
 
@@ -100,7 +99,7 @@ partial class Module1
             // The impl is torn down before its memory is released. The handle is then zeroed so
             // that a second destroy call does nothing.
             DestroyResolverImpl(ptr);
-            Module1.delete((void*)ptr);
+            Module1.delete(ptr);
             *(int*)resolver = 0;
         }
     }
@@ -207,14 +206,11 @@ partial class Module1
         bankTransactionAccountsPosting.accountantNarrative = Module1.ToManagedString((std.ac*)native);
         bankTransactionAccountsPosting.createdBy = Module1.ToManagedString((std.ac*)((nint)native + 24));
         bankTransactionAccountsPosting.postingInstructions = Module1.ConvertAlternateStatements((std.bq*)((nint)native + 48));
-        double num;
         // Native amounts are doubles and are converted to decimal for the client model.
         // Convert.ToDecimal throws OverflowException for values outside the decimal range or for
         // NaN.
-        double num2 = *(double*)((nint)native + 64);
-        bankTransactionAccountsPosting.taxAmount = System.Convert.ToDecimal(num2);
-        num = *(double*)((nint)native + 72);
-        bankTransactionAccountsPosting.netAmount = System.Convert.ToDecimal(num);
+        bankTransactionAccountsPosting.taxAmount = System.Convert.ToDecimal(*(double*)((nint)native + 64));
+        bankTransactionAccountsPosting.netAmount = System.Convert.ToDecimal(*(double*)((nint)native + 72));
         return bankTransactionAccountsPosting;
     }
 
@@ -244,7 +240,7 @@ partial class Module1
     {
         // Self-assignment is skipped, because copying a string range onto itself could read from
         // storage that is being rewritten.
-        if ((nint)target != (nint)source)
+        if (target != source)
         {
             // A count of uint.MaxValue means "to the end of the source", so the whole string is
             // copied.
@@ -275,19 +271,8 @@ partial class Module1
             // option false, so the cast to int below cannot fail.
             if (value != null && registryKey.GetValueKind("sg50svc_bankcloud_repeattransactions") == Microsoft.Win32.RegistryValueKind.DWord)
             {
-                int num;
-
                 // Any non-zero DWORD enables the option, not just 1.
-                if ((int)value != 0)
-                {
-                    num = 1;
-                }
-                else
-                {
-                    num = 0;
-                }
-
-                repeatTransactions = num != 0;
+                repeatTransactions = (int)value != 0;
             }
 
             registryKey.Close();
@@ -310,18 +295,7 @@ partial class Module1
             // any non-zero value means true, and the default is false.
             if (value != null && registryKey.GetValueKind("sg50svc_bankcloud_localtransactions") == Microsoft.Win32.RegistryValueKind.DWord)
             {
-                int num;
-
-                if ((int)value != 0)
-                {
-                    num = 1;
-                }
-                else
-                {
-                    num = 0;
-                }
-
-                localTransactions = num != 0;
+                localTransactions = (int)value != 0;
             }
 
             registryKey.Close();
