@@ -452,15 +452,13 @@ namespace BankCloud
         public void GetData(OdbcConnection odbcConnection) {
             OdbcCommand odbcCommand = new OdbcCommand("SELECT CLOSED_LEDGER_CHECK_DATE FROM COMPANY", odbcConnection);
             OdbcDataReader reader;
-            DateTime date;
             if (odbcConnection.State == System.Data.ConnectionState.Open) {
                 reader = odbcCommand.ExecuteReader();
                 if (reader.Read()) {
                     // With several rows the last non-NULL date wins.
                     do {
                         if (!reader.IsDBNull(0)) {
-                            date = reader.GetDate(reader.GetOrdinal("CLOSED_LEDGER_CHECK_DATE"));
-                            lockDate = date;
+                            lockDate = reader.GetDate(reader.GetOrdinal("CLOSED_LEDGER_CHECK_DATE"));
                         }
                     } while (reader.Read());
                 }
