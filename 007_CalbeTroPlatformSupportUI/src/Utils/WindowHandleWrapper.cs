@@ -18,8 +18,7 @@ namespace CalbeTro.Platform.Support.UI.Utils
         public static WindowHandleWrapper ForCurrentProcessMainWindow()
         {
             var process = Process.GetCurrentProcess();
-            var h = new WindowHandleWrapper(process.MainWindowHandle);
-            return h; 
+            return new WindowHandleWrapper(process.MainWindowHandle);
         }
     }
 }
