@@ -290,9 +290,7 @@ namespace CalbeTro.Platform.InProductDiscovery
 					    // The form receives the live controller dictionary, not a copy.
 					    ipdForm = new MainForm(_controllers, url);
 					    
-					    CalbeTro.Platform.DotNet.WindowWrapper wnd = 
-						    new CalbeTro.Platform.DotNet.WindowWrapper(windowMgr, ipdForm);
-					    window = wnd; 
+					    window = new CalbeTro.Platform.DotNet.WindowWrapper(windowMgr, ipdForm);
 					    object winRefNum = null;        
 
 					    windowMgr.Windows.Add(window, CalbeTroPlatformUIInterfaces.DALRONOWindowType.SBDW_VIEW, ref winRefNum); 
