@@ -92,8 +92,7 @@ namespace CalbeTro.Platform.Common
         public ISBDOption RegisterOption(ISBDOptions options, ISBDUserInterfaceService oUIService, OptionDescriptor oDescriptor)
         {
             ISBDCommand oCommand = GetCommand(oUIService, oDescriptor.Command);
-            ISBDOption oHostOption = RegisterOption(options, oCommand, oDescriptor);
-            return oHostOption;
+            return RegisterOption(options, oCommand, oDescriptor);
         }
 
         public ISBDOption RegisterOption(ISBDOptions oOptions, ISBDCommand oCommand, OptionDescriptor oDescriptor)
@@ -152,7 +151,7 @@ namespace CalbeTro.Platform.Common
             ISBDWindowManagerService oWindowManagerService = (ISBDWindowManagerService)oUIService.GetService(SBD_CLSID.CalbeTroPlatform_WindowManager_Service);
             WindowWrapper oWindowWrapper = new WindowWrapper(oWindowManagerService, form);
             object oTag = null;
-            ISBDWindow oWindow = oWindowManagerService.Windows.Add(oWindowWrapper, hosted ? SBDWindowType.SBDWindowType_Hosted : SBDWindowType.SBDWindowType_Toolbar, ref oTag);
+            oWindowManagerService.Windows.Add(oWindowWrapper, hosted ? SBDWindowType.SBDWindowType_Hosted : SBDWindowType.SBDWindowType_Toolbar, ref oTag);
         }
 
         #endregion
