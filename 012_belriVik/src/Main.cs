@@ -29,7 +29,7 @@ namespace belriVik
 		/// </summary>
 		private void OnDiscoveryMessage(string sourceIp, uint messageType, uint param, uint startupFlags, uint flags, string version, string connectedToIp, short dsHostedCompanies, uint processUpTimeMins, string machineName)
 		{
-			if (messageType != 1u)
+			if (messageType != (uint)UdpMessage.Udp_Announce)
 				return;
 			UdpClass clazz = (UdpClass)param;
 			bool isNew = true;
@@ -58,7 +58,7 @@ namespace belriVik
 					DiscoveryMessage d = new DiscoveryMessage();
 					d.sourceIp = sourceIp;
 					d.messageType = (UdpMessage)messageType;
-					d.param = (UdpClass)param;
+					d.param = clazz;
 					d.startupFlags = startupFlags;
 					d.flags = flags;
 					d.version = version;
