@@ -45,14 +45,14 @@ namespace Sage.Tmail.SysTray {
 			}
 
 			//  Check to see if another instance of this application is running.  If so, we need to shutdown this new instance.
-			bool _inIDEMode;
+			bool createdNew;
 			// The out flag is true only for the copy that created the named mutex. Any other copy
 			// passes its data folder to the running helper's window, found by title, and then
 			// exits.
-			Mutex appMutex = new Mutex(true, "TmailSysTray", out _inIDEMode);
-			if (!_inIDEMode) {
-				IntPtr calculatorHandle = Win32API.FindWindowByPartialName("Transaction Email File Watcher");
-				if (!calculatorHandle.Equals(IntPtr.Zero)) {
+			Mutex appMutex = new Mutex(true, "TmailSysTray", out createdNew);
+			if (!createdNew) {
+				IntPtr watcherWindowHandle = Win32API.FindWindowByPartialName("Transaction Email File Watcher");
+				if (!watcherWindowHandle.Equals(IntPtr.Zero)) {
 					Win32API.CopyDataStruct cds;
 					cds = default(Win32API.CopyDataStruct);
 					cds.dwData = (IntPtr)1351;
@@ -63,7 +63,7 @@ namespace Sage.Tmail.SysTray {
 
 					// SendMessage waits until the running copy has handled WM_COPYDATA, so the
 					// copied buffer stays valid while it is read.
-					Win32API.SendMessage(calculatorHandle, WM_COPYDATA, IntPtr.Zero, Win32API.VarPtr(cds));
+					Win32API.SendMessage(watcherWindowHandle, WM_COPYDATA, IntPtr.Zero, Win32API.VarPtr(cds));
 				}
 
 				return;		//  Exit this process
