@@ -24,7 +24,7 @@ namespace CalbeTro.Platform.SharedData
         private ServiceConfiguration oConfig;
         private bool isWFEnabled;
         private bool unsavedChanges;
-        private PortChangeHandler f;
+        private PortChangeHandler dataChanged;
         private bool serviceRestarted;
 
         private System.ComponentModel.IContainer components;
@@ -227,29 +227,29 @@ namespace CalbeTro.Platform.SharedData
         {
             add
             {
-                PortChangeHandler handler = this.f;
+                PortChangeHandler handler = this.dataChanged;
                 PortChangeHandler currentHandler;
-                // The delegate is swapped without a lock. If another thread changed f between the
+                // The delegate is swapped without a lock. If another thread changed dataChanged between the
                 // read and CompareExchange, the loop retries with the newer value.
                 do
                 {
                     currentHandler = handler;
                     PortChangeHandler value2 = (PortChangeHandler)Delegate.Combine(currentHandler, value);
-                    handler = Interlocked.CompareExchange<PortChangeHandler>(ref this.f, value2, currentHandler);
+                    handler = Interlocked.CompareExchange<PortChangeHandler>(ref this.dataChanged, value2, currentHandler);
                 }
                 while (handler != currentHandler);
             }
             remove
             {
-                PortChangeHandler handler = this.f;
+                PortChangeHandler handler = this.dataChanged;
                 PortChangeHandler currentHandler;
-                // Removing a handler that was never added leaves f unchanged, and the loop ends on
+                // Removing a handler that was never added leaves dataChanged unchanged, and the loop ends on
                 // its first pass.
                 do
                 {
                     currentHandler = handler;
                     PortChangeHandler value2 = (PortChangeHandler)Delegate.Remove(currentHandler, value);
-                    handler = Interlocked.CompareExchange<PortChangeHandler>(ref this.f, value2, currentHandler);
+                    handler = Interlocked.CompareExchange<PortChangeHandler>(ref this.dataChanged, value2, currentHandler);
                 }
                 while (handler != currentHandler);
             }
@@ -345,9 +345,9 @@ namespace CalbeTro.Platform.SharedData
             // same flag on every edit.
             this.btnApply.Enabled = unsavedChanges = currentPort.Equals(((System.Windows.Forms.TextBox)sender).Text) ? false : true;
             UpdateRecommendedLabel();
-            if (this.f != null)
+            if (this.dataChanged != null)
             {
-                this.f(unsavedChanges);
+                this.dataChanged(unsavedChanges);
             }
         }
 
