@@ -197,7 +197,7 @@ namespace CalbeTro.Platform.SharedData
                     // calls EnableAdapter once per switch.
                     if (((Sage.Common.Controls.RadioButton)sender).Checked)
                     {
-                        HttpStatusCode status = SDataControlConfigHelper.EnableAdapter(entry, rbOn.Checked);
+                        SDataControlConfigHelper.EnableAdapter(entry, rbOn.Checked);
                     }
 
                     this.bnDetails.Enabled = rbOn.Checked;
