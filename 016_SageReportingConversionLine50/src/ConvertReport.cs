@@ -49,9 +49,9 @@ namespace Sage.Reporting.Conversion.Line50
                             // Each expression is expanded against the elements of every section on
                             // its page, so references across header, detail and footer resolve to
                             // their definitions.
-                            foreach (ISection page2 in page.Sections)
+                            foreach (ISection pageSection in page.Sections)
                             {
-                                expression.Expression = ExpandExpressionReferences(expression.Expression, expression, page2.Elements, report);
+                                expression.Expression = ExpandExpressionReferences(expression.Expression, expression, pageSection.Elements, report);
                                 // Any use of a period criterion makes sure a TRAN_PERIOD range
                                 // criterion exists, added below if the report lacks one.
                                 if (expression.Expression.Contains("PERIOD_FROM") || expression.Expression.Contains("PERIOD_TO"))
