@@ -146,7 +146,7 @@ namespace CalbeTro.ImportDataMapper
             List<String> values = null;
             if (_workSheet != null)
             {
-                bool blankLine = false;
+                bool hasValue = false;
                 values = new List<string>();
                 Excel.Range currentRow = _workSheet.get_Range("A" + _rowIndex.ToString(), MapperUtilities.GetColumnLetter(_columnCount - 1) + _rowIndex.ToString());
 
@@ -160,7 +160,6 @@ namespace CalbeTro.ImportDataMapper
                     // The scalar is kept as is, so numbers and dates survive.
                     rangeValues.SetValue(currentRow.Value, 0);
                 }
-                int j = 0;
                 if (rangeValues != null)
                 {
                     foreach(object data in rangeValues)
@@ -186,20 +185,18 @@ namespace CalbeTro.ImportDataMapper
                                 }
                                 values.Add(result);
                             }
-                            // Despite its name, true means the row has at least one non-null cell.
-                            blankLine = true;
+                            hasValue = true;
                         }
                         else
                         {
                             values.Add(null);
                         }
-                        j++;
                     }
                 }
 
                 Marshal.ReleaseComObject(currentRow);
 
-                if (!blankLine)
+                if (!hasValue)
                     values = null;
 
                 _rowIndex++;
