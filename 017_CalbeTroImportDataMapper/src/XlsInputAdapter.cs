@@ -55,7 +55,7 @@ namespace CalbeTro.ImportDataMapper
 
             if (this._excelApplication != null)
             {
-                this._application = (Excel._Application)_excelApplication;
+                this._application = _excelApplication;
             }
             if (this._application != null)
             {
