@@ -28,10 +28,9 @@ namespace CalbeTro.ImportDataMapper {
 				}
 
 				if (thisAppl != null) {
-					bool EnableEvents = false;
 					// Events are turned off so opening the workbook does not run workbook macros
 					// or event handlers.
-					thisAppl.EnableEvents = EnableEvents;
+					thisAppl.EnableEvents = false;
 					thisWorkbooks = thisAppl.Workbooks;
 				}
 

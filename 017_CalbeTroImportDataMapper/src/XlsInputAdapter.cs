@@ -65,8 +65,7 @@ namespace CalbeTro.ImportDataMapper
             {
                 // Events are turned off so workbook macros or event handlers do not run when the
                 // customer file is opened.
-                bool enableEvents = false; // Turn off Excel events while the file is open
-                this._application.EnableEvents = enableEvents;
+                this._application.EnableEvents = false; // Turn off Excel events while the file is open
                 // The third argument opens the workbook read-only.
                 this._workBook = _workBooks._Open(filename, Type.Missing, true,
                                                   Type.Missing, Type.Missing, Type.Missing,
