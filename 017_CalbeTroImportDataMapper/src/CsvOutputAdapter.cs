@@ -54,7 +54,7 @@ namespace CalbeTro.ImportDataMapper {
 			// clear contents
 			OutputLine.Remove(0, OutputLine.Length);
 			Boolean firstOutputField = false;
-			String thisField, sourceField;
+			String sourceField;
 
 			foreach (FieldMapping mapping in Mappings) {
 				if (_legacyImport || mapping.IsMapped) {
@@ -71,8 +71,7 @@ namespace CalbeTro.ImportDataMapper {
 							sourceField = mapping.FieldDefault;
 						}
 					}
-					thisField = sourceField;
-					OutputLine.Append(thisField);
+					OutputLine.Append(sourceField);
 
 					firstOutputField = true;
 				}
