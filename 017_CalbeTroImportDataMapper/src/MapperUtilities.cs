@@ -22,7 +22,7 @@ namespace CalbeTro.ImportDataMapper {
 				iStep++;    // need extra column name
 				// The first bound is 26; after one step it is (26+1)*26 = 702, the count of one-
 				// and two-letter names.
-				iSteps = ((Convert.ToInt32(Math.Pow((Double)lettersInColumnArray, iStep)) + 1) * lettersInColumnArray);
+				iSteps = ((Convert.ToInt32(Math.Pow(lettersInColumnArray, iStep)) + 1) * lettersInColumnArray);
 			}
 
 			for (int idx = 0; idx <= iStep; idx++) {
