@@ -347,7 +347,7 @@ namespace CalbeTro.ImportDataMapper {
 							if (mapping.SourceField != null && mapping.SourceField.Length > 0) {
 								// Column positions come from InputFields, which must have been
 								// loaded from the same file and header setting.
-								idxField = InputFields.IndexOf(mapping.SourceField.ToString());
+								idxField = InputFields.IndexOf(mapping.SourceField);
 								// Rows shorter than the mapping leave FieldData with the previous
 								// row's value.
 								if (idxField >= 0 && idxField < fields.Count) {
