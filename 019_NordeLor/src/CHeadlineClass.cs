@@ -5,7 +5,7 @@ namespace NordeLor
     /// </summary>
     [global::System.Runtime.InteropServices.ClassInterfaceAttribute(global::System.Runtime.InteropServices.ClassInterfaceType.None)]
     [global::System.Runtime.InteropServices.GuidAttribute("197DBB04-4D8D-49F2-A414-542A970E9223")]
-    [global::System.Runtime.InteropServices.TypeLibTypeAttribute((short)2)]
+    [global::System.Runtime.InteropServices.TypeLibTypeAttribute(global::System.Runtime.InteropServices.TypeLibTypeFlags.FCanCreate)]
     [global::System.Runtime.InteropServices.ComImportAttribute()]
     public class CHeadlineClass : IHeadline, CHeadline, IHeadline2, IPageItem
     {

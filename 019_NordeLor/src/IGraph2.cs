@@ -8,7 +8,7 @@ namespace NordeLor {
     /// </summary>
     [System.Runtime.InteropServices.ComImport]
     [System.Runtime.InteropServices.Guid("55579D13-2A63-4F5B-A04E-05E5B4AC10F6")]
-    [System.Runtime.InteropServices.TypeLibType((short)0x1040)]
+    [System.Runtime.InteropServices.TypeLibType(System.Runtime.InteropServices.TypeLibTypeFlags.FDual | System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
     public interface IGraph2 : IGraph {
         /// <summary>
         /// The COM vtable follows declaration order. The members inherited from IGraph are declared

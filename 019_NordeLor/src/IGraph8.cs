@@ -10,7 +10,7 @@ namespace NordeLor {
     /// calls to the wrong native method.
     /// </summary>
     [ComImport]
-    [TypeLibType((short)4160)]
+    [TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     [Guid("faf1131f-f9f2-47c5-854e-575ac7a9dda8")]
     public interface IGraph8 : IGraph7 {
         /// <summary>

@@ -9,7 +9,7 @@ namespace NordeLor {
     /// </summary>
     [Guid("628f5c82-c1ac-4a00-9b2f-1fa877e3908c")]
     [ComImport]
-    [TypeLibType((short)4160)]
+    [TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     public interface IHeadline : IPageItem {
         [DispId(1)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]

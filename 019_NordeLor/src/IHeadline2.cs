@@ -10,7 +10,7 @@ namespace NordeLor
     /// </summary>
     [ComImport]
     [Guid("0973f65f-4349-4559-8df4-3e34d8bc1b8a")]
-    [TypeLibType((short)4160)]
+    [TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     public interface IHeadline2 : IHeadline
     {
         [DispId(1)]

@@ -9,7 +9,7 @@ namespace NordeLor
 	/// </summary>
 	[Guid("AAA1686C-A646-46D8-AE84-F87C560DC176")]
 	[ComImport]
-	[TypeLibType(4160)] //TLBTYPE_DUAL TLBTYPE_DISPATCHABLE
+	[TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	public interface IDashboardCallback
 	{
 		[DispId(1)]
@@ -54,7 +54,7 @@ namespace NordeLor
 	/// </summary>
 	[Guid("07BB8217-CF05-438F-930C-A861DB93EAC4")]
 	[ComImport]
-	[TypeLibType(4160)] //TLBTYPE_DUAL TLBTYPE_DISPATCHABLE
+	[TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	[DefaultMember("Name")]
 	public interface IDashboard4 : IDashboard3
 	{
@@ -141,7 +141,7 @@ namespace NordeLor
 	/// </summary>
 	[Guid("53E4E668-9083-489A-A49E-E26047017D58")]
 	[ComImport]
-	[TypeLibType(4160)] //TLBTYPE_DUAL TLBTYPE_DISPATCHABLE
+	[TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	[DefaultMember("Name")]
 	public interface IDashboard3 : IDashboard2
 	{
@@ -253,7 +253,7 @@ namespace NordeLor
 	/// </summary>
 	[Guid("9A6A75B8-23C6-46D5-86B9-C882EC6BB242")]
 	[ComImport]
-	[TypeLibType(4160)] //TLBTYPE_DUAL TLBTYPE_DISPATCHABLE
+	[TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	[DefaultMember("Name")]
 	public interface IDashboard2 : IDashboard
 	{
@@ -319,7 +319,7 @@ namespace NordeLor
 	/// </summary>
 	[Guid("7067680C-77D6-4799-9A23-C6F3492FE9D7")]
 	[ComImport]
-	[TypeLibType(4160)] //TLBTYPE_DUAL TLBTYPE_DISPATCHABLE
+	[TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	[DefaultMember("Name")]
 	public interface IDashboard : ISBDControl
 	{
@@ -382,7 +382,7 @@ namespace NordeLor
 	/// </summary>
 	[Guid("F383DBC8-A987-4C14-9F21-4F08872C6824")]
 	[ComImport]
-	[TypeLibType(4160)] //TLBTYPE_DUAL TLBTYPE_DISPATCHABLE
+	[TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	public interface IDataSources
 	{
 		/// <summary>
@@ -404,7 +404,7 @@ namespace NordeLor
 	/// </summary>
 	[Guid("18E6DA30-DCA2-4F05-8DEA-23DF3B138C91")]
 	[ComImport]
-	[TypeLibType(4160)] //TLBTYPE_DUAL TLBTYPE_DISPATCHABLE
+	[TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	public interface IDataReaders
 	{
 		[DispId(2)]
@@ -419,7 +419,7 @@ namespace NordeLor
 	/// </summary>
 	[Guid("7136D709-2EC8-4A0E-87A9-4AE0BD002672")]
 	[ComImport]
-	[TypeLibType(4160)] //TLBTYPE_DUAL TLBTYPE_DISPATCHABLE
+	[TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	public interface IDashboardPage3 : IDashboardPage2
 	{
 		#region Methods
@@ -463,7 +463,7 @@ namespace NordeLor
 	/// </summary>
 	[Guid("E88CF26E-F672-4106-A94F-9EB0B404B5DE")]
 	[ComImport]
-	[TypeLibType(4160)] //TLBTYPE_DUAL TLBTYPE_DISPATCHABLE
+	[TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	public interface IDashboardPage2 : IDashboardPage
 	{
 		#region Inherited from IDashboardPage
@@ -550,7 +550,7 @@ namespace NordeLor
 	/// </summary>
 	[Guid("BF4BDE7F-4BA9-4144-8A5F-65F6E873C7D9")]
 	[ComImport]
-	[TypeLibType(4160)] //TLBTYPE_DUAL TLBTYPE_DISPATCHABLE
+	[TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
 	public interface IDashboardPage
 	{
 		[DispId(1)]

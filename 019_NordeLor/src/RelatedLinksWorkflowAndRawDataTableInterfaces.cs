@@ -14,7 +14,7 @@ namespace NordeLor
     /// </summary>
     [DefaultMember("Name")]
     [Guid("4A97EAF0-3C95-4624-AE15-F7A4B63986B0")]
-    [TypeLibType(4160)]
+    [TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     [ComImport]
     public interface IRelatedLinks : ISBDControl
     {
@@ -68,7 +68,7 @@ namespace NordeLor
     }
 
     [Guid("FED3F0E2-3EDB-4183-BB8E-765CEA9BE1D7")]
-    [TypeLibType(4160)]
+    [TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     [DefaultMember("Name")]
     [ComImport]
     public interface IRelatedLinks2 : IRelatedLinks
@@ -87,7 +87,7 @@ namespace NordeLor
 
     [DefaultMember("Name")]
     [Guid("FA1C5E9D-4C7D-48FE-B516-C1B043D096B1")]
-    [TypeLibType(4160)]
+    [TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     [ComImport]
     public interface IWorkflow : ISBDControl
     {
@@ -158,7 +158,7 @@ namespace NordeLor
     }
 
     [Guid("5CEF22A4-BC6F-4961-A9ED-EBFBCD9437C1")]
-    [TypeLibType(4160)]
+    [TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     [ComImport]
     public interface IRawDataTable4 : IRawDataTable3
     {
@@ -277,7 +277,7 @@ namespace NordeLor
     }
 
     [Guid("7E70BBF3-6386-4B41-922E-CAD652CDB719")]
-    [TypeLibType(4160)]
+    [TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     [ComImport]
     public interface IRawDataTableColumn
     {
@@ -304,7 +304,7 @@ namespace NordeLor
     }
 
     [Guid("4B121D90-E7B6-4FE7-87F0-DAADA3F97FA0")]
-    [TypeLibType(4160)]
+    [TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     [ComImport]
     public interface IRawDataTableColumn2 : IRawDataTableColumn
     {
@@ -343,7 +343,7 @@ namespace NordeLor
     }
 
     [Guid("6D6310C7-171D-4D5D-ABF9-E6DD9DAA7A0A")]
-    [TypeLibType(4160)]
+    [TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     [ComImport]
     public interface IRawDataTableColumns
     {
@@ -359,7 +359,7 @@ namespace NordeLor
     /// Callback interface implemented by the caller; the component calls FormatRow per row and
     /// FormatCell per cell, passing a late-bound Properties object to change.
     /// </summary>
-    [TypeLibType(4160)]
+    [TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     [Guid("EB246DAD-7446-41A3-9789-F4650CF1D8FD")]
     [ComImport]
     public interface IRawDataTableFormatter
