@@ -11,7 +11,7 @@ namespace GalvoMex
 
     [ComImport, Guid("818A757F-AF5B-46AA-848B-C47E0A625399")]
     [ComSourceInterfaces("GalvoMex.IDataSourceEvents\0\0")]
-    [TypeLibType((short) 2), ClassInterface((short) 0)]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface((short) 0)]
     public class CCSVDataSourceClass : IDataSource, CCSVDataSource, IDataSourceEvents_Event, IDataSourceError
     {
         // Methods
@@ -31,7 +31,7 @@ namespace GalvoMex
         public virtual extern void remove_Progress(IDataSourceEvents_ProgressEventHandler handler);
     }
 
-    [ComImport, TypeLibType((short) 2), ClassInterface((short) 0), Guid("BDA2E8B8-976A-4479-B703-1769F47A432D")]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface((short) 0), Guid("BDA2E8B8-976A-4479-B703-1769F47A432D")]
     public class CErrorsClass : IErrors, CErrors
     {
         // Methods
@@ -41,7 +41,7 @@ namespace GalvoMex
         public virtual extern void AddError([MarshalAs(UnmanagedType.Interface), In] IError error);
     }
 
-    [ComImport, TypeLibType((short) 2), ClassInterface((short) 0), Guid("21D759A1-6047-4C27-85B4-8B0F8376CC82")]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface((short) 0), Guid("21D759A1-6047-4C27-85B4-8B0F8376CC82")]
     public class CFieldClass : IField, CField
     {
         // Methods
@@ -67,7 +67,7 @@ namespace GalvoMex
         public virtual extern void CopySettingsTo([MarshalAs(UnmanagedType.Interface), In] CField destField);
     }
 
-    [ComImport, TypeLibType((short) 2), ClassInterface((short) 0), Guid("9284F572-3D50-4D52-B248-E430D60B1E86")]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface((short) 0), Guid("9284F572-3D50-4D52-B248-E430D60B1E86")]
     public class CFieldErrorsClass : IFieldErrors, CFieldErrors
     {
         // Methods
@@ -75,7 +75,7 @@ namespace GalvoMex
         public virtual extern void Add([MarshalAs(UnmanagedType.Interface), In] CField Source, [MarshalAs(UnmanagedType.BStr), In] string Description, [In] int ErrorCode, [In] int HelpContext);
     }
 
-    [ComImport, TypeLibType((short) 2), Guid("734831B6-BA30-4330-B811-7D4AC468C3F7"), ClassInterface((short) 0)]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("734831B6-BA30-4330-B811-7D4AC468C3F7"), ClassInterface((short) 0)]
     public class CFieldsClass : IFields, CFields
     {
         // Methods
@@ -88,7 +88,7 @@ namespace GalvoMex
         public virtual extern void CleanUp();
     }
 
-    [ComImport, ComSourceInterfaces("GalvoMex._IImportEngineEvents\0\0"), TypeLibType((short) 2), ClassInterface((short) 0), Guid("93A604AF-E1FD-4B56-AB8D-73DC4E9741C6")]
+    [ComImport, ComSourceInterfaces("GalvoMex._IImportEngineEvents\0\0"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface((short) 0), Guid("93A604AF-E1FD-4B56-AB8D-73DC4E9741C6")]
     public class CImportEngineClass : IImportEngine, CImportEngine, _IImportEngineEvents_Event
     {
         // Methods
@@ -106,7 +106,7 @@ namespace GalvoMex
         public virtual extern void remove_ProgressEvent(_IImportEngineEvents_ProgressEventEventHandler handler);
     }
 
-    [ComImport, TypeLibType((short) 2), Guid("70ECF1EC-DA10-4F82-8F3E-979BF9DE05E5"), ClassInterface((short) 0)]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("70ECF1EC-DA10-4F82-8F3E-979BF9DE05E5"), ClassInterface((short) 0)]
     public class CRecordsClass : IRecords, CRecords
     {
         // Methods
@@ -114,7 +114,7 @@ namespace GalvoMex
         public virtual extern void Add([MarshalAs(UnmanagedType.Interface), In] CRecord Record);
     }
 
-    [ComImport, Guid("9DFB7BD8-867F-43FB-87E2-08884D74755B"), TypeLibType((short) 2), ClassInterface((short) 0)]
+    [ComImport, Guid("9DFB7BD8-867F-43FB-87E2-08884D74755B"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface((short) 0)]
     public class CTransformationClass : ITransformation2, CTransformation, ITransformation
     {
         // Methods
@@ -224,7 +224,7 @@ namespace GalvoMex
         }
     }
 
-    [Guid("A1F587F7-E6E6-4488-AFA7-3FA68CBCF717"), TypeLibType((short) 16), ComEventInterface(typeof(_IImportEngineEvents), typeof(_IImportEngineEvents_EventProvider))]
+    [Guid("A1F587F7-E6E6-4488-AFA7-3FA68CBCF717"), TypeLibType(TypeLibTypeFlags.FHidden), ComEventInterface(typeof(_IImportEngineEvents), typeof(_IImportEngineEvents_EventProvider))]
     public interface _IImportEngineEvents_Event
     {
         // Methods
@@ -268,7 +268,7 @@ namespace GalvoMex
         _sbd_ft_Fields
     }
 
-    [ComImport, TypeLibType((short) 0x1040), Guid("A5994654-A948-4977-92F8-6CFE452B5617")]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("A5994654-A948-4977-92F8-6CFE452B5617")]
     public interface IDataSink
     {
         // Properties
@@ -283,7 +283,7 @@ namespace GalvoMex
         IError Write([MarshalAs(UnmanagedType.Interface), In] CRecord Record);
     }
 
-    [ComImport, TypeLibType((short) 0x1040), Guid("A9EB6C4A-7D61-46C3-936C-C32C6FDDC6E6")]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), Guid("A9EB6C4A-7D61-46C3-936C-C32C6FDDC6E6")]
     public interface IDataSink2 : IDataSink
     {
         [DispId(1)]
@@ -297,7 +297,7 @@ namespace GalvoMex
         CFields UnusedFields { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(4)] [param: MarshalAs(UnmanagedType.Interface), In] set; }
     }
 
-    [ComImport, Guid("4848EDC6-3C08-4871-B030-DD4F2F33384B"), TypeLibType((short) 0x1040)]
+    [ComImport, Guid("4848EDC6-3C08-4871-B030-DD4F2F33384B"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     public interface IDataSource
     {
         // Methods
@@ -310,7 +310,7 @@ namespace GalvoMex
         CRecords Read([MarshalAs(UnmanagedType.Interface), In] CErrors Errors);
     }
 
-    [Guid("96DF9990-3DE0-4C05-BF48-3DB56A51DED2"), TypeLibType((short) 16), ComEventInterface(typeof(IDataSourceEvents), typeof(IDataSourceEvents_EventProvider))]
+    [Guid("96DF9990-3DE0-4C05-BF48-3DB56A51DED2"), TypeLibType(TypeLibTypeFlags.FHidden), ComEventInterface(typeof(IDataSourceEvents), typeof(IDataSourceEvents_EventProvider))]
     public interface IDataSourceEvents_Event
     {
         // Methods
@@ -320,7 +320,7 @@ namespace GalvoMex
         void remove_Progress(IDataSourceEvents_ProgressEventHandler handler);
     }
 
-    [ComImport, Guid("EFE14565-D735-449B-8FD7-BB85B96BD6B5"), TypeLibType((short) 0x1040)]
+    [ComImport, Guid("EFE14565-D735-449B-8FD7-BB85B96BD6B5"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     public interface IDataSourceError
     {
         // Methods

@@ -30,13 +30,13 @@ namespace GalvoMex
     public delegate void IDataSourceEvents_ProgressEventHandler([System.Runtime.InteropServices.InAttribute()] double Progress);
     
     /// <summary>
-    /// 4160 is FDual | FDispatchable. Callers bind to a dual interface through its vtable, so the
+    /// Callers bind to a dual interface through its vtable, so the
     /// members below must stay in the same order as the engine's interface. Inserting or reordering
     /// members breaks calls without any compile error.
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("0DD9CFFB-6D9D-4BB6-9493-72DAC540CD91")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute((System.Int16)(4160))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FDual | System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
     public interface IErrors
     {
         
@@ -62,7 +62,7 @@ namespace GalvoMex
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("E52A7E8D-CD01-48F6-8002-D2177A42A2AF")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute((System.Int16)(4160))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FDual | System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
     public interface IField
     {
         
@@ -126,7 +126,7 @@ namespace GalvoMex
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("4D0AC01D-4219-4B45-8F67-64AE3E646D9F")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute((System.Int16)(4160))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FDual | System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
     public interface IFieldErrors
     {
         
@@ -140,7 +140,7 @@ namespace GalvoMex
     
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("F4EB8107-6971-4B68-BB18-DD613BDE2C3D")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute((System.Int16)(4160))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FDual | System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
     public interface IFields
     {
         
@@ -167,7 +167,7 @@ namespace GalvoMex
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("FBF3F1ED-05ED-4638-8DA7-CB968F6F2E12")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute((System.Int16)(4160))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FDual | System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
     public interface IImportEngine
     {
         
@@ -196,7 +196,7 @@ namespace GalvoMex
     
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("EDFEAC3A-3402-4AF7-BFD2-60342661CDBD")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute((System.Int16)(4160))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FDual | System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
     public interface IRecords
     {
         
@@ -210,7 +210,7 @@ namespace GalvoMex
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("C15AAE84-1CA9-46DD-B491-125A937C58C5")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute((System.Int16)(4160))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FDual | System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
     public interface ITransformation
     {
         
@@ -255,7 +255,7 @@ namespace GalvoMex
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("81A5F9DA-5D13-407C-8CFF-2FD1D7C60671")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute((System.Int16)(4160))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FDual | System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
     public interface ITransformation2 : GalvoMex.ITransformation
     {
         
