@@ -11,7 +11,7 @@ namespace GalvoMex
 
     [ComImport, Guid("818A757F-AF5B-46AA-848B-C47E0A625399")]
     [ComSourceInterfaces("GalvoMex.IDataSourceEvents\0\0")]
-    [TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface((short) 0)]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
     public class CCSVDataSourceClass : IDataSource, CCSVDataSource, IDataSourceEvents_Event, IDataSourceError
     {
         // Methods
@@ -31,7 +31,7 @@ namespace GalvoMex
         public virtual extern void remove_Progress(IDataSourceEvents_ProgressEventHandler handler);
     }
 
-    [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface((short) 0), Guid("BDA2E8B8-976A-4479-B703-1769F47A432D")]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None), Guid("BDA2E8B8-976A-4479-B703-1769F47A432D")]
     public class CErrorsClass : IErrors, CErrors
     {
         // Methods
@@ -41,7 +41,7 @@ namespace GalvoMex
         public virtual extern void AddError([MarshalAs(UnmanagedType.Interface), In] IError error);
     }
 
-    [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface((short) 0), Guid("21D759A1-6047-4C27-85B4-8B0F8376CC82")]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None), Guid("21D759A1-6047-4C27-85B4-8B0F8376CC82")]
     public class CFieldClass : IField, CField
     {
         // Methods
@@ -67,7 +67,7 @@ namespace GalvoMex
         public virtual extern void CopySettingsTo([MarshalAs(UnmanagedType.Interface), In] CField destField);
     }
 
-    [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface((short) 0), Guid("9284F572-3D50-4D52-B248-E430D60B1E86")]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None), Guid("9284F572-3D50-4D52-B248-E430D60B1E86")]
     public class CFieldErrorsClass : IFieldErrors, CFieldErrors
     {
         // Methods
@@ -75,7 +75,7 @@ namespace GalvoMex
         public virtual extern void Add([MarshalAs(UnmanagedType.Interface), In] CField Source, [MarshalAs(UnmanagedType.BStr), In] string Description, [In] int ErrorCode, [In] int HelpContext);
     }
 
-    [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("734831B6-BA30-4330-B811-7D4AC468C3F7"), ClassInterface((short) 0)]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("734831B6-BA30-4330-B811-7D4AC468C3F7"), ClassInterface(ClassInterfaceType.None)]
     public class CFieldsClass : IFields, CFields
     {
         // Methods
@@ -88,7 +88,7 @@ namespace GalvoMex
         public virtual extern void CleanUp();
     }
 
-    [ComImport, ComSourceInterfaces("GalvoMex._IImportEngineEvents\0\0"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface((short) 0), Guid("93A604AF-E1FD-4B56-AB8D-73DC4E9741C6")]
+    [ComImport, ComSourceInterfaces("GalvoMex._IImportEngineEvents\0\0"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None), Guid("93A604AF-E1FD-4B56-AB8D-73DC4E9741C6")]
     public class CImportEngineClass : IImportEngine, CImportEngine, _IImportEngineEvents_Event
     {
         // Methods
@@ -106,7 +106,7 @@ namespace GalvoMex
         public virtual extern void remove_ProgressEvent(_IImportEngineEvents_ProgressEventEventHandler handler);
     }
 
-    [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("70ECF1EC-DA10-4F82-8F3E-979BF9DE05E5"), ClassInterface((short) 0)]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("70ECF1EC-DA10-4F82-8F3E-979BF9DE05E5"), ClassInterface(ClassInterfaceType.None)]
     public class CRecordsClass : IRecords, CRecords
     {
         // Methods
@@ -114,7 +114,7 @@ namespace GalvoMex
         public virtual extern void Add([MarshalAs(UnmanagedType.Interface), In] CRecord Record);
     }
 
-    [ComImport, Guid("9DFB7BD8-867F-43FB-87E2-08884D74755B"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface((short) 0)]
+    [ComImport, Guid("9DFB7BD8-867F-43FB-87E2-08884D74755B"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
     public class CTransformationClass : ITransformation2, CTransformation, ITransformation
     {
         // Methods
