@@ -163,7 +163,7 @@ namespace GalvoMex
                 }
                 _IImportEngineEvents_SinkHelper helper = new _IImportEngineEvents_SinkHelper();
                 int pdwCookie = 0;
-                this.m_ConnectionPoint.Advise((object) helper, out pdwCookie);
+                this.m_ConnectionPoint.Advise(helper, out pdwCookie);
                 helper.m_dwCookie = pdwCookie;
                 helper.m_ProgressEventDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
@@ -202,7 +202,7 @@ namespace GalvoMex
                     for (int i = 0; i < count; i++)
                     {
                         _IImportEngineEvents_SinkHelper helper = (_IImportEngineEvents_SinkHelper) this.m_aEventSinkHelpers[i];
-                        if ((helper.m_ProgressEventDelegate != null) && helper.m_ProgressEventDelegate.Equals((Delegate) handler))
+                        if ((helper.m_ProgressEventDelegate != null) && helper.m_ProgressEventDelegate.Equals(handler))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -353,7 +353,7 @@ namespace GalvoMex
                 }
                 IDataSourceEvents_SinkHelper helper = new IDataSourceEvents_SinkHelper();
                 int pdwCookie = 0;
-                this.m_ConnectionPoint.Advise((object) helper, out pdwCookie);
+                this.m_ConnectionPoint.Advise(helper, out pdwCookie);
                 helper.m_dwCookie = pdwCookie;
                 helper.m_ProgressDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
