@@ -1,6 +1,6 @@
 // The rest of 022's <Module> class that the fragment calls: the native functions and fields of the DLL's native
 // half and its CRT start-up (declared as the fragment declares its others; no body here, so calling one under
-// Mono throws), and gy, which turns a native FileUploadItem into the framework's.
+// Mono throws), and ToManagedFileUploadItem, which turns a native FileUploadItem into the framework's.
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
@@ -24,7 +24,7 @@ internal partial class Module1
     /// the specification's first three strings, the item's id and file path the two strings after it (+96,
     /// +120). Strings follow the inline-or-heap rule of ToManagedConfig.
     /// </summary>
-    internal static unsafe Sage.Data.Exchange.Model.FileUploadItem gy(OfficeAdapterLib.FileUploadItem* item)
+    internal static unsafe Sage.Data.Exchange.Model.FileUploadItem ToManagedFileUploadItem(OfficeAdapterLib.FileUploadItem* item)
     {
         return new Sage.Data.Exchange.Model.FileUploadItem
         {

@@ -654,7 +654,7 @@ internal partial class Module1
 		for (uint i = 0u; i < (*(uint*)((nint)unmanagedFileUploadItems + 4) - *(uint*)unmanagedFileUploadItems) / 172; i++)
 		{
 			var t = (OfficeAdapterLib.FileUploadItem*)(*(uint*)unmanagedFileUploadItems + i * 172u);
-			list.Add(gy(t));
+			list.Add(ToManagedFileUploadItem(t));
 		}
 
 		return list;
