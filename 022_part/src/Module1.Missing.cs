@@ -67,17 +67,17 @@ internal partial class Module1
     [MethodImpl(Unmanaged | PreserveSig), SuppressUnmanagedCodeSecurity] internal static extern void _exit_callback();
 
     // The module's lock object, kept in a GCHandle (lockHandle): set, read, released.
-    internal static unsafe void mg(object value)
+    internal static unsafe void AllocLockHandle(object value)
     {
         lockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
     }
 
-    internal static unsafe object mh()
+    internal static unsafe object GetLockObject()
     {
         return lockHandle == null ? null : GCHandle.FromIntPtr(new System.IntPtr(lockHandle)).Target;
     }
 
-    internal static unsafe void mi()
+    internal static unsafe void FreeLockHandle()
     {
         if (lockHandle != null)
         {

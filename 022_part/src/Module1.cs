@@ -1229,7 +1229,7 @@ internal partial class Module1
 	internal static unsafe void SetLockObject(object value)
 	{
 		lockHandle = null;
-		mg(value);
+		AllocLockHandle(value);
 	}
 
 	[DebuggerStepThrough]
@@ -1237,7 +1237,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsLockCreated()
 	{
-		return mh() != null;
+		return GetLockObject() != null;
 	}
 
 	[DebuggerStepThrough]
@@ -1262,7 +1262,7 @@ internal partial class Module1
 		// matching ReleaseLock.
 		if (lockCount == 0)
 		{
-			mi();
+			FreeLockHandle();
 		}
 	}
 
