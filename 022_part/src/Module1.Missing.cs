@@ -13,9 +13,9 @@ internal partial class Module1
     internal static bool dp;
     internal static bool di;
     internal static int dl;
-    internal static unsafe delegate*<void>* ec;
-    internal static unsafe delegate*<void>* eg;
-    internal static uint ed;
+    internal static unsafe delegate*<void>* __onexitbegin_m;
+    internal static unsafe delegate*<void>* __onexitend_m;
+    internal static uint __exit_list_size;
     internal static uint __scrt_native_dllmain_reason;
     internal static __scrt_native_startup_state __scrt_current_native_startup_state;
 

@@ -1293,9 +1293,9 @@ internal partial class Module1
 			// 128 bytes hold 32 four-byte function pointers, which matches the size of 32. The
 			// list starts empty, with begin equal to end, and the pointer is stored encoded.
 			var intPtr = Marshal.AllocHGlobal(128);
-			ec = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
-			eg = ec;
-			ed = 32u;
+			__onexitbegin_m = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+			__onexitend_m = __onexitbegin_m;
+			__exit_list_size = 32u;
 			result = 1;
 		}
 		return result;
