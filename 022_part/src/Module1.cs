@@ -1286,9 +1286,8 @@ internal partial class Module1
 	[SecurityCritical]
 	internal static unsafe int _initatexit_m()
 	{
-		var flag = true;
 		var result = 0;
-		if (AcquireLock() == flag)
+		if (AcquireLock())
 		{
 			// 128 bytes hold 32 four-byte function pointers, which matches the size of 32. The
 			// list starts empty, with begin equal to end, and the pointer is stored encoded.
@@ -1305,8 +1304,7 @@ internal partial class Module1
 	[SecurityCritical]
 	internal static unsafe int _initatexit_app_domain()
 	{
-		var flag = true;
-		if (AcquireLock() == flag)
+		if (AcquireLock())
 		{
 			var intPtr = Marshal.AllocHGlobal(128);
 			__onexitbegin_app_domain = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
