@@ -93,13 +93,13 @@ namespace MelroLor
             }
             else if (((ArtefactResourceSpecification)fileUploadItem.ResourceSpecification).LinkType == "Supplier")
             {
-                IPurchaseRecord salesRecord = SdoWorkspace.CreateObject("PurchaseRecord") as IPurchaseRecord;
+                IPurchaseRecord purchaseRecord = SdoWorkspace.CreateObject("PurchaseRecord") as IPurchaseRecord;
 
                 object linkVar = "ACCOUNT_REF";
 
-                salesRecord.Fields.Item(ref linkVar).Value = ((ArtefactResourceSpecification)fileUploadItem.ResourceSpecification).LinkId;
+                purchaseRecord.Fields.Item(ref linkVar).Value = ((ArtefactResourceSpecification)fileUploadItem.ResourceSpecification).LinkId;
 
-                return salesRecord.Find(false);
+                return purchaseRecord.Find(false);
             }
 
             return false;
