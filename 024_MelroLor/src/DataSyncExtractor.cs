@@ -144,9 +144,9 @@ namespace MelroLor
             query.Adapter = AppService;
             
             bool isSubQueryOnly = query.IsSubQueryOnly;
-            bool isSqliteQuery = query.GetType().IsSubclassOf(typeof(SanitizationQuery));
+            bool isSanitizationQuery = query.GetType().IsSubclassOf(typeof(SanitizationQuery));
 
-            if (isSubQueryOnly || isSqliteQuery)
+            if (isSubQueryOnly || isSanitizationQuery)
             {
                 _dataQueries.Add(query);
                 return;
