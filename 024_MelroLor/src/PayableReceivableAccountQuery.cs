@@ -54,12 +54,12 @@ namespace MelroLor
                     // places.
                     var totalOutstandingAmount = Math.Round(overdueTrader.Item2.Sum(invoice => invoice.OutstandingBalance), 2);
 
-                    double dummy = 0.0;
+                    double accountOverdue = 0.0;
                       
-                    accountOverdueUp.TryGetValue(overdueTrader.Item1.AccountRef, out dummy);                    
+                    accountOverdueUp.TryGetValue(overdueTrader.Item1.AccountRef, out accountOverdue);                    
                     // Totals each account across all periods; this total later becomes the Balance
                     // of that account's rows.
-                    accountOverdueUp[overdueTrader.Item1.AccountRef] = dummy + totalOutstandingAmount ; 
+                    accountOverdueUp[overdueTrader.Item1.AccountRef] = accountOverdue + totalOutstandingAmount ; 
 
                     rows.Add(CalculateRowForTrader(overdueTrader.Item1, totalOutstandingAmount, overdueTraderIndex++, period));
                 }
@@ -82,12 +82,12 @@ namespace MelroLor
             // 0; placeholder rows have a null code and are skipped.
             foreach (var accountRow in rows.Where(r => r.Code != null))
             {
-                double dummy = 0.0;
+                double accountOverdue = 0.0;
 
-                accountOverdueUp.TryGetValue(accountRow.Code, out dummy);
+                accountOverdueUp.TryGetValue(accountRow.Code, out accountOverdue);
                 // For example, 100.5 overdue in one period and 20.25 in another gives a Balance of
                 // 120.75 on both of that account's rows.
-                accountRow.Balance = Math.Round(dummy, 2);
+                accountRow.Balance = Math.Round(accountOverdue, 2);
             }
             
             List<object> rowObjects = new List<object>();
