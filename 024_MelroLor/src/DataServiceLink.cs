@@ -78,10 +78,10 @@ namespace MelroLor
 
                     // The count is read first and then used as the page size, so a single query
                     // returns every match from row zero.
-                    uint dummyUintMax = 0;
-                    ac.GetCount<Backup>(filterList, ref dummyUintMax);
+                    uint backupCount = 0;
+                    ac.GetCount<Backup>(filterList, ref backupCount);
                     uint dummyuintLast = 0;
-                    ac.QueryData<Backup>(0u /* skip */, dummyUintMax, ref backupList, ref dummyuintLast, sortList, filterList);
+                    ac.QueryData<Backup>(0u /* skip */, backupCount, ref backupList, ref dummyuintLast, sortList, filterList);
                     ac.Disconnect();
                 }
 
