@@ -80,9 +80,6 @@ namespace Sage.Data.Tmail
 
             XmlReader XmlRdr = GetXmlReader(Text);
 
-            // Read before the first Read call, so this is always the initial state and is not
-            // used.
-            XmlNodeType type = XmlRdr.NodeType;
             try
             {
                 // Moves onto the first node, which must be the element itself; a leading
