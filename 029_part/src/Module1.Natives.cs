@@ -1,4 +1,4 @@
-// The native functions 029 calls that its numbered files do not declare (the rest of the partial class), declared
+// The native functions 029 calls that its other files do not declare (the rest of the partial class), declared
 // as those files declare their others, plus the two managed conversions the callers need (bpn, bpp).
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
