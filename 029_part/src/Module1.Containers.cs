@@ -16,13 +16,13 @@ internal unsafe partial class Module1
         if (details != null)
         {
             apiWrapperFactory.SetCloudServiceAPIAuthBaseAddress(
-                bpn((std.bv*)((nint)details + 144))
+                ToManagedString((std.bv*)((nint)details + 144))
             );
             apiWrapperFactory.SetCloudServiceAPIPaymentsInBaseAddress(
-                bpn((std.bv*)((nint)details + 168))
+                ToManagedString((std.bv*)((nint)details + 168))
             );
             apiWrapperFactory.SetProductHeader(
-                bpn((std.bv*)((nint)details + 240))
+                ToManagedString((std.bv*)((nint)details + 240))
             );
         }
         SageInvoiceIntegrationClientWrapper.Interfaces.IAccessTokenProvider* accessTokenProvider = GetTokenProvider(tokenProvider);

@@ -1,5 +1,5 @@
 // The native functions 029 calls that its other files do not declare (the rest of the partial class), declared
-// as those files declare their others, plus the two managed conversions the callers need (bpn, bpp).
+// as those files declare their others, plus the two managed conversions the callers need (ToManagedString, ToManagedDictionary).
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
@@ -15,7 +15,7 @@ internal unsafe partial class Module1
 	/// std::string to String: the characters sit inline while the reserved size at offset 20 is below 16,
 	/// else behind the pointer at offset 0; they are widened from the ANSI code page through the char buffer.
 	/// </summary>
-	internal static string bpn(std.bv* text)
+	internal static string ToManagedString(std.bv* text)
 	{
 		sbyte* chars = *(uint*)((nint)text + 20) < 16u ? (sbyte*)text : (sbyte*)*(int*)text;
 		uint count = cgk(text);
@@ -37,13 +37,13 @@ internal unsafe partial class Module1
 	/// std::map of strings to a dictionary: the tree's nodes in order, each holding the key at +16 and the
 	/// value 24 bytes further.
 	/// </summary>
-	internal static IDictionary<string, string> bpp(std.bw* map)
+	internal static IDictionary<string, string> ToManagedDictionary(std.bw* map)
 	{
 		var result = new Dictionary<string, string>();
 		std.db* head = *(std.db**)map;
 		std.dg it;
 		for (ConstructIterator(&it, *GetLeft(head), null); GetNode(&it) != head; bcm(&it))
-			result[bpn((std.bv*)GetNodeValue(GetNode(&it)))] = bpn((std.bv*)((nint)GetNodeValue(GetNode(&it)) + 24));
+			result[ToManagedString((std.bv*)GetNodeValue(GetNode(&it)))] = ToManagedString((std.bv*)((nint)GetNodeValue(GetNode(&it)) + 24));
 		return result;
 	}
 

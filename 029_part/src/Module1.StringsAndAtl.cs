@@ -707,7 +707,7 @@ internal partial class Module1 {
         if (*(int*)((nint)nativeString + 16) != 0) {
             System.DateTime parsed;
             parsed = default(System.DateTime);
-            if (System.DateTime.TryParse(bpn(nativeString), out parsed)) {
+            if (System.DateTime.TryParse(ToManagedString(nativeString), out parsed)) {
                 return parsed;
             }
         }
@@ -726,27 +726,27 @@ internal partial class Module1 {
         // The details pointer is read again before each field with the same value; all offsets are
         // taken from the onboarding details record.
         details = (SageInvoiceIntegrationClientWrapper.Model.OnboardingRequestsPaymentServiceDetails*)*(int*)svceDetails;
-        result.AdminUserID = bpn((std.bv*)((nint)details + 568));
+        result.AdminUserID = ToManagedString((std.bv*)((nint)details + 568));
         details = (SageInvoiceIntegrationClientWrapper.Model.OnboardingRequestsPaymentServiceDetails*)*(int*)svceDetails;
-        result.APIAuthEndpoint = bpn((std.bv*)((nint)details + 144));
+        result.APIAuthEndpoint = ToManagedString((std.bv*)((nint)details + 144));
         details = (SageInvoiceIntegrationClientWrapper.Model.OnboardingRequestsPaymentServiceDetails*)*(int*)svceDetails;
-        result.APIKey = bpn((std.bv*)((nint)details + 544));
+        result.APIKey = ToManagedString((std.bv*)((nint)details + 544));
         details = (SageInvoiceIntegrationClientWrapper.Model.OnboardingRequestsPaymentServiceDetails*)*(int*)svceDetails;
-        result.APIPaymentsInEndpoint = bpn((std.bv*)((nint)details + 168));
+        result.APIPaymentsInEndpoint = ToManagedString((std.bv*)((nint)details + 168));
         details = (SageInvoiceIntegrationClientWrapper.Model.OnboardingRequestsPaymentServiceDetails*)*(int*)svceDetails;
-        result.APITokenServiceEndpoint = bpn((std.bv*)((nint)details + 520));
+        result.APITokenServiceEndpoint = ToManagedString((std.bv*)((nint)details + 520));
         details = (SageInvoiceIntegrationClientWrapper.Model.OnboardingRequestsPaymentServiceDetails*)*(int*)svceDetails;
-        result.ClientData = bpp((std.bw*)((nint)details + 504));
+        result.ClientData = ToManagedDictionary((std.bw*)((nint)details + 504));
         details = (SageInvoiceIntegrationClientWrapper.Model.OnboardingRequestsPaymentServiceDetails*)*(int*)svceDetails;
-        result.CompanyID = bpn((std.bv*)((nint)details + 216));
+        result.CompanyID = ToManagedString((std.bv*)((nint)details + 216));
         details = (SageInvoiceIntegrationClientWrapper.Model.OnboardingRequestsPaymentServiceDetails*)*(int*)svceDetails;
-        result.LicenseData = bpp((std.bw*)((nint)details + 512));
+        result.LicenseData = ToManagedDictionary((std.bw*)((nint)details + 512));
         details = (SageInvoiceIntegrationClientWrapper.Model.OnboardingRequestsPaymentServiceDetails*)*(int*)svceDetails;
-        result.ProductID = bpn((std.bv*)((nint)details + 240));
+        result.ProductID = ToManagedString((std.bv*)((nint)details + 240));
         details = (SageInvoiceIntegrationClientWrapper.Model.OnboardingRequestsPaymentServiceDetails*)*(int*)svceDetails;
-        result.ProviderHeader = bpn((std.bv*)((nint)details + 480));
+        result.ProviderHeader = ToManagedString((std.bv*)((nint)details + 480));
         details = (SageInvoiceIntegrationClientWrapper.Model.OnboardingRequestsPaymentServiceDetails*)*(int*)svceDetails;
-        result.OrgID = bpn((std.bv*)((nint)details + 192));
+        result.OrgID = ToManagedString((std.bv*)((nint)details + 192));
         int keyStorageAddress = *(int*)keyStorage;
         if (keyStorageAddress != 0) {
             SageInvoiceIntegrationClientWrapper.Interfaces.IKeyStorage* nativeKeyStorage = (SageInvoiceIntegrationClientWrapper.Interfaces.IKeyStorage*)keyStorageAddress;
@@ -764,11 +764,11 @@ internal partial class Module1 {
         Sage.CloudServices.Client.PaymentCloud.Models.AccountContact contact = new Sage.CloudServices.Client.PaymentCloud.Models.AccountContact();
         SageInvoiceIntegrationClientWrapper.Model.AccountDetails* details;
         details = (SageInvoiceIntegrationClientWrapper.Model.AccountDetails*)*(int*)account;
-        contact.accountId = bpn((std.bv*)details);
+        contact.accountId = ToManagedString((std.bv*)details);
         details = (SageInvoiceIntegrationClientWrapper.Model.AccountDetails*)*(int*)account;
-        contact.emailAddress = bpn((std.bv*)((nint)details + 24));
+        contact.emailAddress = ToManagedString((std.bv*)((nint)details + 24));
         details = (SageInvoiceIntegrationClientWrapper.Model.AccountDetails*)*(int*)account;
-        contact.name = bpn((std.bv*)((nint)details + 48));
+        contact.name = ToManagedString((std.bv*)((nint)details + 48));
         return contact;
     }
     [return: MarshalAs(UnmanagedType.U1)]
