@@ -453,17 +453,17 @@ internal unsafe partial class Module1
 	/// changed native struct makes them read the wrong field with no error. The argument must be
 	/// non-null.
 	/// </summary>
-	internal static std.bv* GetFirstText(CommonRequestsPaymentServiceDetails* details)
+	internal static std.bv* GetAuthEndpoint(CommonRequestsPaymentServiceDetails* details)
 	{
 		return (std.bv*)((nint)details + 144);
 	}
 
-	internal static std.bv* GetSecondText(CommonRequestsPaymentServiceDetails* details)
+	internal static std.bv* GetPaymentsInEndpoint(CommonRequestsPaymentServiceDetails* details)
 	{
 		return (std.bv*)((nint)details + 168);
 	}
 
-	internal static std.bv* GetThirdText(CommonRequestsPaymentServiceDetails* details)
+	internal static std.bv* GetProductId(CommonRequestsPaymentServiceDetails* details)
 	{
 		return (std.bv*)((nint)details + 240);
 	}
