@@ -308,7 +308,7 @@ internal partial class Module1
 		uint num = (uint)MultiByteToWideChar(3u, 0u, _src, (int)_count, _dest, (int)_size);
 		// The result must leave room for the terminator, so num must be below _size. A zero result
 		// is allowed only when _size is 1, meaning an empty source.
-		if (num >= _size || ((uint)num == 0 && _size != 1))
+		if (num >= _size || (num == 0 && _size != 1))
 		{
 			throw new ArgumentException("Conversion from MultiByte to WideChar failed.  Please check the content of the string and/or locale settings.");
 		}
