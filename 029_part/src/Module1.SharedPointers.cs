@@ -697,15 +697,13 @@ internal partial class Module1
 	{
 		// Reads the second word as a state value. This returns true for every value other than 6,
 		// and cjs below is its exact negation.
-		bool num = *(int*)((byte*)h + 4) != 6;
-		return num;
+		return *(int*)((byte*)h + 4) != 6;
 	}
 
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 	internal unsafe static bool cjs(SageInvoiceIntegrationClientWrapper.DefaultRequestContext* h)
 	{
-		bool num = *(int*)((byte*)h + 4) == 6;
-		return num;
+		return *(int*)((byte*)h + 4) == 6;
 	}
 
 	internal unsafe static std.bv* ckh(SageInvoiceIntegrationClientWrapper.Model.OnboardingRequestsPaymentServiceDetails* h)
