@@ -569,7 +569,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
                     sw.Close();
                 }
             }
-            catch (Exception ex)	// Issue# 50458 - Gracefully handling exception which gets thrown when DAT file is deleted./
+            catch (Exception ex)	// Gracefully handling exception which gets thrown when DAT file is deleted.
             {
 				_strMessage = "CalbeTro.Platform.Installation.SoftwareUpdates.SoftwareUpdateService.IsVersionInvalid: Exception:" + ex.Message;
 				DotNet.ExceptionLogger.LogError(_strMessage);
@@ -1699,7 +1699,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
                         Timer.Start();
                     }
                     break;
-                case (UInt32)SoftwareUpdateError.PRIVATE_TLD_NOT_SIGNED_ERROR:
+                case SoftwareUpdateError.PRIVATE_TLD_NOT_SIGNED_ERROR:
                 case 0x80070070:
                     {
                         // A missing signature stops hourly retries entirely and shows the error
