@@ -55,12 +55,12 @@ internal partial class NativeModule
 
     [FixedAddressValueType] internal static bool xr;
     [FixedAddressValueType] internal static bool xt;
-    [FixedAddressValueType] internal static int xu;
+    [FixedAddressValueType] internal static int InitializedDomainCount;
     [FixedAddressValueType] internal static bool xx;
     [FixedAddressValueType] internal static bool ya;
-    [FixedAddressValueType] internal unsafe static delegate*<void>* yk;
-    [FixedAddressValueType] internal static uint yl;
-    [FixedAddressValueType] internal unsafe static delegate*<void>* yo;
+    [FixedAddressValueType] internal unsafe static delegate*<void>* __onexitbegin_m;
+    [FixedAddressValueType] internal static uint __exit_list_size;
+    [FixedAddressValueType] internal unsafe static delegate*<void>* __onexitend_m;
     internal static __scrt_native_startup_state __scrt_current_native_startup_state;
     internal static uint __scrt_native_dllmain_reason;
 

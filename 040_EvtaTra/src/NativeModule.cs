@@ -2206,9 +2206,9 @@ internal partial class NativeModule
         // caller through, even when unload events race.
         if (InitializedFlag != 0 && Interlocked.Exchange(ref UninitializedFlag, 1) == 0)
         {
-            // xu counts the domains that have initialized. Process-wide teardown through aqu runs
+            // InitializedDomainCount counts the domains that have initialized. Process-wide teardown through aqu runs
             // only when the last one leaves.
-            bool flag = Interlocked.Decrement(ref xu) == 0;
+            bool flag = Interlocked.Decrement(ref InitializedDomainCount) == 0;
             // Callbacks for the domain run before any process-wide teardown.
             RunAppExitCallbacks();
             if (flag)
@@ -2227,7 +2227,7 @@ internal partial class NativeModule
         // exception is not lost.
         try
         {
-            bool flag = Interlocked.Decrement(ref xu) == 0;
+            bool flag = Interlocked.Decrement(ref InitializedDomainCount) == 0;
             RunAppExitCallbacks();
             if (flag)
             {
@@ -2276,7 +2276,7 @@ internal partial class NativeModule
             }
             finally
             {
-                Interlocked.Increment(ref xu);
+                Interlocked.Increment(ref InitializedDomainCount);
                 flag = true;
             }
             aqr(a);
@@ -2558,9 +2558,9 @@ internal partial class NativeModule
             // 128 bytes is the initial list of 32 entries at 4 bytes each. The begin and end
             // pointers start equal, meaning the list is empty.
             IntPtr sizetype = Marshal.AllocHGlobal(128);
-            yk = (delegate*<void>*)EncodePointer(sizetype.ToPointer());
-            yo = yk;
-            yl = 32u;
+            __onexitbegin_m = (delegate*<void>*)EncodePointer(sizetype.ToPointer());
+            __onexitend_m = __onexitbegin_m;
+            __exit_list_size = 32u;
             result = 1;
         }
         return result;
