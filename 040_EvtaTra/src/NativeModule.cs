@@ -1574,18 +1574,18 @@ internal partial class NativeModule
     {
         // Amounts no greater than double epsilon, including zero and negatives, are treated as
         // money going out. Only a strictly positive amount counts as money coming in.
-        bool v = !(*((double*)transaction + 4) > 2.220446049250313E-16);
+        bool isPayment = !(*((double*)transaction + 4) > 2.220446049250313E-16);
         string result;
         // Customer and supplier postings take priority over the bank account type. For example, a
         // positive customer line gives "SA" and a non-positive one gives "SP", while a supplier
         // line gives "PR" or "PA".
         if (aiz(posting, BankCloud.AccountsPostingType.Customer))
         {
-            result = ((!v) ? "SA" : "SP");
+            result = ((!isPayment) ? "SA" : "SP");
         }
         else if (aiz(posting, BankCloud.AccountsPostingType.Supplier))
         {
-            result = ((!v) ? "PR" : "PA");
+            result = ((!isPayment) ? "PR" : "PA");
         }
         else
         {
@@ -1594,13 +1594,13 @@ internal partial class NativeModule
             switch (accountType)
             {
                 case eBankAccountType.eBankAccountType.Cash:
-                    result = (v ? "CP" : "CR");
+                    result = (isPayment ? "CP" : "CR");
                     break;
                 case eBankAccountType.eBankAccountType.CreditCard:
-                    result = (v ? "VP" : "VR");
+                    result = (isPayment ? "VP" : "VR");
                     break;
                 default:
-                    result = (v ? "BP" : "BR");
+                    result = (isPayment ? "BP" : "BR");
                     break;
             }
         }
