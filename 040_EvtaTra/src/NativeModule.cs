@@ -2457,7 +2457,6 @@ internal partial class NativeModule
     [SecurityCritical]
     internal unsafe static int _atexit_helper(delegate*<void> func, uint* __pexit_list_size, delegate*<void>** __ponexitend_e, delegate*<void>** __ponexitbegin_e)
     {
-        bool flag = true;
         delegate*<void>* ptr = default(delegate*<void>*);
         delegate*<void>* ptr2 = default(delegate*<void>*);
         delegate*<void> ptr3 = null;
@@ -2468,7 +2467,7 @@ internal partial class NativeModule
         }
         // Nothing is registered when the lock has not been created, and the method then returns
         // -1.
-        if (TryEnterLock() == flag)
+        if (TryEnterLock())
         {
             try
             {
@@ -2551,9 +2550,8 @@ internal partial class NativeModule
     [DebuggerStepThrough]
     internal unsafe static int _initatexit_m()
     {
-        bool flag = true;
         int result = 0;
-        if (InitializeLock() == flag)
+        if (InitializeLock())
         {
             // 128 bytes is the initial list of 32 entries at 4 bytes each. The begin and end
             // pointers start equal, meaning the list is empty.
@@ -2570,8 +2568,7 @@ internal partial class NativeModule
     [DebuggerStepThrough]
     internal unsafe static int _initatexit_app_domain()
     {
-        bool flag = true;
-        if (InitializeLock() == flag)
+        if (InitializeLock())
         {
             // This uses the same initial sizing as the process list, but for the per-domain exit
             // list. It returns 1 even when the lock could not be set up.
