@@ -2139,22 +2139,22 @@ internal partial class NativeModule
 
     internal static void ResetPerAppDomain()
     {
-        PerAppDomainProgress = (d.Progress)0;
+        PerAppDomainProgress = d.Progress.NotStarted;
     }
 
     internal static void ResetPerProcess()
     {
-        PerProcessProgress = (d.Progress)0;
+        PerProcessProgress = d.Progress.NotStarted;
     }
 
     internal static void ResetVtables()
     {
-        VtablesProgress = (d.Progress)0;
+        VtablesProgress = d.Progress.NotStarted;
     }
 
     internal static void ResetNative()
     {
-        NativeProgress = (d.Progress)0;
+        NativeProgress = d.Progress.NotStarted;
     }
 
     [SecuritySafeCritical]
