@@ -17,7 +17,7 @@ namespace Enterprise.Tests.AccountsSurvey
     public class InProductSurveyTests : IDisposable
     {
         static readonly string Root = Repo.Root;
-        readonly string home = Path.Combine(Path.GetTempPath(), "p22-" + Guid.NewGuid().ToString("N"));
+        readonly string home = Path.Combine(Path.GetTempPath(), "survey-" + Guid.NewGuid().ToString("N"));
         string Vault => Path.Combine(home, ".config/Sage/SSB/Accounts/SurveyVault.xml");
         string Opened => Path.Combine(home, "opened.txt");
 

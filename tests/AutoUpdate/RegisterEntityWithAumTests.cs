@@ -11,7 +11,7 @@ namespace Enterprise.Tests.AutoUpdate
     // its registrations kept by the auto-update manager stand-in in a file of this test's own temp folder.
     public class RegisterEntityWithAumTests : IDisposable
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "p13-" + Guid.NewGuid().ToString("N"));
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "autoupdate-" + Guid.NewGuid().ToString("N"));
         private string Store => Path.Combine(_dir, "Registrations.xml");
         private string Install => Path.Combine(_dir, "inst");
 

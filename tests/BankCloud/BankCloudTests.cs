@@ -15,7 +15,7 @@ namespace Enterprise.Tests.BankCloud
 
         static string Temp()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "p16-" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "bankcloud-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             return dir;
         }

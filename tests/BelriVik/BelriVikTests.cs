@@ -24,7 +24,7 @@ namespace Enterprise.Tests.BelriVik
             public readonly StandIn Service = new StandIn();
             public readonly List<string> Seen = new List<string>();
             public Func<Form, bool> Answer;
-            public readonly string Desktop = Path.Combine(Path.GetTempPath(), "p12-" + Guid.NewGuid().ToString("N"));
+            public readonly string Desktop = Path.Combine(Path.GetTempPath(), "belrivik-" + Guid.NewGuid().ToString("N"));
             readonly HashSet<Form> _open = new HashSet<Form>();
             readonly Thread _thread;
             Form _main;
@@ -337,7 +337,7 @@ namespace Enterprise.Tests.BelriVik
         [Fact]
         public void EditsTheCompanyFileAndUploadsItOnlyWhenChanged()
         {
-            string work = Path.Combine(Path.GetTempPath(), "p12-" + Guid.NewGuid().ToString("N"));
+            string work = Path.Combine(Path.GetTempPath(), "belrivik-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(work, "c:"));
             string editor = Path.Combine(work, "edit.sh");
             string root = Repo.Root, cwd = Environment.CurrentDirectory, path = Environment.GetEnvironmentVariable("PATH");

@@ -16,7 +16,7 @@ namespace Enterprise.Tests.DataServiceClients
     public sealed class StandIn : IDisposable
     {
         public const string Host = "127.0.0.1";
-        public readonly string Dir = Path.Combine(Path.GetTempPath(), "p10-" + Guid.NewGuid().ToString("N"));
+        public readonly string Dir = Path.Combine(Path.GetTempPath(), "sg50standin-" + Guid.NewGuid().ToString("N"));
         public readonly int UdpPort;
         public readonly ControlClient Control = new ControlClient();
         readonly List<AdminClient> _clients = new List<AdminClient>();
@@ -27,7 +27,7 @@ namespace Enterprise.Tests.DataServiceClients
                 UdpPort = ((IPEndPoint)u.Client.LocalEndPoint).Port;
             Environment.SetEnvironmentVariable("SG50_STANDIN_DIR", Dir);
             Environment.SetEnvironmentVariable("SG50_UDP_PORT", UdpPort.ToString());
-            Assert.Equal(ServiceCallResult.Success, Control.Connect(Host, 24, "P10 tests"));
+            Assert.Equal(ServiceCallResult.Success, Control.Connect(Host, 24, "tests"));
             Assert.Equal(ServiceCallResult.Success, Control.StartDataService(Host));
         }
 
@@ -35,7 +35,7 @@ namespace Enterprise.Tests.DataServiceClients
         {
             var ac = new AdminClient();
             _clients.Add(ac);
-            Assert.Equal(ServiceCallResult.Success, ac.Connect(Host, "P10 tests", type));
+            Assert.Equal(ServiceCallResult.Success, ac.Connect(Host, "tests", type));
             return ac;
         }
 

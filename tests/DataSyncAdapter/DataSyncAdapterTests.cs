@@ -14,7 +14,7 @@ namespace Enterprise.Tests.DataSyncAdapter
     {
         public static readonly string Root = Repo.Root;
         static readonly string Data = Path.Combine(Root, "stubs/AccountsData");
-        public readonly string Dir = Path.Combine(Path.GetTempPath(), "p19-" + Guid.NewGuid().ToString("N"));
+        public readonly string Dir = Path.Combine(Path.GetTempPath(), "datasync-" + Guid.NewGuid().ToString("N"));
         string _synced;
 
         public Company()

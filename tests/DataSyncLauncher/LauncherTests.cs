@@ -19,7 +19,7 @@ namespace Enterprise.Tests.DataSyncLauncher
     {
         static readonly string Root = Repo.Root;
         static readonly string Bin = Path.Combine(Root, "stubs/AccountsHost/bin/Debug/net48");
-        public readonly string Dir = Path.Combine(Path.GetTempPath(), "p21-" + Guid.NewGuid().ToString("N"));
+        public readonly string Dir = Path.Combine(Path.GetTempPath(), "launcher-" + Guid.NewGuid().ToString("N"));
         public string UdpPort = "0";
         Process _service;
 

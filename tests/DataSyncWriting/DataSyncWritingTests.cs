@@ -17,7 +17,7 @@ namespace Enterprise.Tests.DataSyncWriting
     public sealed class Books : IDisposable
     {
         static readonly string Data = Path.Combine(DataSyncAdapter.Company.Root, "stubs/AccountsData");
-        public readonly string Dir = Path.Combine(Path.GetTempPath(), "p20-" + Guid.NewGuid().ToString("N"));
+        public readonly string Dir = Path.Combine(Path.GetTempPath(), "datasyncwriting-" + Guid.NewGuid().ToString("N"));
         string Db => Path.Combine(Dir, "ACCDATA", "accounts.db");
 
         public Books(string config = null)
@@ -322,12 +322,12 @@ namespace Enterprise.Tests.DataSyncWriting
             var link = new DataServiceLink();
             using (var service = new StandIn())
             {
-                Assert.True(link.RaiseEvent(EventScope.DataService, EventZone.MsOffice, EventType.ConnectionError, EventState.Set, @"C:\Data\ACCDATA", "p20-event"));
-                Assert.Contains(File.ReadAllLines(Path.Combine(service.Dir, "state.txt")), l => l.StartsWith("event\t") && l.Contains("\t1\t1\t2\t1\tC:\\Data\\ACCDATA\tp20-event\t"));
+                Assert.True(link.RaiseEvent(EventScope.DataService, EventZone.MsOffice, EventType.ConnectionError, EventState.Set, @"C:\Data\ACCDATA", "event-raised"));
+                Assert.Contains(File.ReadAllLines(Path.Combine(service.Dir, "state.txt")), l => l.StartsWith("event\t") && l.Contains("\t1\t1\t2\t1\tC:\\Data\\ACCDATA\tevent-raised\t"));
                 Assert.DoesNotContain(File.ReadAllLines(Path.Combine(service.Dir, "state.txt")), l => l.StartsWith("conn\t"));
                 service.Control.ShutdownDataService(StandIn.Host);
-                Assert.False(link.RaiseEvent(EventScope.DataService, EventZone.MsOffice, EventType.ConnectionError, EventState.Reset, @"C:\Data\ACCDATA", "p20-down"));
-                Assert.DoesNotContain(File.ReadAllLines(Path.Combine(service.Dir, "state.txt")), l => l.Contains("p20-down"));
+                Assert.False(link.RaiseEvent(EventScope.DataService, EventZone.MsOffice, EventType.ConnectionError, EventState.Reset, @"C:\Data\ACCDATA", "event-while-down"));
+                Assert.DoesNotContain(File.ReadAllLines(Path.Combine(service.Dir, "state.txt")), l => l.Contains("event-while-down"));
             }
         }
     }

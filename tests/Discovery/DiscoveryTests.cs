@@ -79,7 +79,7 @@ namespace Enterprise.Tests.Discovery
         public void ExternalLinksAreNotLoadedButHandedToTheSystemBrowserAsHttpOrHttps()
         {
             // the system's URL opener, xdg-open, replaced by one that prints what it is handed
-            string bin = Path.Combine(Path.GetTempPath(), "p03-" + Guid.NewGuid().ToString("N"));
+            string bin = Path.Combine(Path.GetTempPath(), "discovery-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(bin);
             try
             {

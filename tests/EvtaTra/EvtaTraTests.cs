@@ -9,7 +9,7 @@ namespace Enterprise.Tests.EvtaTra
     public class EvtaTraTests : IDisposable
     {
         static readonly string Root = Repo.Root;
-        readonly string temp = Path.Combine(Path.GetTempPath(), "p17-" + Guid.NewGuid().ToString("N"));
+        readonly string temp = Path.Combine(Path.GetTempPath(), "evtatra-" + Guid.NewGuid().ToString("N"));
 
         public EvtaTraTests()
         {

@@ -12,7 +12,7 @@ namespace Enterprise.Tests.Installation
     // 032's InstallController running downloaded packages (shell scripts) from the pending folder.
     public class InstallTests : IDisposable
     {
-        private readonly string _root = Path.Combine(Path.GetTempPath(), "p07i-" + Guid.NewGuid().ToString("N"));
+        private readonly string _root = Path.Combine(Path.GetTempPath(), "install-" + Guid.NewGuid().ToString("N"));
         private readonly string _pending;
         private readonly string _installed;
 

@@ -13,11 +13,11 @@ namespace Enterprise.Tests.Installation
 {
     // 035's transfer controller over the BITS stand-in, downloading tickets' files from a local server.
     // The stand-in keeps one job list per process, so these tests run one at a time.
-    [Collection("P07 BITS jobs")]
+    [Collection("BITS jobs")]
     public class TransferTests : IDisposable
     {
         private const int Wait = 30000;
-        private readonly string _root = Path.Combine(Path.GetTempPath(), "p07-" + Guid.NewGuid().ToString("N"));
+        private readonly string _root = Path.Combine(Path.GetTempPath(), "transfer-" + Guid.NewGuid().ToString("N"));
         private readonly LocalFileServer _server = new LocalFileServer();
         private readonly BITSTransferController _controller = new BITSTransferController();
         private readonly List<Guid> _created = new List<Guid>();

@@ -16,7 +16,7 @@ namespace Enterprise.Tests.Payments
     public sealed class PaymentsFixture : IDisposable
     {
         public const string SeedKey = "c2VlZC1zaWduaW5nLWtleS0wMDE=";
-        public readonly string Folder = Path.Combine(Path.GetTempPath(), "p15-" + Guid.NewGuid().ToString("N"));
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "payments-" + Guid.NewGuid().ToString("N"));
         public readonly StringWriter ServerLog = new StringWriter();
         readonly PIServer _server;
 

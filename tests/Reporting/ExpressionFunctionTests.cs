@@ -10,7 +10,7 @@ namespace Enterprise.Tests.Reporting
     // the accounts-program stand-in's verbs (registerexpressions, evaluate), with a registry file of the test's own.
     public class ExpressionFunctionTests : IDisposable
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "p24-" + Guid.NewGuid().ToString("N"));
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "reporting-" + Guid.NewGuid().ToString("N"));
         private string Registry => Path.Combine(_dir, "Libraries.txt");
         private Dictionary<string, string> Env => new Dictionary<string, string> { ["SAGE_EXPRESSION_REGISTRY"] = Registry };
         private static readonly string Library = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sage.Expressions.Line50.dll");

@@ -10,7 +10,7 @@ namespace Enterprise.Tests.Reporting
     // favourites store and report folders of the test's own; errors go to the test's own temp folder.
     public class MigrateFavouritesTests : IDisposable
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "p24-" + Guid.NewGuid().ToString("N"));
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "reporting-" + Guid.NewGuid().ToString("N"));
         private string Store => Path.Combine(_dir, "store");
         private string Temp => Path.Combine(_dir, "tmp");
         private string Reports => Path.Combine(_dir, "Reports");

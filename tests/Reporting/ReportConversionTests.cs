@@ -12,7 +12,7 @@ namespace Enterprise.Tests.Reporting
     // the accounts-program stand-in's convertreport verb; the rewritten report file is read back.
     public class ReportConversionTests : IDisposable
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "p24-" + Guid.NewGuid().ToString("N"));
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "reporting-" + Guid.NewGuid().ToString("N"));
 
         public ReportConversionTests() { Directory.CreateDirectory(_dir); }
 

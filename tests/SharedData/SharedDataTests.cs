@@ -14,7 +14,7 @@ namespace Enterprise.Tests.SharedData
     // Common Options and act on it. The store's folder is registered in a registry of the test's own.
     public class SharedDataTests : IDisposable
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "p04-" + Guid.NewGuid().ToString("N"));
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "shareddata-" + Guid.NewGuid().ToString("N"));
         private readonly Dictionary<string, string> _env = new Dictionary<string, string>();
 
         public SharedDataTests()

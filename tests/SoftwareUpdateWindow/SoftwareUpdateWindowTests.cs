@@ -20,7 +20,7 @@ namespace Enterprise.Tests.SoftwareUpdateWindow
     // its browser is in the log (no browser engine here); the feed is the update server stand-in's example.
     public class SoftwareUpdateWindowTests : IDisposable
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "p09-" + Guid.NewGuid().ToString("N"));
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "softwareupdatewindow-" + Guid.NewGuid().ToString("N"));
         private readonly Dictionary<string, string> _env = new Dictionary<string, string>();
         private readonly FileServer _server;
 

@@ -16,7 +16,7 @@ namespace Enterprise.Tests.SoftwareUpdates
     public class SoftwareUpdateTests : IDisposable
     {
         private const string Window = "PLTEMP/CalbeTro.Platform.Installation.SoftwareUpdates.UI.exe";
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "p08-" + Guid.NewGuid().ToString("N"));
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "softwareupdates-" + Guid.NewGuid().ToString("N"));
         private readonly Dictionary<string, string> _env = new Dictionary<string, string>();
         private readonly FileServer _server;
 

@@ -39,7 +39,7 @@ namespace Enterprise.Tests.Support
         public void ThePageShowsTheSerialNumberSetInTheDesktopsSettings()
         {
             // a copy of the desktop's folder whose settings file has its serial number changed, as a user changes it
-            string dir = Path.Combine(Path.GetTempPath(), "p05-" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "support-" + Guid.NewGuid().ToString("N"));
             try
             {
                 Process.Start(new ProcessStartInfo("cp", "-r '" + Path.GetDirectoryName(DesktopHostTests.HostExe) + "' '" + dir + "'") { UseShellExecute = false }).WaitForExit();

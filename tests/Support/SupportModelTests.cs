@@ -25,7 +25,7 @@ namespace Enterprise.Tests.Support
         [Fact]
         public void SavingAsXmlMasksTheUserAndDomainAndAsHtmlDropsStylesScriptsAndImages()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "P05-" + Guid.NewGuid().ToString("N"));
+            string folder = Path.Combine(Path.GetTempPath(), "support-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             try
             {

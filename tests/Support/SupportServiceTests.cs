@@ -127,7 +127,7 @@ namespace Enterprise.Tests.Support
                 MainForm form = Shown(ui);
                 ScriptManager external = (ScriptManager)form.Controls.OfType<WebBrowser>().Single().ObjectForScripting;
 
-                string folder = Path.Combine(Path.GetTempPath(), "P05-" + Guid.NewGuid().ToString("N"));
+                string folder = Path.Combine(Path.GetTempPath(), "support-" + Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(folder);
                 try
                 {

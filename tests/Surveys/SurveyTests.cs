@@ -18,7 +18,7 @@ namespace Enterprise.Tests.Surveys
     public class SurveyTests : IDisposable
     {
         private const string Url = "http://127.0.0.1/surveys/accounts.htm?attempt=1&locale=en-GB&serial=1234567890";
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "p06-" + Guid.NewGuid().ToString("N"));
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "surveys-" + Guid.NewGuid().ToString("N"));
         private readonly SurveyServer.Server _server;
         private readonly List<string> _requests = new List<string>();
 

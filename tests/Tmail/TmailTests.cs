@@ -22,7 +22,7 @@ namespace Enterprise.Tests.Tmail
         // An accounts data folder with its TMail folder.
         static string DataFolder()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "p23-" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "tmail-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(dir, "TMail"));
             return dir;
         }
@@ -98,7 +98,7 @@ namespace Enterprise.Tests.Tmail
         public void TrayRefusesToStartWithoutAnExistingDataFolder()
         {
             Assert.Contains("[Verbose]  can only be run from within Sage Accounts.", StartTray("", " can only be run"));
-            string missing = Path.Combine(Path.GetTempPath(), "p23-missing-" + Guid.NewGuid().ToString("N"));
+            string missing = Path.Combine(Path.GetTempPath(), "tmail-missing-" + Guid.NewGuid().ToString("N"));
             Assert.Contains("[Verbose] Invalid Accounts location. The directory does not exist.", StartTray("'/D:" + missing + "'", "Invalid Accounts"));
         }
 
@@ -219,7 +219,7 @@ namespace Enterprise.Tests.Tmail
         public void OutlookMessageIsSentWithItsRecipientsAndAttachment()
         {
             Assert.Throws<Exception>(() => new OutlookInterop(string.Empty, string.Empty));
-            string file = Path.Combine(Path.GetTempPath(), "p23-" + Guid.NewGuid().ToString("N") + ".xml");
+            string file = Path.Combine(Path.GetTempPath(), "tmail-" + Guid.NewGuid().ToString("N") + ".xml");
             File.WriteAllText(file, Invoice);
             string subject = "Invoice INV0041 " + Guid.NewGuid().ToString("N");
             try
