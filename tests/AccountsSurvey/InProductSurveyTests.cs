@@ -16,7 +16,6 @@ namespace Enterprise.Tests.AccountsSurvey
     // whose HOME holds the user's registry (SurveyCastURL) and whose XDG_CONFIG_HOME holds SurveyVault.xml.
     public class InProductSurveyTests : IDisposable
     {
-        static readonly string Root = Repo.Root;
         readonly string home = Path.Combine(Path.GetTempPath(), "survey-" + Guid.NewGuid().ToString("N"));
         string Vault => Path.Combine(home, ".config/Sage/SSB/Accounts/SurveyVault.xml");
         string Opened => Path.Combine(home, "opened.txt");
@@ -65,7 +64,7 @@ namespace Enterprise.Tests.AccountsSurvey
         // Runs the verb; the answer is pressed on the prompt if one shows.
         string Check(string answer)
         {
-            var start = new ProcessStartInfo("mono", "'" + Path.Combine(Root, "stubs/AccountsHost/bin/Debug/net48/AccountsHost.exe") + "' surveycheck " + answer)
+            var start = new ProcessStartInfo("mono", "'" + Path.Combine(Repo.Root, "stubs/AccountsHost/bin/Debug/net48/AccountsHost.exe") + "' surveycheck " + answer)
             { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             start.EnvironmentVariables["HOME"] = home;
             start.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(home, ".config");
@@ -85,7 +84,7 @@ namespace Enterprise.Tests.AccountsSurvey
         [Fact]
         public void AFeedMadeHereIsFetchedAndRejected()
         {
-            string feed = File.ReadAllText(Path.Combine(Root, "003_SageAccountsInProductSurvey/examples/surveys.xml"));
+            string feed = File.ReadAllText(Path.Combine(Repo.Root, "003_SageAccountsInProductSurvey/examples/surveys.xml"));
             // Complete as a feed: only its signature, which no vendor key made, keeps it out.
             Assert.Equal("http://127.0.0.1/survey?id=8", InProductSurvey.GetSurveyFromSurveyCast(feed).URL);
             int port = FreePort();

@@ -10,8 +10,7 @@ namespace Enterprise.Tests.BankCloud
     // 005: the AccountsHost bank-cloud verbs, over the stand-in accounts database (stubs/AccountsData).
     public class BankCloudTests
     {
-        static readonly string Root = Repo.Root;
-        static readonly string Data = Path.Combine(Root, "stubs/AccountsData");
+        static readonly string Data = Path.Combine(Repo.Root, "stubs/AccountsData");
 
         static string Temp()
         {
@@ -23,7 +22,7 @@ namespace Enterprise.Tests.BankCloud
         // Runs a verb of the accounts-program stand-in as a user does; env pairs are set for that process.
         static string Host(string arguments, params string[] env)
         {
-            var start = new ProcessStartInfo("mono", "'" + Path.Combine(Root, "stubs/AccountsHost/bin/Debug/net48/AccountsHost.exe") + "' " + arguments)
+            var start = new ProcessStartInfo("mono", "'" + Path.Combine(Repo.Root, "stubs/AccountsHost/bin/Debug/net48/AccountsHost.exe") + "' " + arguments)
             { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             for (int i = 0; i < env.Length; i += 2)
                 start.EnvironmentVariables[env[i]] = env[i + 1];

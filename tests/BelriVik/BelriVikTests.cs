@@ -340,11 +340,11 @@ namespace Enterprise.Tests.BelriVik
             string work = Path.Combine(Path.GetTempPath(), "belrivik-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(work, "c:"));
             string editor = Path.Combine(work, "edit.sh");
-            string root = Repo.Root, cwd = Environment.CurrentDirectory, path = Environment.GetEnvironmentVariable("PATH");
+            string cwd = Environment.CurrentDirectory, path = Environment.GetEnvironmentVariable("PATH");
             try
             {
                 Environment.CurrentDirectory = work;
-                Environment.SetEnvironmentVariable("PATH", Path.Combine(root, "stubs/notepad") + ":" + path);
+                Environment.SetEnvironmentVariable("PATH", Path.Combine(Repo.Root, "stubs/notepad") + ":" + path);
                 Environment.SetEnvironmentVariable("EDITOR", editor);
                 using (var app = new App())
                 {

@@ -9,16 +9,15 @@ namespace Enterprise.Tests.Broker
     // stand-in by stubs/BrokerService/run (private mount and network namespace; needs root, as in CI).
     public class BrokerTests
     {
-        static readonly string Root = Repo.Root;
-        static readonly string Host = Path.Combine(Root, "stubs/AccountsHost/bin/Debug/net48/AccountsHost.exe");
+        static readonly string Host = Path.Combine(Repo.Root, "stubs/AccountsHost/bin/Debug/net48/AccountsHost.exe");
 
         // Runs the broker verb once per (serial, key, account number) inside one run of the stand-in script.
         static string Run(string options, params string[] calls)
         {
             string command = string.Join("; ", Array.ConvertAll(calls, c => "mono '" + Host + "' broker " + c));
-            var start = new ProcessStartInfo(Path.Combine(Root, "stubs/BrokerService/run"), options + " bash -c \"" + command + "\"")
+            var start = new ProcessStartInfo(Path.Combine(Repo.Root, "stubs/BrokerService/run"), options + " bash -c \"" + command + "\"")
             {
-                WorkingDirectory = Root,
+                WorkingDirectory = Repo.Root,
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,

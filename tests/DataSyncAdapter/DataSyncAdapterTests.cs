@@ -12,8 +12,7 @@ namespace Enterprise.Tests.DataSyncAdapter
     // runs it, over the stand-in accounts database (stubs/AccountsData).
     public class Company : IDisposable
     {
-        public static readonly string Root = Repo.Root;
-        static readonly string Data = Path.Combine(Root, "stubs/AccountsData");
+        static readonly string Data = Path.Combine(Repo.Root, "stubs/AccountsData");
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "datasync-" + Guid.NewGuid().ToString("N"));
         string _synced;
 
@@ -34,7 +33,7 @@ namespace Enterprise.Tests.DataSyncAdapter
         // The engine with its store in dir, over the stand-in database whose odbc.ini is in data.
         public static (int code, string output) RunEngine(string dir, string data, string arguments)
         {
-            var start = new ProcessStartInfo("mono", "'" + Path.Combine(Root, "stubs/DataExchangeEngine/bin/Debug/net48/DataExchangeEngine.exe") + "' --store '" + Path.Combine(dir, "store") + "' " + arguments)
+            var start = new ProcessStartInfo("mono", "'" + Path.Combine(Repo.Root, "stubs/DataExchangeEngine/bin/Debug/net48/DataExchangeEngine.exe") + "' --store '" + Path.Combine(dir, "store") + "' " + arguments)
             { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             start.EnvironmentVariables["ODBCSYSINI"] = Data;
             start.EnvironmentVariables["ODBCINI"] = Path.Combine(data, "odbc.ini");

@@ -17,8 +17,7 @@ namespace Enterprise.Tests.DataSyncLauncher
     // folder, the adapter (024) of the engine stand-in's AppAdapters, and the stand-in accounts database.
     public sealed class Accounts : IDisposable
     {
-        static readonly string Root = Repo.Root;
-        static readonly string Bin = Path.Combine(Root, "stubs/AccountsHost/bin/Debug/net48");
+        static readonly string Bin = Path.Combine(Repo.Root, "stubs/AccountsHost/bin/Debug/net48");
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "launcher-" + Guid.NewGuid().ToString("N"));
         public string UdpPort = "0";
         Process _service;
@@ -26,7 +25,7 @@ namespace Enterprise.Tests.DataSyncLauncher
         public Accounts()
         {
             Directory.CreateDirectory(Dir);
-            Process.Start(new ProcessStartInfo("sh", "'" + Path.Combine(Root, "stubs/AccountsData/make-db.sh") + "' '" + Dir + "'") { UseShellExecute = false }).WaitForExit();
+            Process.Start(new ProcessStartInfo("sh", "'" + Path.Combine(Repo.Root, "stubs/AccountsData/make-db.sh") + "' '" + Dir + "'") { UseShellExecute = false }).WaitForExit();
         }
 
         public string Store(string relative) => Path.Combine(Dir, "store", relative);
@@ -35,10 +34,10 @@ namespace Enterprise.Tests.DataSyncLauncher
         {
             var start = new ProcessStartInfo("mono", "'" + Path.Combine(Bin, "AccountsHost.exe") + "' " + arguments)
             { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, RedirectStandardInput = true, WorkingDirectory = workingDirectory ?? Dir };
-            start.EnvironmentVariables["ODBCSYSINI"] = Path.Combine(Root, "stubs/AccountsData");
+            start.EnvironmentVariables["ODBCSYSINI"] = Path.Combine(Repo.Root, "stubs/AccountsData");
             start.EnvironmentVariables["ODBCINI"] = Path.Combine(Dir, "odbc.ini");
             start.EnvironmentVariables["DATAEXCHANGE_STORE"] = Path.Combine(Dir, "store");
-            start.EnvironmentVariables["DATAEXCHANGE_ENGINE"] = Path.Combine(Root, "stubs/DataExchangeEngine/bin/Debug/net48");
+            start.EnvironmentVariables["DATAEXCHANGE_ENGINE"] = Path.Combine(Repo.Root, "stubs/DataExchangeEngine/bin/Debug/net48");
             start.EnvironmentVariables["SG50_STANDIN_DIR"] = Path.Combine(Dir, "ds");
             start.EnvironmentVariables["SG50_UDP_PORT"] = UdpPort;
             using (var process = Process.Start(start))

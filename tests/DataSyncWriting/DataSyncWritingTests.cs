@@ -16,7 +16,7 @@ namespace Enterprise.Tests.DataSyncWriting
     // in <dir>/ACCDATA, where the SDO opens the company's data and the DSN points.
     public sealed class Books : IDisposable
     {
-        static readonly string Data = Path.Combine(DataSyncAdapter.Company.Root, "stubs/AccountsData");
+        static readonly string Data = Path.Combine(Repo.Root, "stubs/AccountsData");
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "datasyncwriting-" + Guid.NewGuid().ToString("N"));
         string Db => Path.Combine(Dir, "ACCDATA", "accounts.db");
 

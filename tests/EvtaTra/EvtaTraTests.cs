@@ -8,7 +8,6 @@ namespace Enterprise.Tests.EvtaTra
     // 040: the integration DLL's managed half, run from the AccountsHost verbs as the accounts program ran it.
     public class EvtaTraTests : IDisposable
     {
-        static readonly string Root = Repo.Root;
         readonly string temp = Path.Combine(Path.GetTempPath(), "evtatra-" + Guid.NewGuid().ToString("N"));
 
         public EvtaTraTests()
@@ -29,7 +28,7 @@ namespace Enterprise.Tests.EvtaTra
         // Runs a verb of the accounts-program stand-in in the temp folder; env pairs are set for that process.
         string Host(string arguments, params string[] env)
         {
-            var start = new ProcessStartInfo("mono", "'" + Path.Combine(Root, "stubs/AccountsHost/bin/Debug/net48/AccountsHost.exe") + "' " + arguments)
+            var start = new ProcessStartInfo("mono", "'" + Path.Combine(Repo.Root, "stubs/AccountsHost/bin/Debug/net48/AccountsHost.exe") + "' " + arguments)
             { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = temp };
             for (int i = 0; i < env.Length; i += 2)
                 start.EnvironmentVariables[env[i]] = env[i + 1];

@@ -17,7 +17,6 @@ namespace Enterprise.Tests.Tmail
     // 013 the Transaction Email tray helper, 026 its data layer, 042 its stylesheets, 028 its Outlook interop.
     public class TmailTests
     {
-        static readonly string Root = Repo.Root;
 
         // An accounts data folder with its TMail folder.
         static string DataFolder()
@@ -75,7 +74,7 @@ namespace Enterprise.Tests.Tmail
         // The tray helper started by hand: its trace names the fault, then the message box waits.
         static string StartTray(string arguments, string expected)
         {
-            var start = new ProcessStartInfo("mono", "'" + Path.Combine(Root, "013_SageTmailSysTray/bin/Debug/net48/Sage.Tmail.SysTray.exe") + "' " + arguments)
+            var start = new ProcessStartInfo("mono", "'" + Path.Combine(Repo.Root, "013_SageTmailSysTray/bin/Debug/net48/Sage.Tmail.SysTray.exe") + "' " + arguments)
             { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             start.EnvironmentVariables["MONO_TRACE_LISTENER"] = "Console.Out";
             var output = new StringBuilder();
@@ -161,7 +160,7 @@ namespace Enterprise.Tests.Tmail
             try
             {
                 var config = new ConfigurationSettings(Path.Combine(data, "TMail", "TMAIL.INI"));
-                Sqlite(Path.Combine(data, "TMail", "TMail.mdb"), File.ReadAllText(Path.Combine(Root, "026_SageDataTmail/TMail.sql"))
+                Sqlite(Path.Combine(data, "TMail", "TMail.mdb"), File.ReadAllText(Path.Combine(Repo.Root, "026_SageDataTmail/TMail.sql"))
                     + "INSERT INTO Message VALUES (7); INSERT INTO Message VALUES (41); INSERT INTO SuppProdMapping VALUES (12); INSERT INTO MsgType VALUES (3);");
                 string connection = TmailConstants.ConnectionStringNoDb + config.DatabasePath;
 
