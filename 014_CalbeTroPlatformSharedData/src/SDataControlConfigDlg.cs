@@ -177,15 +177,14 @@ namespace CalbeTro.Platform.SharedData
             }
 
             /// <summary>
-            /// Puts the check box back to its previous state without calling EnableAdapter again.
+            /// Puts the check box back to its previous state without calling EnableAdapter again; the
+            /// buttons still show that state, or are set from it after a refused status.
             /// </summary>
             private void RevertActive()
             {
                 cbActive.CheckedChanged -= cb_CheckedChange;
                 cbActive.Checked = !cbActive.Checked;
                 cbActive.CheckedChanged += cb_CheckedChange;
-                this.bnDetails.Enabled = cbActive.Checked;
-                this.bnTest.Enabled = cbActive.Checked;
             }
 
             private void rb_CheckedChange(object sender, EventArgs e)
