@@ -25,7 +25,7 @@ namespace Sage.Reporting.Conversion.Line50
             var containsPeriod = false;
 
             // Pull out the report type..
-            _ReportType = Convert.ToInt32(report.QueryAttributes["Type"].Value);
+            _ReportType = report.QueryAttributes.Contains("Type") ? Convert.ToInt32(report.QueryAttributes["Type"].Value) : 0;
 
             foreach (var criterion in report.Criteria)
             {
@@ -285,8 +285,8 @@ namespace Sage.Reporting.Conversion.Line50
                 // Expression 10325
                 ReplaceExpressionDP(2, ref expression, "CATEGORY.ACTUAL_MTH",
                     " ((CATEGORY.FLAG_ASSET_LIABILITY = 0) ? " + "  Sage.Expressions.Line50.Period.PeriodAggregate(\"NOMINAL_LEDGER.BALANCE_MTH\", CRITERIA.TRAN_PERIOD_FROM, CRITERIA.TRAN_PERIOD_TO) : " +
-                    "  ((CATEGORY.CATEGORY in (1, 7, 8, 9)) ? " + "     Debit(Sage.Expressions.Line50.Period.PeriodAggregate(\"NOMINAL_LEDGER.BALANCE_MTH\", CRITERIA.TRAN_PERIOD_FROM, CRITERIA.TRAN_PERIOD_TO)) : " +
-                    "    Credit(Sage.Expressions.Line50.Period.PeriodAggregate(\"NOMINAL_LEDGER.BALANCE_MTH\", CRITERIA.TRAN_PERIOD_FROM, CRITERIA.TRAN_PERIOD_TO)))) ");
+                    "  ((CATEGORY.CATEGORY in (1, 7, 8, 9)) ? " + "     Credit(Sage.Expressions.Line50.Period.PeriodAggregate(\"NOMINAL_LEDGER.BALANCE_MTH\", CRITERIA.TRAN_PERIOD_FROM, CRITERIA.TRAN_PERIOD_TO)) : " +
+                    "    Debit(Sage.Expressions.Line50.Period.PeriodAggregate(\"NOMINAL_LEDGER.BALANCE_MTH\", CRITERIA.TRAN_PERIOD_FROM, CRITERIA.TRAN_PERIOD_TO)))) ");
 
                 // Expression 10326
                 ReplaceExpressionDP(2, ref expression, "CATEGORY.ACTUAL_BF", "SUM(CATEGORY.ACTUAL_MTH)");
@@ -632,7 +632,7 @@ namespace Sage.Reporting.Conversion.Line50
                 if ((expression == "CATEGORY.PRIOR_YEAR_CALC_YTD") && (oExpression is Variable) && (((oExpression as Variable)).Function == VariableFunction.Sum))
                 {
                     ReplaceExpressionDP(2, ref expression, "CATEGORY.PRIOR_YEAR_CALC_YTD",
-                        "((CATEGORY.CATEGORY IN (1, 2, 3, 4)) ? Sage.Expressions.Line50.Period.PeriodAggregate(\"NOMINAL_LEDGER.PRIOR_YR_MTH\", CRITERIA.TRAN_PERIOD_FROM, CRITERIA.TRAN_PERIOD_TO) : 0.0)");
+                        "((CATEGORY.CATEGORY IN (1, 2, 3, 4)) ? Sage.Expressions.Line50.Period.PeriodAggregate(\"NOMINAL_LEDGER.PRIOR_YR_MTH\", 1, CRITERIA.TRAN_PERIOD_TO) : 0.0)");
                     (oExpression as Variable).Function = VariableFunction.Sum;
                 }
                 // Expression 10349
@@ -697,7 +697,7 @@ namespace Sage.Reporting.Conversion.Line50
 
                 // Expression 10358
                 ReplaceExpressionDP(2, ref expression, "CATEGORY.SUM_SALES_MTH",
-                    "((CATEGORY.CATEGORY > 1) ? 0.0 : Reversed( Sage.Expressions.Line50.Period.PeriodAggregate(\"NOMINAL_LEDGER.PRIOR_YR_MTH\", CRITERIA.TRAN_PERIOD_FROM, CRITERIA.TRAN_PERIOD_TO)))");
+                    "((CATEGORY.CATEGORY > 1) ? 0.0 : Reversed( Sage.Expressions.Line50.Period.PeriodAggregate(\"NOMINAL_LEDGER.BALANCE_MTH\", CRITERIA.TRAN_PERIOD_FROM, CRITERIA.TRAN_PERIOD_TO)))");
 
                 // Expression 10359
                 ReplaceExpressionDP(2, ref expression, "CATEGORY.SUM_SALES_YTD",
@@ -781,12 +781,12 @@ namespace Sage.Reporting.Conversion.Line50
                 // Expression 10369
                 if (expression == "CRITERIA.TRAN_PERIOD_TO")
                 {
-                    // The TO label uses the last day of the month from DaysInMonth. In the wrap
-                    // branch, the day count is taken from year FINANCIAL_YEAR with the unwrapped
-                    // month number, for example 13, while the date itself uses the wrapped month.
+                    // The TO label uses the last day of the month from DaysInMonth, taken from the
+                    // same year and month as the date itself, also in the branch that wraps into the
+                    // next calendar year.
                     ReplaceExpression(ref expression, "CRITERIA.TRAN_PERIOD_TO",
                         "FormatString(\"Month {0}, {1}\",CRITERIA.TRAN_PERIOD_TO, DateTimeToFormattedString( (COMPANY.START_MONTH + CRITERIA.TRAN_PERIOD_TO  - 1 <= 12) ? CreateDateTime( COMPANY.FINANCIAL_YEAR, COMPANY.START_MONTH + CRITERIA.TRAN_PERIOD_TO - 1, DaysInMonth(COMPANY.FINANCIAL_YEAR, COMPANY.START_MONTH + CRITERIA.TRAN_PERIOD_TO - 1)) :"
-                        + " CreateDateTime( COMPANY.FINANCIAL_YEAR + 1, (COMPANY.START_MONTH + CRITERIA.TRAN_PERIOD_TO - 1) % 12 , DaysInMonth(COMPANY.FINANCIAL_YEAR, COMPANY.START_MONTH + CRITERIA.TRAN_PERIOD_TO - 1)), \"MMMM yyyy\"))");
+                        + " CreateDateTime( COMPANY.FINANCIAL_YEAR + 1, (COMPANY.START_MONTH + CRITERIA.TRAN_PERIOD_TO - 1) % 12 , DaysInMonth(COMPANY.FINANCIAL_YEAR + 1, (COMPANY.START_MONTH + CRITERIA.TRAN_PERIOD_TO - 1) % 12)), \"MMMM yyyy\"))");
                 }
 
                 // Expression 10370 
@@ -1077,7 +1077,7 @@ namespace Sage.Reporting.Conversion.Line50
                 if (expression.Contains("PROJECT_RESOURCE.REFERENCE <> \"\""))
                 {
                     expression = expression.Replace("PROJECT_RESOURCE.REFERENCE <> \"\"",
-                        "(PROJECT_RESOURCE.REFERENCE <>  \"\" or PROJECT_RESOURCE.REFERENCE <> null)");
+                        "(PROJECT_RESOURCE.REFERENCE <>  \"\" and PROJECT_RESOURCE.REFERENCE <> null)");
                 }
             } while (_iChangeCount > 0);
 
@@ -1120,10 +1120,9 @@ namespace Sage.Reporting.Conversion.Line50
                         var element = Element.FindElementByName(report, expression);
 
                         // If the text names a variable in a different parent and this candidate
-                        // has SignAfterGroup set, the candidate is not inlined. This dereferences
-                        // oExpression.Parent, so it throws when oExpression is null and element is
-                        // a variable.
-                        if (element is Variable && element != null && element.Parent != oExpression.Parent && oVariable.SignAfterGroup)
+                        // has SignAfterGroup set, the candidate is not inlined. A filter or sort has
+                        // no owning element, so for it every variable is in a different parent.
+                        if (element is Variable && element != null && element.Parent != oExpression?.Parent && oVariable.SignAfterGroup)
                             continue;
                     }
                     var cName = Regex.Escape(oElement.Name);

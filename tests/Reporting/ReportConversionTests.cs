@@ -20,10 +20,10 @@ namespace Enterprise.Tests.Reporting
 
         private static string Example(string name) => Path.Combine(Repo.Root, "016_SageReportingConversionLine50", "examples", name);
 
-        private XElement Convert(string example)
+        private XElement Convert(string source)
         {
-            string output = Path.Combine(_dir, example);
-            string log = Run.Program("AccountsHost.exe", new Dictionary<string, string>(), "convertreport", Example(example), output);
+            string output = Path.Combine(_dir, "converted.report");
+            string log = Run.Program("AccountsHost.exe", new Dictionary<string, string>(), "convertreport", source, output);
             Assert.True(File.Exists(output), log);
             return XDocument.Load(output).Root;
         }
@@ -34,7 +34,7 @@ namespace Enterprise.Tests.Reporting
         [Fact]
         public void ExpandsVirtualFieldsAndReferencesAndAddsThePeriodCriterion()
         {
-            XElement report = Convert("vat.report");
+            XElement report = Convert(Example("vat.report"));
             const string box5 = "(((( AUDIT_VAT.VAT_BOX == 1) ? AUDIT_VAT.AMOUNT : 0.0) + (( AUDIT_VAT.VAT_BOX == 2) ? AUDIT_VAT.AMOUNT : 0.0)) - (( AUDIT_VAT.VAT_BOX == 4) ? AUDIT_VAT.AMOUNT : 0.0))";
             Assert.Equal(box5, (string)Element(report, "VAT5").Attribute("Expression"));
             // The reference is inlined in brackets and the characters around it stay.
@@ -50,7 +50,7 @@ namespace Enterprise.Tests.Reporting
         [Fact]
         public void SalesJournalGetsACategoryGroupAroundTheHiddenDetail()
         {
-            XElement report = Convert("salesjournal.report");
+            XElement report = Convert(Example("salesjournal.report"));
             var sections = report.Element("Page").Elements("Section").ToList();
             Assert.Equal(new[] { "PageHeaderSection", "GroupHeaderSection", "DetailSection", "GroupFooterSection", "ReportFooterSection" },
                 sections.Select(s => (string)s.Attribute("Type")));
@@ -69,7 +69,7 @@ namespace Enterprise.Tests.Reporting
         [Fact]
         public void PriceListPricesCallTheExpressionLibraryAsItIsWritten()
         {
-            XElement report = Convert("pricelist.report");
+            XElement report = Convert(Example("pricelist.report"));
             Assert.Equal("(STOCK.STOCK_CODE <> \"\") AND PRICE.TYPE=PRICE_LIST.TYPE", (string)report.Attribute("Filter"));
             string group = (string)Element(report, "GRP").Attribute("Expression");
             string call = group.Substring(group.IndexOf("CalculateCustomerListPrice(") + "CalculateCustomerListPrice(".Length);
@@ -82,6 +82,30 @@ namespace Enterprise.Tests.Reporting
             string customer = (string)Element(report, "CUST").Attribute("Expression");
             Assert.Equal(customer.Count(c => c == '('), customer.Count(c => c == ')'));
             Assert.Contains("CalculatePrice (", (string)Element(report, "SELL").Attribute("Expression"));
+        }
+
+        [Fact]
+        public void AnUntypedReportsMonthlyFiguresFollowTheirYearToDateFormsAndAFilterMayNameAVariable()
+        {
+            string source = Path.Combine(_dir, "untyped.report");
+            File.WriteAllText(source, "<Report DataSource=\"SageLine50v23\" Filter=\"TOTAL\"><Page>"
+                + "<Section Type=\"PageHeaderSection\"><Field Name=\"TO_LABEL\" Expression=\"CRITERIA.TRAN_PERIOD_TO\" /></Section><Section Type=\"DetailSection\">"
+                + "<Field Name=\"ACT_M\" Expression=\"CATEGORY.ACTUAL_MTH\" /><Field Name=\"ACT_Y\" Expression=\"CATEGORY.ACTUAL_YTD\" />"
+                + "<Field Name=\"SALES_M\" Expression=\"CATEGORY.SUM_SALES_MTH\" /><Field Name=\"SALES_Y\" Expression=\"CATEGORY.SUM_SALES_YTD\" />"
+                + "<Variable Name=\"PRIOR_Y\" Expression=\"CATEGORY.PRIOR_YEAR_CALC_YTD\" Function=\"Sum\" />"
+                + "<Field Name=\"STAFF\" Expression=\"PROJECT_RESOURCE.REFERENCE &lt;&gt; &quot;&quot;\" />"
+                + "<Variable Name=\"TOTAL\" Expression=\"1\" Function=\"Sum\" /></Section></Page></Report>");
+            XElement report = Convert(source);
+            Assert.Equal("(1)", (string)report.Attribute("Filter"));
+            // The month's figures take the same debit or credit side and balances as the year to date.
+            string Month(string name) => ((string)Element(report, name + "_Y").Attribute("Expression")).Replace(", 1, ", ", CRITERIA.TRAN_PERIOD_FROM, ");
+            Assert.Equal(Month("ACT"), (string)Element(report, "ACT_M").Attribute("Expression"));
+            Assert.Equal(Month("SALES"), (string)Element(report, "SALES_M").Attribute("Expression"));
+            Assert.Contains("(\"NOMINAL_LEDGER.PRIOR_YR_MTH\", 1, CRITERIA.TRAN_PERIOD_TO)", (string)Element(report, "PRIOR_Y").Attribute("Expression"));
+            // A period that wraps into the next calendar year ends on that month's last day.
+            Assert.Contains("CreateDateTime( COMPANY.FINANCIAL_YEAR + 1, (COMPANY.START_MONTH + CRITERIA.TRAN_PERIOD_TO - 1) % 12 , DaysInMonth(COMPANY.FINANCIAL_YEAR + 1, (COMPANY.START_MONTH + CRITERIA.TRAN_PERIOD_TO - 1) % 12))",
+                (string)Element(report, "TO_LABEL").Attribute("Expression"));
+            Assert.Equal("(PROJECT_RESOURCE.REFERENCE <>  \"\" and PROJECT_RESOURCE.REFERENCE <> null)", (string)Element(report, "STAFF").Attribute("Expression"));
         }
     }
 }
