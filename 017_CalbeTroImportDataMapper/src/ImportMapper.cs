@@ -348,12 +348,14 @@ namespace CalbeTro.ImportDataMapper {
 								// Column positions come from InputFields, which must have been
 								// loaded from the same file and header setting.
 								idxField = InputFields.IndexOf(mapping.SourceField);
-								// Rows shorter than the mapping leave FieldData with the previous
-								// row's value.
+								// A row shorter than the mapping has no value for it, so the
+								// field's default is written.
 								if (idxField >= 0 && idxField < fields.Count) {
 									mapping.FieldData = fields[idxField];
 									// 	Call adapters simple formatting routine
 									inAdapter.FormatData(mapping);
+								} else {
+									mapping.FieldData = null;
 								}
 							}
 						}
