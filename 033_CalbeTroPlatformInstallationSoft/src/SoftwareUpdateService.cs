@@ -1546,8 +1546,10 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
 			try
 			{
                 // Raising UPDATESFOUND routes back through OnOperationInvoked into UpdatesFound,
-                // which decides between downloading and showing the form. An exception from DoWork
-                // is not examined here.
+                // which decides between downloading and showing the form. A check that failed in
+                // DoWork is handled as the catches below handle an error, and raises nothing.
+                if (oEventArgs.Error != null)
+                    throw oEventArgs.Error;
                 if (_oUpdatesFoundCommand != null)
 				{
 					_strMessage = "Call to _oUpdatesFoundCommand.InvokeCommand(null)";

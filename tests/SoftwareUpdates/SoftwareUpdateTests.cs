@@ -112,8 +112,11 @@ namespace Enterprise.Tests.SoftwareUpdates
             File.Delete(Path.Combine(Store, "SharedData.xml"));
             File.WriteAllText(Path.Combine(Store, "SharedData.xml"), "<SharedData><Value Key=\"SOFTWAREUPDATEREPOSITORY\" Type=\"System.String\">"
                 + _server.Address + "</Value><Value Key=\"SOFTWAREUPDATEDISPLAYCONFIRMATION\" Type=\"System.Boolean\">False</Value></SharedData>");
-            Desktop("--wait=5000", "--close");
+            lines = Desktop("--wait=5000", "--close");
             Assert.Contains("Check for software updates failed: Update service unreachable: " + _server.Address + "Accounts/updates.xml", Log);
+            // The failed check is handled as an error (the retry timer is started), not as updates found.
+            Assert.Contains("TicketServceWorker_RunWorkerCompleted: Exception: Update service unreachable", Log);
+            Assert.DoesNotContain("notify InvokeCommand command UpdatesFound", lines);
         }
 
         [Fact]
