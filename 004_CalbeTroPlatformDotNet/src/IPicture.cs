@@ -23,9 +23,9 @@ namespace CalbeTro.Platform.DotNet
 
 		short Type { get; }
 
-		int Height { get; }
-
 		int Width { get; }
+
+		int Height { get; }
 
 		void Render(IntPtr hDC, int x, int y, int cx, int cy, int xSrc, int ySrc, int cxSrc, int cySrc, ref Rectangle bounds);
 

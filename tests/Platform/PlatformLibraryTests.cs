@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using CalbeTro.Platform.Common;
 using CalbeTro.Platform.DotNet;
@@ -143,6 +144,21 @@ namespace Enterprise.Tests.Platform
                 }
                 Assert.Equal(Color.Red.ToArgb(), target.GetPixel(0, 0).ToArgb());
             }
+
+            // A COM client reads the width from the OLE picture's get_Width slot (6) and the height from get_Height (7).
+            using (Bitmap wide = new Bitmap(3, 1))
+            {
+                IntPtr picture = Marshal.GetComInterfaceForObject(new ImageWrapper(wide), typeof(IPicture));
+                IntPtr vtable = Marshal.ReadIntPtr(picture);
+                int width, height;
+                Marshal.GetDelegateForFunctionPointer<GetSize>(Marshal.ReadIntPtr(vtable, 6 * IntPtr.Size))(picture, out width);
+                Marshal.GetDelegateForFunctionPointer<GetSize>(Marshal.ReadIntPtr(vtable, 7 * IntPtr.Size))(picture, out height);
+                Marshal.Release(picture);
+                Assert.Equal(new[] { 3, 1 }, new[] { width, height });
+            }
         }
+
+        [UnmanagedFunctionPointer(CallingConvention.StdCall)]
+        private delegate int GetSize(IntPtr picture, out int size);
     }
 }
