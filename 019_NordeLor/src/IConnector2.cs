@@ -10,8 +10,14 @@ namespace NordeLor {
     {
         /// <summary>
         /// For an imported COM interface, base members that are not redeclared are not in this
-        /// interface's vtable. Reach Target and the locations through IConnector.
+        /// interface's vtable, so Target is redeclared to keep let_Target in its slot after the
+        /// Target accessors. Reach the locations through IConnector.
         /// </summary>
+        new CItem Target {
+            [DispId(1)] [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get;
+            [DispId(1)] [MethodImpl(MethodImplOptions.InternalCall)] [param: In] [param: MarshalAs(UnmanagedType.Interface)] set;
+        }
+
         [DispId(1)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         new void let_Target([In][MarshalAs(UnmanagedType.Interface)] CItem pVal);

@@ -464,9 +464,20 @@ namespace NordeLor
 
 		/// <summary>
 		/// Target, FromLocation, ToLocation and Path are explicit implementations, so they can only
-		/// be reached through an IConnector reference.
+		/// be reached through an IConnector reference, or for Target an IConnector2 one.
 		/// </summary>
 		extern CItem IConnector.Target
+		{
+			[return: MarshalAs(UnmanagedType.Interface)]
+			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+			get;
+			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+			[param: In]
+			[param: MarshalAs(UnmanagedType.Interface)]
+			set;
+		}
+
+		extern CItem IConnector2.Target
 		{
 			[return: MarshalAs(UnmanagedType.Interface)]
 			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
